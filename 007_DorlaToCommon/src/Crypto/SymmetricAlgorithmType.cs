@@ -1,0 +1,14 @@
+namespace DorlaTo.Common.Crypto
+{
+    /// <summary>
+    /// Numeric values may be stored or serialized, so do not renumber them.
+    /// </summary>
+    public enum SymmetricAlgorithmType
+    {
+        RC2 = 0,
+        Rijndael = 1,
+        DES = 2,
+        TripleDES = 3
+    }
+
+}

@@ -1,0 +1,55 @@
+namespace DorlaTo.Define
+{
+    /// <summary>
+    /// Inherits the student start settings and changes only keys and branch name.
+    /// </summary>
+    public class ProductRes_s_common2x : ProductRes_s_common
+    {
+        #region 进入授课环境设置
+
+        #endregion
+
+        #region 键值
+        /// <summary>
+        /// 配置appkey
+        /// </summary>
+        public override string appKey
+        {
+            get
+            {
+                return "YOUR_APP_KEY";
+            }
+        }
+        /// <summary>
+        /// 配置平台key
+        /// </summary>
+        public override string platformKey
+        {
+            get
+            {
+                return "YOUR_PLATFORM_KEY";
+            }
+        }
+        /// <summary>
+        /// 配置应用的类型
+        /// </summary>
+        public override string ProductType
+        {
+            get
+            {
+                return "STUDENT";
+            }
+        }
+        /// <summary>
+        /// 配置应用的分支
+        /// </summary>
+        public override string BranchType
+        {
+            get
+            {
+                return "common2x";
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,5 @@
+using DorlaTo.Model.Database.Extension;
+
+namespace DorlaTo.Model.Database
+{
+}

@@ -1,0 +1,9 @@
+namespace DorlaTo.Model.TeachModel
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    public class PreRunSetModel
+    {
+    }
+}

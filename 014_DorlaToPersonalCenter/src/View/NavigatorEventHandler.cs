@@ -1,0 +1,26 @@
+using System;
+using Student.DorlaTo.Control;
+using Student.DorlaTo.Define;
+using Student.DorlaTo.Platform;
+using DorlaTo.PersonalCenter.ServiceReferenceShare;
+using System.Windows.Forms;
+using Student.DorlaTo.Common;
+using DorlaTo.PersonalCenter.Service;
+using Student.DorlaTo.ModelService;
+
+namespace DorlaTo.PersonalCenter.View
+{
+    /// <summary>
+    /// Value type: assignment and argument passing copy both fields, and a default instance holds
+    /// null for ids and url.
+    /// </summary>
+    public struct DownloadSuccessedData
+    {
+        public String ids;
+        public String url;
+    }
+    /// <summary>
+    /// 功能描述： 导航类事件
+    /// </summary>
+    public delegate void NavigateEventHandler(Object sender, NavigateEventArg e);
+}

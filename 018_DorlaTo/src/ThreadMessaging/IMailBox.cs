@@ -1,0 +1,14 @@
+namespace ThreadMessaging
+{
+    /// <summary>
+    /// Shared content slot that processes or threads read and write.
+    /// </summary>
+    public interface IMailBox
+    {
+        object Content
+        {
+            get;
+            set;
+        }
+    }
+}
