@@ -62,7 +62,7 @@ namespace DorlaTo.Platform.Core.App
         {
             SetCookieContiner();
             //默认使用v3接口
-            BaseUrl = HostString;
+            BaseUrl = new Uri(HostString);
         }
 
         public WebClient(string baseUrl)

@@ -1,0 +1,173 @@
+// Stand-in for the school-book platform server, which can't be had here. It answers only the
+// requests the client sends (POST /appRequest by serviceId, and file downloads), on 127.0.0.1,
+// from a JSON data file it creates beside itself unless one is named on the command line.
+// usage: mono PlatformServer.exe <port> [data.json]
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Web;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace PlatformServer
+{
+    public class Program
+    {
+        private static readonly object Lock = new object();
+        private static string _dataFile;
+        private static JObject _data;
+        private static int _port;
+
+        private static readonly Dictionary<string, Func<JObject, HttpListenerRequest, JToken>> Services =
+            new Dictionary<string, Func<JObject, HttpListenerRequest, JToken>>
+            {
+                { "getUpdatePackInfo", GetUpdatePackInfo },
+            };
+
+        public static void Main(string[] args)
+        {
+            _port = args.Length > 0 ? int.Parse(args[0]) : 8090;
+            _dataFile = Path.GetFullPath(args.Length > 1 ? args[1] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "platform-data.json"));
+            _data = File.Exists(_dataFile) ? JObject.Parse(File.ReadAllText(_dataFile)) : new JObject();
+            Save();
+
+            var listener = new HttpListener();
+            listener.Prefixes.Add(string.Format("http://127.0.0.1:{0}/", _port));
+            listener.Start();
+            Console.WriteLine("platform server stand-in on http://127.0.0.1:{0}/ data {1}", _port, _dataFile);
+            while (true)
+            {
+                var context = listener.GetContext();
+                try
+                {
+                    Handle(context);
+                }
+                catch (Exception ex)
+                {
+                    Console.WriteLine(ex);
+                    context.Response.StatusCode = 500;
+                }
+                context.Response.Close();
+            }
+        }
+
+        private static void Handle(HttpListenerContext context)
+        {
+            var path = context.Request.Url.AbsolutePath.TrimStart('/');
+            Console.WriteLine("{0} /{1}", context.Request.HttpMethod, path);
+            if (path == "appRequest")
+            {
+                string body;
+                using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
+                {
+                    body = reader.ReadToEnd();
+                }
+                var form = HttpUtility.ParseQueryString(body);
+                var serviceId = form["serviceId"] ?? "";
+                var param = string.IsNullOrEmpty(form["param"]) ? new JObject() : JObject.Parse(form["param"]);
+                Func<JObject, HttpListenerRequest, JToken> service;
+                if (!Services.TryGetValue(serviceId, out service))
+                {
+                    context.Response.StatusCode = 404;
+                    return;
+                }
+                JToken answer;
+                lock (Lock)
+                {
+                    answer = service(param, context.Request);
+                    Save();
+                }
+                Write(context.Response, "application/json", Encoding.UTF8.GetBytes(answer.ToString(Formatting.None)));
+            }
+            else if (path.StartsWith("download/"))
+            {
+                var file = Path.Combine(Path.GetDirectoryName(_dataFile), Path.GetFileName(path.Substring("download/".Length)));
+                if (!File.Exists(file))
+                {
+                    context.Response.StatusCode = 404;
+                    return;
+                }
+                Write(context.Response, "application/octet-stream", File.ReadAllBytes(file));
+            }
+            else
+            {
+                context.Response.StatusCode = 404;
+            }
+        }
+
+        private static void Write(HttpListenerResponse response, string contentType, byte[] bytes)
+        {
+            response.ContentType = contentType;
+            response.ContentLength64 = bytes.Length;
+            response.OutputStream.Write(bytes, 0, bytes.Length);
+        }
+
+        private static void Save()
+        {
+            File.WriteAllText(_dataFile, _data.ToString());
+        }
+
+        private static JArray List(string name)
+        {
+            var list = _data[name] as JArray;
+            if (list == null)
+            {
+                _data[name] = list = new JArray();
+            }
+            return list;
+        }
+
+        private static JObject Ok(JToken result)
+        {
+            return new JObject { { "_APP_RESULT_OPT_CODE", 1 }, { "result", result } };
+        }
+
+        private static int CompareVersion(string a, string b)
+        {
+            Version va, vb;
+            if (Version.TryParse(a, out va) && Version.TryParse(b, out vb))
+            {
+                return va.CompareTo(vb);
+            }
+            return string.CompareOrdinal(a, b);
+        }
+
+        /// <summary>
+        /// data "updates": [{ productType, projectType, version, isCoerce, description, file }];
+        /// the newest package of that product and branch that is newer than the version sent.
+        /// </summary>
+        private static JToken GetUpdatePackInfo(JObject param, HttpListenerRequest request)
+        {
+            JObject newest = null;
+            foreach (JObject pack in List("updates"))
+            {
+                if ((string)pack["productType"] != (string)param["productType"] || (string)pack["projectType"] != (string)param["projectType"])
+                {
+                    continue;
+                }
+                if (CompareVersion((string)pack["version"], (string)param["version"]) > 0
+                    && (newest == null || CompareVersion((string)pack["version"], (string)newest["version"]) > 0))
+                {
+                    newest = pack;
+                }
+            }
+            if (newest == null)
+            {
+                return Ok(new JObject { { "isUpdate", false } });
+            }
+            return Ok(new JObject
+            {
+                { "isUpdate", true },
+                { "isCoerce", (bool?)newest["isCoerce"] ?? false },
+                { "packageVersion", newest["version"] },
+                { "description", newest["description"] },
+                { "appType", 1 },
+                { "appHost", request.Url.Host },
+                { "appPort", _port },
+                { "appUrl", "download/" + (string)newest["file"] },
+            });
+        }
+    }
+}
