@@ -16,6 +16,10 @@ namespace DorlaTo.DataAccess
         /// <summary>
         /// 使用BIN文件格式存储
         /// </summary>
-        Bin
+        Bin,
+        /// <summary>
+        /// 使用本地数据库
+        /// </summary>
+        Database
     } 
 }

@@ -1,6 +1,5 @@
 using DorlaTo.Core.View;
 using DorlaTo.Core.VModel;
-using DorlaTo.Platform.Platform.CefGlue.CookieVisitor;
 using log4net;
 using Microsoft.Practices.Unity;
 using System;
@@ -18,10 +17,7 @@ using DorlaTo.Common.Global;
 using DorlaTo.Define;
 using DorlaTo.Platform.Util;
 using System.IO;
-using IRun;
-using DorlaTo.Platform.Core.Config;
 using DorlaTo.Platform.ICore;
-using Xilium.CefGlue;
 using System.Diagnostics;
 
 namespace DorlaTo.Core

@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Web;
@@ -24,6 +25,11 @@ namespace PlatformServer
             new Dictionary<string, Func<JObject, HttpListenerRequest, JToken>>
             {
                 { "getUpdatePackInfo", GetUpdatePackInfo },
+                { "auth_login", AuthLogin },
+                { "auth_logout", AuthLogout },
+                { "ac_checkAccountUnique", CheckAccountUnique },
+                { "ac_accountActivation", AccountActivation },
+                { "time_getServerTime", (p, r) => new JObject { { "_APP_RESULT_OPT_CODE", 110 }, { "result", DateTime.Now } } },
             };
 
         public static void Main(string[] args)
@@ -81,6 +87,10 @@ namespace PlatformServer
                 }
                 Write(context.Response, "application/json", Encoding.UTF8.GetBytes(answer.ToString(Formatting.None)));
             }
+            else if (path == "student/registered/agreement.html")
+            {
+                Write(context.Response, "text/html", Encoding.UTF8.GetBytes("<html><body>agreement</body></html>"));
+            }
             else if (path.StartsWith("download/"))
             {
                 var file = Path.Combine(Path.GetDirectoryName(_dataFile), Path.GetFileName(path.Substring("download/".Length)));
@@ -122,6 +132,87 @@ namespace PlatformServer
         private static JObject Ok(JToken result)
         {
             return new JObject { { "_APP_RESULT_OPT_CODE", 1 }, { "result", result } };
+        }
+
+        private static JObject Error(string code)
+        {
+            return new JObject { { "_APP_ERROR_CODE", code } };
+        }
+
+        private static JObject FindAccount(string account)
+        {
+            foreach (JObject user in List("accounts"))
+            {
+                if ((string)user["account"] == account)
+                {
+                    return user;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// data "accounts": [{ account, password, user_id, user_type, name, deadline_end_date, ... }].
+        /// Error codes as the client reads them: 1 no such account, 2 wrong password. A good
+        /// account gets its fields (not the password), a new CAS ticket and the server's date.
+        /// </summary>
+        private static JToken AuthLogin(JObject param, HttpListenerRequest request)
+        {
+            var user = FindAccount((string)param["symbol"]);
+            if (user == null)
+            {
+                return Error("1");
+            }
+            if ((string)user["password"] != (string)param["pwd"])
+            {
+                return Error("2");
+            }
+            var ticket = "TGT-" + Guid.NewGuid().ToString("N");
+            List("sessions").Add(new JObject { { "CASTGC", ticket }, { "account", user["account"] } });
+            var answer = (JObject)user.DeepClone();
+            answer.Remove("password");
+            answer["domain"] = "http://" + request.Url.Authority + "/";
+            answer["CASTGC"] = ticket;
+            answer["CASPRIVACY"] = Guid.NewGuid().ToString("N");
+            answer["serversessionId"] = Guid.NewGuid().ToString("N");
+            answer["currentdate"] = DateTime.Now;
+            return answer;
+        }
+
+        private static JToken AuthLogout(JObject param, HttpListenerRequest request)
+        {
+            var sessions = List("sessions");
+            foreach (var session in sessions.Where(s => (string)s["CASTGC"] == (string)param["CASTGC"]).ToList())
+            {
+                sessions.Remove(session);
+            }
+            return new JObject { { "result", true } };
+        }
+
+        /// <summary>
+        /// An account name is unique when no account other than orgAccount holds it.
+        /// </summary>
+        private static JToken CheckAccountUnique(JObject param, HttpListenerRequest request)
+        {
+            var holder = FindAccount((string)param["account"]);
+            return new JObject { { "result", holder == null || (string)holder["account"] == (string)param["orgAccount"] } };
+        }
+
+        /// <summary>
+        /// Activates orgAccount under its new account name, name and password.
+        /// </summary>
+        private static JToken AccountActivation(JObject param, HttpListenerRequest request)
+        {
+            var user = FindAccount((string)param["orgAccount"]);
+            if (user == null || (string)param["account"] != (string)param["orgAccount"] && FindAccount((string)param["account"]) != null)
+            {
+                return new JObject { { "result", false }, { "info", "账号不可用" } };
+            }
+            user["account"] = param["account"];
+            user["name"] = param["name"];
+            user["password"] = param["password"];
+            user["first_login"] = 0;
+            return new JObject { { "result", true }, { "info", "激活成功" } };
         }
 
         private static int CompareVersion(string a, string b)

@@ -7,7 +7,7 @@ using System.Linq.Expressions;
 using System.Reflection;
 using System.Transactions;
 using LightDataAccess;
-using LinqKit;
+using LinqKit.Core;
 using log4net;
 using DorlaTo.Common.FastReflectionLib;
 using DorlaTo.DataAccess.DBHlper;

@@ -7,7 +7,6 @@ using Microsoft.Practices.Unity;
 using RestSharp;
 using DorlaTo.Common.Extension;
 using DorlaTo.Common.Global;
-using DorlaTo.Core.Exceptions;
 using DorlaTo.Define;
 using DorlaTo.Model;
 using DorlaTo.Model.Database;

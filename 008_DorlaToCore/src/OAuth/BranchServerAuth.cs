@@ -63,7 +63,7 @@ namespace DorlaTo.Core.OAuth
 
             if (baseurl != null)
             {
-                webClient.BaseUrl = baseurl;
+                webClient.BaseUrl = new Uri(baseurl);
             }
             var webRequest = WebRequest.Create(interfaceID, "appRequest", Method.POST);
             foreach (var p in parameters)

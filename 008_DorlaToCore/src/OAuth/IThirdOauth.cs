@@ -1,3 +1,4 @@
+using DorlaTo.Core.View;
 using DorlaTo.Core.VModel;
 using DorlaTo.Model.ServerModel;
 using DorlaTo.Platform.Core.App;

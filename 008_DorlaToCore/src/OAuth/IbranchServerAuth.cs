@@ -1,5 +1,4 @@
 using DorlaTo.Common.Global;
-using DorlaTo.Common.Common;
 
 namespace DorlaTo.Core.OAuth
 {
@@ -51,7 +50,7 @@ namespace DorlaTo.Core.OAuth
             return loginView;
         }
 
-        public virtual Register.FirstLogin.IActivedView ActivedView(DorlaTo.Model.ServerModel.ProtectedQuestions questions, VModel.LoginViewModel vm, string oldacount, string oldpassword)
+        public virtual IActivedView ActivedView(DorlaTo.Model.ServerModel.ProtectedQuestions questions, VModel.LoginViewModel vm, string oldacount, string oldpassword)
         {
             return new Register.FirstLogin.FrmFirstView(questions, vm,oldacount,oldpassword);
         }

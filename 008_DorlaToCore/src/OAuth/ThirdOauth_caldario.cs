@@ -1,5 +1,4 @@
 using DorlaTo.Common.Global;
-using DorlaTo.Common.Common;
 
 namespace DorlaTo.Core.OAuth
 {
@@ -13,9 +12,9 @@ namespace DorlaTo.Core.OAuth
         {
             var result = new ThirdOauthResult();
             BranchServerAuth thirdAuth = new BranchServerAuth();
-            // The out argument replaces only this method's copy of ErrorMessage. The caller's
+            // The ref argument replaces only this method's copy of ErrorMessage. The caller's
             // string stays as it was.
-            if(thirdAuth.CaldarioAuthlogin(account,password,out ErrorMessage))
+            if(thirdAuth.CaldarioAuthlogin(account,password,ref ErrorMessage))
             {
                 result.ThirdAccount = account;
                 result.ThirdErrorMessage = ErrorMessage;

@@ -277,6 +277,11 @@ namespace DorlaTo.Model.Database
         /// v_com_lck_url字段值
         /// </summary>
         public long common_res_permit { get; set; }
+
+        /// <summary>
+        /// 授权设备数
+        /// </summary>
+        public long device_num { get; set; }
     }
 
   

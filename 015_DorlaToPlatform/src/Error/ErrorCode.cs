@@ -7,6 +7,10 @@ namespace DorlaTo.Platform.Error
     {
         PlatformNetWorkMonitorConfigUrlError,
         CssLinkerError,
-        CssSetterError
+        CssSetterError,
+        EC_UPLOAD_ERROR,
+        ERROR_SAVE_WRONGANSWER,
+        ERROR_DELETE_WRONGANSWER,
+        ERROR_SYNCHRONOUS_WRONGANSWER
     }
 }

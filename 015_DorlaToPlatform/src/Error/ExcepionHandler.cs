@@ -10,7 +10,10 @@ namespace DorlaTo.Platform.Error
     {
         private static readonly ILog _logger = LogManager.GetLogger("ExcepionHandler");
 
-        public static void TryCatchBussinessLayer(Action action, ErrorCode code)
+        /// <summary>
+        /// 执行action；异常记日志后执行errorAction；finallyAction总是执行
+        /// </summary>
+        public static void TryCatchBussinessLayer(Action action, ErrorCode code, Action errorAction = null, Action finallyAction = null)
         {
             try
             {
@@ -19,6 +22,32 @@ namespace DorlaTo.Platform.Error
             catch (Exception ex)
             {
                 _logger.Error(code, ex);
+                if (errorAction != null)
+                {
+                    errorAction();
+                }
+            }
+            finally
+            {
+                if (finallyAction != null)
+                {
+                    finallyAction();
+                }
+            }
+        }
+
+        /// <summary>
+        /// 界面层：异常记日志，不打断界面
+        /// </summary>
+        public static void TryCatchUILayer(Action action)
+        {
+            try
+            {
+                action();
+            }
+            catch (Exception ex)
+            {
+                _logger.Error("UILayer", ex);
             }
         }
     }

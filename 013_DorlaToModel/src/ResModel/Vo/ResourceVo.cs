@@ -8,7 +8,7 @@ namespace DorlaTo.Model.ResModel.Vo
     /// Flat form of a resource row for XML. Public fields are written by reflection, so adding,
     /// renaming or reordering a field changes the XML.
     /// </summary>
-    public class ResourceVo : ValueObject
+    public partial class ResourceVo : ValueObject
     {
         #region start const
         public string id = "";

@@ -2,11 +2,7 @@ using System.Windows.Forms;
 using Xilium.CefGlue;
 using Xilium.CefGlue.WindowsForms;
 using RestSharp;
-using DorlaTo.Platform.JsPlugin.Common;
-using DorlaTo.Platform.JsPlugin;
-using DorlaTo.Platform.MVVM;
 using Newtonsoft.Json.Linq;
-using DorlaTo.Platform.Common;
 using DorlaTo.Platform.Core.MVVM;
 
 namespace DorlaTo.Platform.Core.MVVM

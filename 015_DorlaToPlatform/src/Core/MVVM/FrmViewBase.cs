@@ -548,8 +548,9 @@ namespace DorlaTo.Platform.Core.MVVM
         private static string GetImagesPath(string img)
         {
             // Images are read from the img folder under the application base directory. Each
-            // getter returns a new Bitmap that the caller owns.
-            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "img", img);
+            // getter returns a new Bitmap that the caller owns. The backslashes in the names
+            // become this system's separator, since Bitmap opens the file natively.
+            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "img", img.Replace('\\', Path.DirectorySeparatorChar));
         }
         #endregion
 

@@ -3,7 +3,7 @@ namespace DorlaTo.Platform.Core.App
     using System;
     using System.Collections.Generic;
     using System.Threading;
-    using DorlaTo.Common.Log;
+    using static DorlaTo.Common.Log;
 
     /// <summary>
     /// 后台线程: 如果你的delegate方法中会阻止线程交换方法，尽量使用这个类

@@ -1,0 +1,9 @@
+namespace DorlaTo.Core.View
+{
+    /// <summary>
+    /// 登录视图
+    /// </summary>
+    public interface ILoginView
+    {
+    }
+}

@@ -1,0 +1,105 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using DorlaTo.Platform.Core.App;
+using DorlaTo.Platform.Core.MVVM;
+using DorlaTo.Platform.ICore;
+
+namespace DorlaTo.Start
+{
+    /// <summary>
+    /// 主窗体：按模块名打开已登记模块的视图，显示网络状态
+    /// </summary>
+    public class FrmMain : FrmViewBase, IMainViewService
+    {
+        private readonly FlowLayoutPanel _pnlModules = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true };
+        private readonly Panel _pnlContent = new Panel { Dock = DockStyle.Fill };
+        private readonly Label _lblNetwork = new Label { Dock = DockStyle.Bottom, Height = 20, TextAlign = ContentAlignment.MiddleRight };
+        private Form _current;
+
+        public FrmMain()
+        {
+            ViewName = "viewFrmMain";
+            Text = lblTitle.Text = "教师端";
+            _pnlModules.Padding = new Padding(0, pnlTitle.Height, 0, 0);
+            Controls.Add(_pnlContent);
+            Controls.Add(_pnlModules);
+            Controls.Add(_lblNetwork);
+            foreach (IHost host in MyApp.ServiceLocator.GetAllInstances<IHost>())
+            {
+                string name = host.Name;
+                var button = new Button { Text = name, AutoSize = true };
+                button.Click += (s, e) => PerformClick(name);
+                _pnlModules.Controls.Add(button);
+            }
+            SetNetWorkState(NetworkState.Connectioned);
+        }
+
+        public event Func<Form, Form, bool> HostChanging;
+
+        /// <summary>
+        /// 打开模块：名称中"?"或"&amp;"之后的部分交给视图的SetParams
+        /// </summary>
+        public void PerformClick(string name)
+        {
+            if (InvokeRequired)
+            {
+                Invoke(new Action<string>(PerformClick), name);
+                return;
+            }
+            int index = name.IndexOfAny(new[] { '?', '&' });
+            var host = MyApp.ServiceLocator.GetInstance<IHost>(index < 0 ? name : name.Substring(0, index)) as HostBase;
+            FrmViewBase view = host == null ? null : host.View;
+            if (view == null)
+            {
+                return;
+            }
+            if (index >= 0)
+            {
+                view.SetParams(name.Substring(index + 1));
+            }
+            if (_current != null && HostChanging != null)
+            {
+                HostChanging(_current, view);
+            }
+            if (view.IsMdiForm)
+            {
+                view.TopLevel = false;
+                view.Dock = DockStyle.Fill;
+                if (_current != null && _current != view && !_current.IsDisposed && _current.Parent == _pnlContent)
+                {
+                    _current.Hide();
+                }
+                _pnlContent.Controls.Add(view);
+                _current = view;
+            }
+            view.Show();
+            view.BringToFront();
+        }
+
+        public void CloseModuleView(Form view)
+        {
+            _pnlContent.Controls.Remove(view);
+            if (_current == view)
+            {
+                _current = null;
+            }
+            view.Close();
+        }
+
+        public void FuLLForm(Form view, bool fullScreen)
+        {
+            view.WindowState = fullScreen ? FormWindowState.Maximized : FormWindowState.Normal;
+        }
+
+        public void SetNetWorkState(int online)
+        {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new Action<int>(SetNetWorkState), online);
+                return;
+            }
+            _lblNetwork.Text = online == NetworkState.Connectioned ? "网络：在线" : "网络：离线";
+        }
+    }
+}

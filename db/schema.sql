@@ -1,0 +1,55 @@
+-- Local database schema (db\UClass3.0Client.db3). Run by ConnFactory on the first connection;
+-- every statement must be CREATE ... IF NOT EXISTS.
+
+CREATE TABLE IF NOT EXISTS app_user (
+    id TEXT PRIMARY KEY NOT NULL,
+    nick TEXT,
+    sex INTEGER NOT NULL DEFAULT 0,
+    birthday TEXT,
+    birthday_view INTEGER,
+    phase TEXT,
+    phase_id TEXT,
+    grade_level TEXT,
+    grade_level_id TEXT,
+    area_ids TEXT,
+    area_names TEXT,
+    oicq TEXT,
+    msn TEXT,
+    address TEXT,
+    zipcode TEXT,
+    account_status INTEGER NOT NULL DEFAULT 0,
+    account TEXT,
+    password TEXT,
+    cellphone TEXT,
+    cellphone_view INTEGER NOT NULL DEFAULT 0,
+    cellphone_valid INTEGER NOT NULL DEFAULT 0,
+    name TEXT,
+    mail TEXT,
+    mail_valid INTEGER NOT NULL DEFAULT 0,
+    mail_view INTEGER NOT NULL DEFAULT 0,
+    first_login INTEGER,
+    user_type INTEGER NOT NULL DEFAULT 0,
+    last_login_date TEXT,
+    login_times INTEGER NOT NULL DEFAULT 0,
+    banlance REAL NOT NULL DEFAULT 0,
+    org_id TEXT,
+    org_name TEXT,
+    org_account TEXT,
+    created_date TEXT,
+    logo BLOB,
+    auto_login INTEGER NOT NULL DEFAULT 0,
+    remember_password INTEGER NOT NULL DEFAULT 0,
+    common_res_permit INTEGER NOT NULL DEFAULT 1,
+    device_num INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS app_user_config (
+    id TEXT PRIMARY KEY NOT NULL,
+    name TEXT,
+    value TEXT,
+    [group] TEXT,
+    user_id TEXT,
+    tag1 TEXT,
+    tag2 TEXT,
+    tag3 TEXT
+);
