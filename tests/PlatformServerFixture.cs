@@ -1,47 +1,56 @@
 using System;
 using System.IO;
-using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using DorlaTo.Common.CharHelper;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Teacher.DorlaTo.Tests
 {
     /// <summary>
-    /// Runs the platform server stand-in in this process on a free port of 127.0.0.1, over a data
-    /// file in a fresh folder, and gives the folder for files it serves.
+    /// Runs the platform server stand-in once in this process, on 127.0.0.1 at the port of the
+    /// program's "host" setting, over a data file in a fresh folder; test classes add the data
+    /// they need with Start.
     /// </summary>
     public sealed class PlatformServerFixture
     {
-        public PlatformServerFixture()
-        {
-            Folder = Path.Combine(Path.GetTempPath(), "platform-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Folder);
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            Port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-        }
+        private static readonly Lazy<string> Started = new Lazy<string>(StartServer);
+        private static string _folder;
 
-        public string Folder { get; }
-        public int Port { get; }
-        public string Url => "http://127.0.0.1:" + Port + "/";
-        public string DataFile => Path.Combine(Folder, "data.json");
+        public string Folder => Started.Value == null ? null : _folder;
+        public string Url => Started.Value;
+        public string DataFile => Path.Combine(_folder, "data.json");
 
         public void Start(string data)
         {
-            File.WriteAllText(DataFile, data);
-            new Thread(() => PlatformServer.Program.Main(new[] { Port.ToString(), DataFile })) { IsBackground = true }.Start();
+            if (Started.Value != null)
+            {
+                PlatformServer.Program.Seed(JObject.Parse(data));
+            }
+        }
+
+        private static string StartServer()
+        {
+            _folder = Path.Combine(Path.GetTempPath(), "platform-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(_folder);
+            var host = new Uri(ConfigAppSettingsHelper.GetStringValue("host"));
+            var dataFile = Path.Combine(_folder, "data.json");
+            new Thread(() => PlatformServer.Program.Main(new[] { host.Port.ToString(), dataFile })) { IsBackground = true }.Start();
             for (int i = 0; i < 50; i++)
             {
                 try
                 {
-                    using (var client = new TcpClient("127.0.0.1", Port)) return;
+                    using (new TcpClient(host.Host, host.Port)) break;
                 }
                 catch (SocketException)
                 {
                     Thread.Sleep(100);
                 }
             }
+            return host.ToString();
         }
     }
 }

@@ -24,13 +24,13 @@ namespace Teacher.DorlaTo.Tests
             _server = server;
             if (!File.Exists(Path.Combine(server.Folder, "pack.zip")))
             {
+                server.Start("{\"updates\":[{\"productType\":\"teacher\",\"projectType\":\"common\",\"version\":\"3.1.0\",\"description\":\"d\",\"file\":\"pack.zip\"}]}");
                 using (var zip = new ZipFile())
                 {
                     zip.AddEntry("update.exe", "installer");
                     zip.AddEntry("readme.txt", "3.1.0");
                     zip.Save(Path.Combine(server.Folder, "pack.zip"));
                 }
-                server.Start("{\"updates\":[{\"productType\":\"teacher\",\"projectType\":\"common\",\"version\":\"3.1.0\",\"description\":\"d\",\"file\":\"pack.zip\"}]}");
             }
             var root = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(root, "Teacher.DorlaTo.Start.csproj")))

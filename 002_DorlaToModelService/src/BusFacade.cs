@@ -1,13 +1,11 @@
 using System;
 using DorlaTo.Common.Extension;
 using DorlaTo.ICore.Bus;
-using DorlaTo.ICore.IConfig;
 using DorlaTo.ICore.IUserAtionRec;
 using DorlaTo.Platform.Core.App;
 using DorlaTo.Platform.ICore;
 using Microsoft.Practices.Unity;
 using DorlaTo.ICore.ITransfer;
-using DorlaTo.ICore.IPackage;
 using DorlaTo.Common.CharHelper;
 
 namespace DorlaTo.ModelService

@@ -1,10 +1,8 @@
 using DorlaTo.Common.ICore;
-using DorlaTo.Common.Intf;
 using DorlaTo.ICore.Bus;
 using System;
 using DorlaTo.ModelService.CommidityQueueImp;
 using DorlaTo.ModelService.Service;
-using DorlaTo.ImportPackage;
 
 namespace DorlaTo.ModelService
 {

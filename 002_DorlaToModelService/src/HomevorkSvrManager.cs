@@ -9,14 +9,11 @@ using DorlaTo.Common;
 using DorlaTo.DataAccess;
 using DorlaTo.ICore.Dao;
 using DorlaTo.ICore.UI;
-using DorlaTo.ICore.Res;
 using LinqKit;
 using DorlaTo.Platform.Core.Service;
 using RestSharp.Deserializers;
-using DorlaTo.Model.FunctionModel;
 using DorlaTo.ICore.Bus;
 using DorlaTo.Model.TeachModel;
-using DorlaTo.Model.PlatformModel;
 
 namespace DorlaTo.ModelService
 {

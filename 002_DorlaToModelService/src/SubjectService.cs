@@ -6,19 +6,14 @@ using System.IO;
 
 using System.Data;
 using LinqKit;
-using DorlaTo.Platform.Core.Modules;
 using DorlaTo.Platform.Core.App;
 using DorlaTo.Model.Database;
 
-using DorlaTo.Model.PlatformModel;
 using DorlaTo.DataAccess;
-using DorlaTo.ICore.Define;
 using DorlaTo.ICore.Dao;
 using DorlaTo.Common;
 using DorlaTo.Platform.Core.Service;
 
-using DorlaTo.ICore.UI;
-using DorlaTo.ModelService.UI;
 
 namespace DorlaTo.ModelService
 {

@@ -5,21 +5,12 @@ using DorlaTo.Platform.Core.App;
 using DorlaTo.Platform.Core.Service;
 using DorlaTo.Common;
 using DorlaTo.ICore.Bus;
-using DorlaTo.ICore.Res;
 using DorlaTo.ICore.ITeach;
-using DorlaTo.ICore.File;
-using DorlaTo.ICore.LivingData;
 using DorlaTo.ICore.Command;
 using DorlaTo.ICore.UI;
 using DorlaTo.Model.ResModel;
 using DorlaTo.Model.TeachModel;
-using DorlaTo.Model.FunctionModel;
-using DorlaTo.Model.ModelBase;
-using DorlaTo.ModelService.UI;
 using DorlaTo.ModelService.Service;
-using DorlaTo.ModelService.File;
-using DorlaTo.ModelService.TeacherData;
-using DorlaTo.ModelService.Segment;
 
 namespace DorlaTo.ModelService
 {

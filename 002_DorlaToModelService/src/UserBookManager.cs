@@ -4,15 +4,12 @@ using RestSharp;
 using DorlaTo.Common.CharHelper;
 using DorlaTo.Model;
 using DorlaTo.Platform.Core.App;
-using DorlaTo.Standard.Man.ICore;
 using DorlaTo.Platform.Core.Parameters;
 using DorlaTo.ICore;
 using DorlaTo.Common;
-using DorlaTo.Common.Logging;
 using DorlaTo.ModelService.ServerDataService;
 using DorlaTo.Model.ServerModel;
 using DorlaTo.Model.Database;
-using DorlaTo.Model.Dictionary;
 using DorlaTo.Common.Global;
 using Microsoft.Practices.Unity;
 

@@ -2,7 +2,6 @@ using RestSharp;
 using DorlaTo.Common.CharHelper;
 using DorlaTo.Model;
 using DorlaTo.Platform.Core.App;
-using DorlaTo.Standard.Man.ICore;
 using Microsoft.Practices.Unity;
 using DorlaTo.Platform.Core.Parameters;
 using DorlaTo.Common.Global;

@@ -4,8 +4,6 @@ using DorlaTo.Platform.Core.App;
 using DorlaTo.Platform.Core.Parameters;
 using DorlaTo.Common.Global;
 using DorlaTo.Common;
-using DorlaTo.Standard.Man.ICore;
-using DorlaTo.Common.Logging;
 using Microsoft.Practices.Unity;
 namespace DorlaTo.ModelService
 {

@@ -1,7 +1,9 @@
 namespace DorlaTo.DataAccess
 {
     /// <summary>
-    /// Storage backend choice: EF, ADO.NET, or a binary file format.
+    /// Storage backend choice: EF, ADO.NET, or a binary file format. The other names are the ones
+    /// the callers use for the local SQLite database (served by the ADO.NET repositories) and for
+    /// the user's local or remote copy of a table, which is the same local database here.
     /// </summary>
     public enum RepositoryType
     {
@@ -20,6 +22,28 @@ namespace DorlaTo.DataAccess
         /// <summary>
         /// 使用本地数据库
         /// </summary>
-        Database
+        Database,
+        /// <summary>
+        /// 本地SQLite数据库
+        /// </summary>
+        SQLITE,
+        Sqlite,
+        SQLiteServer,
+        /// <summary>
+        /// 直接执行SQL
+        /// </summary>
+        RawSql,
+        /// <summary>
+        /// 本地数据
+        /// </summary>
+        Local,
+        /// <summary>
+        /// 服务器数据的本地副本
+        /// </summary>
+        Remote,
+        /// <summary>
+        /// 程序自己的数据
+        /// </summary>
+        DorlaTo
     } 
 }

@@ -1,5 +1,4 @@
 using System;
-using DorlaTo.Common.Login;
 using DorlaTo.BookPack.Service;
 using DorlaTo.Common.ICore;
 using DorlaTo.ICore.IBookPack;

@@ -14,23 +14,53 @@ using Newtonsoft.Json.Linq;
 
 namespace PlatformServer
 {
-    public class Program
+    public partial class Program
     {
         private static readonly object Lock = new object();
         private static string _dataFile;
         private static JObject _data;
         private static int _port;
 
-        private static readonly Dictionary<string, Func<JObject, HttpListenerRequest, JToken>> Services =
-            new Dictionary<string, Func<JObject, HttpListenerRequest, JToken>>
-            {
-                { "getUpdatePackInfo", GetUpdatePackInfo },
-                { "auth_login", AuthLogin },
-                { "auth_logout", AuthLogout },
-                { "ac_checkAccountUnique", CheckAccountUnique },
-                { "ac_accountActivation", AccountActivation },
-                { "time_getServerTime", (p, r) => new JObject { { "_APP_RESULT_OPT_CODE", 110 }, { "result", DateTime.Now } } },
-            };
+        private static Dictionary<string, Func<JObject, HttpListenerRequest, JToken>> _services;
+
+        /// <summary>
+        /// The answers by serviceId. Each file of this partial class adds its own with Register
+        /// from a static field initializer.
+        /// </summary>
+        private static Dictionary<string, Func<JObject, HttpListenerRequest, JToken>> Services
+        {
+            get { return _services ?? (_services = new Dictionary<string, Func<JObject, HttpListenerRequest, JToken>>()); }
+        }
+
+        private static Dictionary<string, Action<HttpListenerContext>> _pages;
+
+        /// <summary>
+        /// The pages other than appRequest by path (no leading slash), added with RegisterPage.
+        /// </summary>
+        private static Dictionary<string, Action<HttpListenerContext>> Pages
+        {
+            get { return _pages ?? (_pages = new Dictionary<string, Action<HttpListenerContext>>()); }
+        }
+
+        private static bool RegisterPage(string path, Action<HttpListenerContext> page)
+        {
+            Pages[path] = page;
+            return true;
+        }
+
+        private static bool Register(string serviceId, Func<JObject, HttpListenerRequest, JToken> service)
+        {
+            Services[serviceId] = service;
+            return true;
+        }
+
+        private static readonly bool CoreRegistered = Register("getUpdatePackInfo", GetUpdatePackInfo)
+            && Register("auth_login", AuthLogin)
+            && Register("auth_logout", AuthLogout)
+            && Register("ac_checkAccountUnique", CheckAccountUnique)
+            && Register("ac_accountActivation", AccountActivation)
+            && Register("time_getServerTime", (p, r) => new JObject { { "_APP_RESULT_OPT_CODE", 110 }, { "result", DateTime.Now } })
+            && RegisterPage("student/registered/agreement.html", c => Write(c.Response, "text/html", Encoding.UTF8.GetBytes("<html><body>agreement</body></html>")));
 
         public static void Main(string[] args)
         {
@@ -56,6 +86,32 @@ namespace PlatformServer
                     context.Response.StatusCode = 500;
                 }
                 context.Response.Close();
+            }
+        }
+
+        /// <summary>
+        /// For a test's own call only: appends the entries of each list in data to the data
+        /// file's lists, and sets its other values.
+        /// </summary>
+        public static void Seed(JObject data)
+        {
+            lock (Lock)
+            {
+                foreach (var item in data)
+                {
+                    if (item.Value is JArray)
+                    {
+                        foreach (var entry in (JArray)item.Value)
+                        {
+                            List(item.Key).Add(entry);
+                        }
+                    }
+                    else
+                    {
+                        _data[item.Key] = item.Value;
+                    }
+                }
+                Save();
             }
         }
 
@@ -87,9 +143,13 @@ namespace PlatformServer
                 }
                 Write(context.Response, "application/json", Encoding.UTF8.GetBytes(answer.ToString(Formatting.None)));
             }
-            else if (path == "student/registered/agreement.html")
+            else if (Pages.ContainsKey(path))
             {
-                Write(context.Response, "text/html", Encoding.UTF8.GetBytes("<html><body>agreement</body></html>"));
+                lock (Lock)
+                {
+                    Pages[path](context);
+                    Save();
+                }
             }
             else if (path.StartsWith("download/"))
             {

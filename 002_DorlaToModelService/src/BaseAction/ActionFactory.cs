@@ -1,15 +1,12 @@
 using System;
 
-using DorlaTo.BookPack.ProcControl;
 
 using DorlaTo.Model.CommidityModel;
 using DorlaTo.ICore.Dao;
 using DorlaTo.DataAccess;
-using DorlaTo.Common.WebService;
 using DorlaTo.Platform.Core.App;
 using DorlaTo.Common.FileHelper;
 using DorlaTo.Common.Global;
-using DorlaTo.Model.DbMapper;
 using DorlaTo.Model.Database;
 using DorlaTo.Platform.Core.Service;
 using DorlaTo.Model;

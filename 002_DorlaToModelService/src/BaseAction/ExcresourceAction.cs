@@ -21,6 +21,7 @@ using DorlaTo.Platform.ICore;
 using DorlaTo.Common.Catelog;
 using DorlaTo.Platform.Core.App;
 using System.Linq.Expressions;
+using HostView = DorlaTo.Platform.Core.MVVM.FrmViewBase;
 
 namespace DorlaTo.ModelService.BaseAction
 {

@@ -1,5 +1,4 @@
 using Microsoft.Practices.Unity;
-using DorlaTo.ModelService.ActionImp;
 using DorlaTo.ModelService.CommidityCrypt;
 using DorlaTo.ModelService.CommidityQueueImp;
 using DorlaTo.Platform.Core.Service;
@@ -246,6 +245,20 @@ namespace DorlaTo.ModelService.BaseAction
             // A multimedia book has no teaching-assistant model, so any previous one is cleared
             // from the current selection.
             currentCommidity.TeachAssModel = null;
+        }
+
+        /// <summary>
+        /// 新建多媒体书模型：书籍信息与新商品同id
+        /// </summary>
+        public override BookModel CreateInstance(string com_name)
+        {
+            MultimediaBookModel book = new MultimediaBookModel();
+            book.commidity_book = new commidity_book();
+            book.commidity = CreateCommidity(com_name, book);
+            book.commidity_book.id = book.commidity.id;
+            book.commidity_book.platform_id = book.commidity.platform_id;
+            book.commidity_book.title = com_name;
+            return book;
         }
 
         public override void ImportFromPath(PubRVariant rVariant)

@@ -20,8 +20,6 @@ using Ionic.Zip;
 using DorlaTo.ICore;
 using DorlaTo.BookPack.Service.Crypt;
 using DorlaTo.Platform.Core.Service;
-using DorlaTo.ICore.Entity;
-using DorlaTo.Forms.BookForms;
 using System.Windows.Forms;
 using DorlaTo.ModelService.TeachAction;
 using DorlaTo.ModelService.TeachAction.DaoAction;

@@ -16,12 +16,10 @@ using DorlaTo.Common.Catelog;
 using System.IO;
 using DorlaTo.Common.Controls;
 using DorlaTo.Platform.Core.App;
-using DorlaTo.Common.CacheHelper;
 using DorlaTo.Platform.ICore;
 using System.Threading;
 
 using System.Drawing;
-using DorlaTo.Platform.Core.Presenter;
 using Microsoft.Practices.Unity;
 using System.Windows.Forms;
 
@@ -503,6 +501,20 @@ namespace DorlaTo.ModelService.BaseAction
 				return "";
 			}
 		}
+		/// <summary>
+		/// 新建教辅模型：书籍信息与新商品同id
+		/// </summary>
+		public override BookModel CreateInstance(string com_name)
+		{
+			TeachAssModel book = new TeachAssModel();
+			book.commidity_book = new commidity_book();
+			book.commidity = CreateCommidity(com_name, book);
+			book.commidity_book.id = book.commidity.id;
+			book.commidity_book.platform_id = book.commidity.platform_id;
+			book.commidity_book.title = com_name;
+			return book;
+		}
+
 		public override void ImportFromPath(PubRVariant rVariant)
 		{
 			GetSvrCommidity(rVariant.BookModel);

@@ -180,6 +180,20 @@ namespace DorlaTo.ModelService.BaseAction
 			currentCommidity.TeachAssModel = null;
 		}
 
+		/// <summary>
+		/// 新建教材模型：书籍信息与新商品同id
+		/// </summary>
+		public override BookModel CreateInstance(string com_name)
+		{
+			TeachMatlModel book = new TeachMatlModel();
+			book.commidity_book = new commidity_book();
+			book.commidity = CreateCommidity(com_name, book);
+			book.commidity_book.id = book.commidity.id;
+			book.commidity_book.platform_id = book.commidity.platform_id;
+			book.commidity_book.title = com_name;
+			return book;
+		}
+
 		public override void ImportFromPath(PubRVariant rVariant)
 		{//获取课件后获取数据
 

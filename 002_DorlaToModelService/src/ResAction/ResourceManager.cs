@@ -2,10 +2,8 @@ using System.Web;
 using log4net;
 using DorlaTo.Common;
 using DorlaTo.Define;
-using DorlaTo.MiddleDataA;
 using DorlaTo.Model;
 using DorlaTo.Model.Database;
-using DorlaTo.Platform.JsonHttpClient;
 using DorlaTo.ModelService.ServiceEventArgs;
 
 namespace DorlaTo.ModelService.ResAction

@@ -4,7 +4,6 @@ using System.Linq;
 using DorlaTo.Model.ServerModel;
 using DorlaTo.Model.Database;
 using DorlaTo.ModelService.Service;
-using DorlaTo.Common.ConfigManager;
 using DorlaTo.Platform.Core.App;
 using RestSharp;
 using log4net;

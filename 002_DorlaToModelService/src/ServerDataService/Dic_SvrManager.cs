@@ -5,7 +5,6 @@ using DorlaTo.Common.CharHelper;
 using DorlaTo.Model.Database;
 using DorlaTo.ModelService.Service;
 using DorlaTo.DataAccess;
-using DorlaTo.Common.ConfigManager;
 using DorlaTo.Platform.Core.App;
 using RestSharp;
 using log4net;

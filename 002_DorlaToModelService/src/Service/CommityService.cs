@@ -36,7 +36,7 @@ namespace DorlaTo.ModelService.Service
     /// Facade over CommidityQueue and the per-type CommidityAction classes; every change that adds,
     /// opens, updates or deletes an item goes through here so listeners get the matching event.
     /// </summary>
-    public class CommityService:ICommityService, IDisposable
+    public class CommityService:DorlaTo.ModelService.ICommityService, IDisposable
     {
         private bool _altered;
 
@@ -47,7 +47,7 @@ namespace DorlaTo.ModelService.Service
         /// Lazily created singleton; the lock makes concurrent first calls share one instance and
         /// one CommidityQueue.Init1 call.
         /// </summary>
-        public static ICommityService Instance
+        public static DorlaTo.ModelService.ICommityService Instance
         {
             get
             {
@@ -319,7 +319,7 @@ namespace DorlaTo.ModelService.Service
             cryptoService.ReadSignInfo(epubFileName, signInfo);
             //先判断商品是否已经存在。将重复的进行删除操作
             string commityid = DorlaTo.Model.Database.commidity.MakeId(DorlaTo.Common.Global.GlobalVariant.Instance.User.id, signInfo.ResPlatformID);
-            var model = ((ICommityService) this).FindCommityByid(commityid);
+            var model = ((DorlaTo.ModelService.ICommityService) this).FindCommityByid(commityid);
             if (model!=null)
             {
                 // Removes an older local copy first so the re-imported file replaces it rather
@@ -418,7 +418,7 @@ namespace DorlaTo.ModelService.Service
                 ReadCommidity(commidity);
                 ReadCommidityEx();
                 //添加一个删除商品的方法，要不没办法修改
-                BookModel model = ((ICommityService)this).FindCommityByid(rVariant.BookModel.commidity.id);
+                BookModel model = ((DorlaTo.ModelService.ICommityService)this).FindCommityByid(rVariant.BookModel.commidity.id);
                 if (model != null)
                 {
                     ActionFactory.CreateCommidityAction(model.com_type).Delete(model);
@@ -591,7 +591,7 @@ namespace DorlaTo.ModelService.Service
         {
             return ActionFactory.CreateCommidityAction(model.com_type).ShouldShow();
         }
-        private static DorlaTo.ModelService.Service.ICommityService _Instance = null;
+        private static DorlaTo.ModelService.ICommityService _Instance = null;
         
         
         /// <summary>

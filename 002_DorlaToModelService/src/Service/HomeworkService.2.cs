@@ -7,15 +7,11 @@ using System.Threading;
 using DorlaTo.ICore.Bus;
 using Microsoft.Practices.Unity;
 using DorlaTo.Platform.Core.App;
-using DorlaTo.Common.DialogHelper;
 using DorlaTo.Common.FileHelper;
-using DorlaTo.Platform.UIControl.BarMsg;
 using DorlaTo.Model.Database;
 using DorlaTo.Platform.Core.Service;
 using DorlaTo.Platform.Error;
 using DorlaTo.Common.Global;
-using LinqToDB;
-using LinqToDB.Data;
 using DorlaTo.ICore.ITransfer;
 using DorlaTo.Platform.Util;
 using Ionic.Zip;
@@ -25,7 +21,6 @@ using DorlaTo.Common.Crypto;
 using DorlaTo.Common;
 using DorlaTo.Model.NetworkModel;
 using DorlaTo.Common.Controls.CustomCombox;
-using DorlaTo.Model.NetworkModel.Models;
 using DorlaTo.Model.Database.Extension;
 
 namespace DorlaTo.ModelService.Service

@@ -34,7 +34,7 @@ namespace DorlaTo.ModelService.Service
             }
         }
 
-        private object serialObj(string jsonStr)
+        private dynamic serialObj(string jsonStr)
         {
             // Without a target type this returns a JToken tree, which the caller handles as
             // dynamic.

@@ -1,21 +1,7 @@
 using System;
 using System.Net.Sockets;
-using Student.DorlaTo.ICore.Bus;
-using Student.DorlaTo.ICore;
-using Student.DorlaTo.Model;
-using Student.DorlaTo.Platform;
-using Student.DorlaTo.DataAccess.Handler;
-using Student.DorlaTo.Control.Homework;
+using DorlaTo.ICore.Bus;
 using System.Resources;
-using Student.DorlaTo.Common.OS;
-using Student.DorlaTo.Common;
-using Student.DorlaTo.Common.OS.IO;
-using Student.DorlaTo.Define;
-using Student.DorlaTo.BookPack;
-using Student.DorlaTo.Model.Upgrade;
-using Student.DorlaTo.Common.OS.Win32;
-using Student.DorlaTo.Common.OS.Process;
-using Student.DorlaTo.Define.vcn;
 using System.Web;
 
 namespace DorlaTo.ModelService.Service

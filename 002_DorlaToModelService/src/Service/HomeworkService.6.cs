@@ -9,19 +9,8 @@ using Newtonsoft.Json.Linq;
 using log4net;
 using DorlaTo.Common;
 using DorlaTo.Common.CharHelper;
-using DorlaTo.Common.Zip;
-using DorlaTo.DataAccess.Context.Course;
-using DorlaTo.DataAccess.Respository;
 using DorlaTo.ICore.Bus;
-using DorlaTo.ICore.Service;
-using DorlaTo.Model.CourseModel;
-using DorlaTo.Model.CourseModel.Relation;
-using DorlaTo.Model.Enums;
-using DorlaTo.Model.ModelSkin;
-using DorlaTo.Model.ViewModel;
 using DorlaTo.Platform;
-using static DorlaTo.Common.SystemTimeHelper;
-using DorlaTo.Model.ViewModel.Supports;
 
 namespace DorlaTo.ModelService.Service
 {

@@ -19,12 +19,9 @@ using DorlaTo.Model.Database.Extension;
 using DorlaTo.Model.NetworkModel;
 using DorlaTo.Model.ServerModel;
 using DorlaTo.Platform.Core.App;
-using DorlaTo.Platform.Core.Domain;
-using DorlaTo.Platform.Core.Foundation;
 using DorlaTo.Platform.Core.Service;
 using DorlaTo.Platform.Core.ServiceLocator;
 using DorlaTo.Platform.Error;
-using DorlaTo.Platform.HttpClient;
 using DorlaTo.Platform.Util;
 
 namespace DorlaTo.ModelService.Service

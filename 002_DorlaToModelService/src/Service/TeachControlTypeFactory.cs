@@ -1,18 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DorlaTo.Control.Teacher.TeachControl;
 using DorlaTo.ICore.ITeach;
 using System.ComponentModel.Composition.Hosting;
 using DorlaTo.Model.ResModel;
 using DorlaTo.Model.TeachModel;
-using DorlaTo.ICore.ITeach.TeachControlResult;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Primitives;
 using DorlaTo.Platform.Core.App;
 using DorlaTo.Common.Global;
 using System.IO;
-using DorlaTo.MyException;
 using DorlaTo.Platform.Extensions;
 
 namespace DorlaTo.ModelService.Service

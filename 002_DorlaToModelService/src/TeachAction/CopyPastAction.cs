@@ -1,16 +1,10 @@
 using DorlaTo.Model.ResModel;
-using DorlaTo.Model.TeachModel.ResTagObject;
 using DorlaTo.Common;
 using DorlaTo.Model.TeachModel;
 using DorlaTo.Platform.Core.Service;
 using DorlaTo.Platform.Core.App;
-using DorlaTo.Platform.Core.Controls;
-using DorlaTo.Platform.Core.Aspect.Log;
 using log4net;
 using DorlaTo.Model.TeachModel.Object;
-using DorlaTo.Platform.Core.UI.Environment;
-using DorlaTo.Platform.Core.UI.TeachDesigner;
-using DorlaTo.Platform.Core.UI.TeachDesigner.Event;
 
 namespace DorlaTo.ModelService.TeachAction
 {

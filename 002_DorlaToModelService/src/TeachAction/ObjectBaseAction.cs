@@ -1,6 +1,5 @@
 using DorlaTo.Model.TeachModel;
 using DorlaTo.ICore.ITeach;
-using DorlaTo.ICore.ISqliteService;
 using DorlaTo.Model.Database;
 using DorlaTo.Platform.Core.App;
 using DorlaTo.Platform.Core.Service;

@@ -1,7 +1,6 @@
 using System;
 using DorlaTo.Model.TeachModel;
 using DorlaTo.Model.ResModel;
-using DorlaTo.Model.TeachModel.ResTagObject;
 using DorlaTo.Common;
 using DorlaTo.Common.FileHelper;
 using DorlaTo.Platform.Core.App;

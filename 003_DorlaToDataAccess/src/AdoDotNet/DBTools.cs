@@ -4,14 +4,17 @@ using System.Data.SQLite;
 using System.Globalization;
 using System.Text.RegularExpressions;
 using DorlaTo.DataAccess.DBHlper;
+using DorlaTo.ICore;
+using DorlaTo.Model.Database;
 
 namespace DorlaTo.DataAccess.AdoDotNet
 {
     /// <summary>
     /// 本地数据库工具：为表生成新主键。主键为数字文本，取表中现有最大的数字主键与
     /// 本进程已发出的最大主键中较大者加1，所以已取得但尚未插入的主键不会再次发出。
+    /// 程序启动时以"DBTools"登记为 IDataBaseTools。
     /// </summary>
-    public class DBTools
+    public class DBTools : IDataBaseTools
     {
         private static readonly object _locked = new object();
 
@@ -63,6 +66,14 @@ namespace DorlaTo.DataAccess.AdoDotNet
                 _issuedPids[tableName] = last;
                 return pids;
             }
+        }
+
+        /// <summary>
+        /// 生成一个随机的文本主键（32位小写十六进制）
+        /// </summary>
+        public string GenerateEncKey()
+        {
+            return commidity.GenerateEncKey();
         }
 
         /// <summary>

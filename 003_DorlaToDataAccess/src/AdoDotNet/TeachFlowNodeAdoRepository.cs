@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DorlaTo.ICore.Dao;
 using DorlaTo.Model.Database;
-using DorlaTo.Model.Domain.Platform;
 using System.Linq.Expressions;
 using System.Text;
 

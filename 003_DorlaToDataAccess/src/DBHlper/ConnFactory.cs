@@ -31,8 +31,10 @@ namespace DorlaTo.DataAccess.DBHlper
         /// <returns>已打开的连接</returns>
         public static SQLiteConnection CreateConnection()
         {
+            // 连接串中程序目录后直接接 db\，所以程序目录以分隔符结尾（有的运行环境给出的没有）
+            string baseDir = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
             var builder = new SQLiteConnectionStringBuilder(
-                string.Format(CommonStringDefinition.ADOEntitiesConnectionString, AppDomain.CurrentDomain.BaseDirectory));
+                string.Format(CommonStringDefinition.ADOEntitiesConnectionString, baseDir));
             // 连接串中的 db\ 在非Windows系统上换成本机的目录分隔符
             builder.DataSource = builder.DataSource.Replace('\\', Path.DirectorySeparatorChar);
 

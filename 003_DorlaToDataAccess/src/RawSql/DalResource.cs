@@ -7,11 +7,8 @@ using DorlaTo.Model;
 using DorlaTo.Common.DBHelper; 
 using DorlaTo.Model.Database;
 using DorlaTo.Model.ResModel;
-using DorlaTo.Platform.Log; 
 using DorlaTo.Model.ResModel.Vo;
 using System.Linq;
-using DorlaTo.Common.HtmlTool;
-using DorlaTo.Common.CommonTool;
 #endregion
 
 namespace DorlaTo.DataAccess.RawSql

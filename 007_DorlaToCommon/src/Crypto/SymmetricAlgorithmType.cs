@@ -8,7 +8,9 @@ namespace DorlaTo.Common.Crypto
         RC2 = 0,
         Rijndael = 1,
         DES = 2,
-        TripleDES = 3
+        TripleDES = 3,
+        // 调用处使用的名称
+        TripleDes = TripleDES
     }
 
 }

@@ -52,6 +52,11 @@ namespace DorlaTo.Common.Global
         public app_user User { get; set; }
 
         /// <summary>
+        /// 当前用户在平台上的信息（登录后同步）
+        /// </summary>
+        public DorlaTo.Platform.Core.Parameters.UserinfoSysResult Userinfo { get; set; }
+
+        /// <summary>
         /// 系统配置
         /// </summary>
         public AppSystemConfig SystemConfig { get; set; }

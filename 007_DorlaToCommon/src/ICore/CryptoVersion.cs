@@ -12,6 +12,11 @@ namespace DorlaTo.Common.ICore
         V2_1 = 3,
         V2_2 = 4,        
         V3_1 = 5,
-        V3_2 = 6         
+        V3_2 = 6,
+        // 调用处使用的3.0版名称
+        V3 = V3_1,
+        Version3 = V3_1,
+        Version30 = V3_1,
+        UCB3 = V3_2
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
+using log4net;
 
 namespace DorlaTo.Core.View
 {
@@ -13,18 +14,19 @@ namespace DorlaTo.Core.View
     /// </summary>
     public static class Splash
     {
+        private static readonly ILog _logger = LogManager.GetLogger("moduleCore");
         private static readonly object _sync = new object();
         private static Thread _thread;
         private static Form _form;
         private static bool _visible;
+        private static ManualResetEvent _ready;
 
         /// <summary>
-        /// The first call returns once the splash is on screen and painted (at most 5 s), so a caller on the
-        /// UI thread does not build its own windows while the splash thread builds this one.
+        /// Returns once the splash window exists and has been painted (at most 5 s), so a caller
+        /// on the UI thread does not build its own windows while the splash thread builds this one.
         /// </summary>
         public static void Start()
         {
-            ManualResetEvent ready = null;
             Form form;
             lock (_sync)
             {
@@ -32,22 +34,19 @@ namespace DorlaTo.Core.View
                 form = _form;
                 if (_thread == null)
                 {
-                    ready = new ManualResetEvent(false);
-                    _thread = new Thread(() => Run(ready));
+                    _ready = new ManualResetEvent(false);
+                    _thread = new Thread(Run);
                     _thread.Name = "Splash";
                     _thread.IsBackground = true;
                     _thread.SetApartmentState(ApartmentState.STA);
                     _thread.Start();
                 }
             }
-            if (ready != null)
-            {
-                ready.WaitOne(5000);
-            }
-            else if (form != null)
+            if (form != null)
             {
                 form.BeginInvoke(new MethodInvoker(ApplyVisible));
             }
+            _ready.WaitOne(5000);
         }
 
         public static void End()
@@ -78,7 +77,7 @@ namespace DorlaTo.Core.View
             _form.Visible = visible;
         }
 
-        private static void Run(ManualResetEvent ready)
+        private static void Run()
         {
             try
             {
@@ -92,21 +91,30 @@ namespace DorlaTo.Core.View
                 }
                 if (visible)
                 {
+                    // Ready once the first paint is over (the posted call runs after it).
+                    PaintEventHandler painted = null;
+                    painted = (s, e) =>
+                    {
+                        form.Paint -= painted;
+                        form.BeginInvoke(new MethodInvoker(() => _ready.Set()));
+                    };
+                    form.Paint += painted;
                     form.Show();
                 }
-                // The first idle comes after the window is shown and painted.
-                EventHandler idle = null;
-                idle = (s, e) =>
+                else
                 {
-                    Application.Idle -= idle;
-                    ready.Set();
-                };
-                Application.Idle += idle;
+                    _ready.Set();
+                }
                 Application.Run();
+            }
+            catch (Exception ex)
+            {
+                // A splash that cannot be shown must not end the program.
+                _logger.Warn("欢迎屏显示失败", ex);
             }
             finally
             {
-                ready.Set();
+                _ready.Set();
             }
         }
 

@@ -6,7 +6,8 @@ using DorlaTo.Platform.Core.MVVM;
 
 using System.Windows.Forms;
 using System.Drawing;
-using DorlaTo.Common.Log;
+using static DorlaTo.Common.Log;
+using App = DorlaTo.Platform.Core.App;
 using DorlaTo.Common;
 using DorlaTo.Common.Extension;
 using DorlaTo.Common.Global;

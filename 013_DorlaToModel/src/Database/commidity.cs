@@ -407,6 +407,28 @@ namespace DorlaTo.Model.Database
             this.SetDataSave2ShelfStatus(0);
         }
 
+        /// <summary>
+        /// 商品数据状态（data_status 的初值）
+        /// </summary>
+        public enum CmDataStatus
+        {
+            /// <summary>
+            /// 正常：未删除，保存在书架上
+            /// </summary>
+            Normal = 0
+        }
+
+        /// <summary>
+        /// 保存到书架状态（data_status 的 0x0F00 位）
+        /// </summary>
+        public static class Save2ShelfStatus
+        {
+            /// <summary>
+            /// 已保存在书架上
+            /// </summary>
+            public const long SAVE_SUCCESS = 0x0000;
+        }
+
         private static readonly string ID_CONNECTION = "_";
         public string id { get; set; }// 商品ID
         public string platform_id { get; set; }// 平台ID

@@ -1,5 +1,3 @@
-using EmitMapper.MappingConfiguration;
-
 namespace DorlaTo.Model.Database
 {
     /// <summary>

@@ -1,22 +1,11 @@
 using System;
 using System.Xml.Linq;
 using DorlaTo.Common.Global;
-using DorlaTo.Common.SchemeProc;
-using DorlaTo.Common.SkinManage;
 using DorlaTo.Homework.NewHomeWork;
 using DorlaTo.Model.Catelog;
-using DorlaTo.Model.ContentQC;
 using DorlaTo.Model.Database;
 using DorlaTo.Model.Database.Extension;
-using DorlaTo.Model.Common;
-using DorlaTo.Model.Login;
 using DorlaTo.Model.ResModel.Vo;
-using DorlaTo.Model.UIModel;
-using DorlaTo.Common.Constant;
-using DorlaTo.Common.CalcOrder;
-using DorlaTo.Common.DataMan;
-using DorlaTo.Common.ResReference;
-using DorlaTo.Common.Serialize;
 
 
 namespace DorlaTo.Model.ResModel
@@ -26,7 +15,11 @@ namespace DorlaTo.Model.ResModel
     /// </summary>
     public enum CopyType{
         RESOURCE,
-        HOTZONE
+        HOTZONE,
+        /// <summary>
+        /// 插入资源
+        /// </summary>
+        INSERT
     }
     public struct CopyResourceInfo
     {

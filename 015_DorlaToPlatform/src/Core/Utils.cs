@@ -10,7 +10,7 @@ namespace DorlaTo.Platform.Core
     public static class Utils
     {
         /// <summary>
-        /// 把from的公共可读写属性值复制到to，忽略ignoredProps中列出的属性
+        /// 把from的公共字段和可读写属性值复制到to，忽略ignoredProps中列出的成员
         /// </summary>
         public static void DbEntityConvert<T>(T from, T to, string[] ignoredProps)
         {
@@ -30,6 +30,13 @@ namespace DorlaTo.Platform.Core
                     continue;
                 }
                 property.SetValue(to, property.GetValue(from, null), null);
+            }
+            foreach (FieldInfo field in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
+            {
+                if (!field.IsInitOnly && !ignored.Contains(field.Name))
+                {
+                    field.SetValue(to, field.GetValue(from));
+                }
             }
         }
     }

@@ -7,7 +7,6 @@ using DorlaTo.Platform.Core.App;
 using DorlaTo.Platform.Core.Service;
 using Microsoft.Practices.Unity;
 using DorlaTo.Common;
-using DorlaTo.ICore.ISqliteService;
 using DorlaTo.ICore;
 using DorlaTo.ICore.Dao;
 using System.Reflection;

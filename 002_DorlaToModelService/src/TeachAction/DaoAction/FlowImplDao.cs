@@ -1,5 +1,4 @@
 using DorlaTo.Model.TeachModel;
-using DorlaTo.ICore.ISqliteService;
 using DorlaTo.Model.Database;
 using DorlaTo.Platform.Core.App;
 using DorlaTo.Platform.Core.Service;

@@ -7,9 +7,9 @@ using DorlaTo.Model.Database;
 using DorlaTo.Common;
 using DorlaTo.Common.Extension;
 using DorlaTo.ICore.Dao;
-using WeifenLuo.WinFormsUI.Controls.ProgressBar;
 using DorlaTo.ModelService.ResAction;
 using DorlaTo.ICore;
+using WeifenLuo.WinFormsUI.Controls.ProgressBar;
 namespace DorlaTo.ModelService.TeachAction.DaoAction
 {
     /// <summary>

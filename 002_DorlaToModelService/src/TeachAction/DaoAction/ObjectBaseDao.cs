@@ -11,14 +11,11 @@ using DorlaTo.ICore.Dao;
 using DorlaTo.Model;
 using DorlaTo.ModelService.ResAction;
 using DorlaTo.ICore;
-using DorlaTo.Model.ResModel.DIS;
 using DorlaTo.Model.TeachModel.Object;
 
 
 
-using DorlaTo.ModelService.Factory.Util;
 using Newtonsoft.Json;
-using DorlaTo.ModelService.Factory.DIS;
 
 namespace DorlaTo.ModelService.TeachAction.DaoAction
 {
@@ -141,7 +138,7 @@ namespace DorlaTo.ModelService.TeachAction.DaoAction
             teach_object_property obj;
             foreach (var item in resources)
             {
-              if (obdao.TryGetObject(o => { return o.res_id == item.id && o.name == TeachObjectBase.TabIndexName; }, out obj))
+              if (obdao.TryGetObject(o => o.res_id == item.id && o.name == TeachObjectBase.TabIndexName, out obj))
               {
                 obdao.DeleteObject(obj);
               }

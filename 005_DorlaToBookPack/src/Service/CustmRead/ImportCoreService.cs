@@ -4,18 +4,15 @@ namespace DorlaTo.BookPack.Service.CustmRead
     using DorlaTo.BookPack.Do;
     using DorlaTo.BookPack.Factory;
     using DorlaTo.BookPack.Interface;
-    using DorlaTo.BookPack.Utils;
     using DorlaTo.Common.FileHelper;
     using DorlaTo.Common.Global;
     using DorlaTo.Model.CommidityModel;
     using DorlaTo.Model.Database;
-    using DorlaTo.Model.PageModel;
     using DorlaTo.Model.ResModel;
     using System;
     using System.IO;
     using System.Reflection;
     using log4net;
-    using DorlaTo.Model.JsonModel;
     using DorlaTo.Common.Crypto;
     using DorlaTo.BookPack.Crypt;
 

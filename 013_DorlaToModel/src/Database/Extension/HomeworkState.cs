@@ -1,11 +1,3 @@
-using DorlaTo.Common.DataMan;
-using DorlaTo.Common.Dropbox;
-using DorlaTo.Model.Database;
-using DorlaTo.Model.LessonModel;
-using DorlaTo.Model.ResModel.Vo;
-using DorlaTo.Model.SchoolModel;
-using DorlaTo.Model.UserModel;
-
 namespace DorlaTo.Model.Database.Extension
 {
     /// <summary>
@@ -18,5 +10,13 @@ namespace DorlaTo.Model.Database.Extension
         expired = 3,
         opening = 4,
         opened = 5,
+        /// <summary>
+        /// 学生未提交
+        /// </summary>
+        Uncomplete = 6,
+        /// <summary>
+        /// 学生已提交
+        /// </summary>
+        Complete = 7,
     }
 }

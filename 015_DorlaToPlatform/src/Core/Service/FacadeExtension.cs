@@ -1,3 +1,4 @@
+using DorlaTo.DataAccess;
 using DorlaTo.ICore.Bus;
 using DorlaTo.Platform.Core.App;
 
@@ -22,6 +23,14 @@ namespace DorlaTo.Platform.Core.Service
         public static IBusFacade BusLayer(this Facade facade)
         {
             return MyApp.ServiceLocator.GetInstance<IBusFacade>("bus");
+        }
+
+        /// <summary>
+        /// 数据访问层（本地数据库各表的访问对象）
+        /// </summary>
+        public static DaoFacade DaoLayer(this Facade facade)
+        {
+            return DaoFacade.Instance;
         }
     }
 }

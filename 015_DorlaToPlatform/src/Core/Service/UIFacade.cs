@@ -47,5 +47,21 @@ namespace DorlaTo.Platform.Core.Service
                 return _uiInterfaces.TryGetValue(typeof(T), out current) ? current as T : null;
             }
         }
+
+        /// <summary>
+        /// 作业模块的界面服务
+        /// </summary>
+        public DorlaTo.ICore.UI.IHomeWorkUI HomeWorkUI
+        {
+            get { return Get<DorlaTo.ICore.UI.IHomeWorkUI>(); }
+        }
+
+        /// <summary>
+        /// 教学模块的界面服务
+        /// </summary>
+        public DorlaTo.ICore.UI.ITeachUI TeachUI
+        {
+            get { return Get<DorlaTo.ICore.UI.ITeachUI>(); }
+        }
     }
 }

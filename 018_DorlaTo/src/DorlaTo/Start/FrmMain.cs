@@ -62,17 +62,14 @@ namespace DorlaTo.Start
             {
                 HostChanging(_current, view);
             }
-            if (view.IsMdiForm)
+            if (_current != null && _current != view && !_current.IsDisposed)
             {
-                view.TopLevel = false;
-                view.Dock = DockStyle.Fill;
-                if (_current != null && _current != view && !_current.IsDisposed && _current.Parent == _pnlContent)
-                {
-                    _current.Hide();
-                }
-                _pnlContent.Controls.Add(view);
-                _current = view;
+                _current.Hide();
             }
+            view.TopLevel = false;
+            view.Dock = DockStyle.Fill;
+            _pnlContent.Controls.Add(view);
+            _current = view;
             view.Show();
             view.BringToFront();
         }
@@ -89,7 +86,7 @@ namespace DorlaTo.Start
 
         public void FuLLForm(Form view, bool fullScreen)
         {
-            view.WindowState = fullScreen ? FormWindowState.Maximized : FormWindowState.Normal;
+            WindowState = fullScreen ? FormWindowState.Maximized : FormWindowState.Normal;
         }
 
         public void SetNetWorkState(int online)

@@ -19,6 +19,15 @@ namespace DorlaTo.Start
         {
             Name = "Teacher.DorlaTo";
             WebClient.Intiailize();
+            // 各部分的LibLoader，以及没有LibLoader的模块的登记
+            // 作业：学生作业模块要注册界面服务，界面层在InitApp后才有，所以用时才创建
+            var homeworkHost = new System.Lazy<IHost>(() => new DorlaTo.Homework.Module.StuHomeworkModule());
+            MyApp.ServiceLocator.GetInstance<IObjectBuilder>().AddBuilder<IHost>(() => homeworkHost.Value, "moduleHomework");
+            var errorXtHost = new DorlaTo.Homework.Module.ErrorXtModule();
+            MyApp.ServiceLocator.GetInstance<IObjectBuilder>().AddBuilder<IHost>(() => errorXtHost, errorXtHost.Name);
+            var xtzHost = new DorlaTo.Homework.Module.XtzCommidityModule();
+            MyApp.ServiceLocator.GetInstance<IObjectBuilder>().AddBuilder<IHost>(() => xtzHost, xtzHost.Name);
+            MyApp.ServiceLocator.GetInstance<IObjectBuilder>().AddBuilder<DorlaTo.ICore.IDataBaseTools>(() => new DorlaTo.DataAccess.AdoDotNet.DBTools(), "DBTools");
         }
 
         protected override void RunShell()
@@ -34,6 +43,7 @@ namespace DorlaTo.Start
             }
             configDao.SaveSystemConfig(GlobalVariant.Instance.SystemConfig);
             GlobalVariant.Instance.UserConfig = configDao.GetDefaultUserConfig();
+            // 登录后的同步
             var main = new FrmMain();
             Shell = main;
             var builder = MyApp.ServiceLocator.GetInstance<IObjectBuilder>();

@@ -9,6 +9,26 @@ namespace DorlaTo.ICore.Bus
     public interface IBusFacade
     {
         /// <summary>
+        /// 教学业务接口
+        /// </summary>
+        ITeachBus TeachBus { get; }
+
+        /// <summary>
+        /// 作业业务接口
+        /// </summary>
+        IHomeworkBus HomeworkBus { get; }
+
+        /// <summary>
+        /// 资源袋接口
+        /// </summary>
+        ILearningBag LearningBagBus { get; }
+
+        /// <summary>
+        /// 名称服务
+        /// </summary>
+        INameService NameService { get; }
+
+        /// <summary>
         /// 主界面业务接口
         /// </summary>
         IMainViewService MainBus { get; }

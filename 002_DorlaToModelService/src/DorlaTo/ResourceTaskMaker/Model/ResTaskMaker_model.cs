@@ -186,7 +186,7 @@ namespace DorlaTo.ResourceTaskMaker.Model
         /// 创建资源的机构id
         /// </summary>
         [XmlAttribute(AttributeName = "creator_org_id")]
-        public int creator_org_id
+        public string creator_org_id
         {
             get;
             set;

@@ -57,6 +57,18 @@ namespace DorlaTo.Homework.NewHomeWork
         /// <summary>
         /// Used when no specific homework view applies.
         /// </summary>
-        Default
+        Default,
+        /// <summary>
+        /// 学生作业
+        /// </summary>
+        StudentHomeWork,
+        /// <summary>
+        /// 错题本
+        /// </summary>
+        errorXt,
+        /// <summary>
+        /// 习题集
+        /// </summary>
+        Xt
     }
 }

@@ -1,0 +1,25 @@
+using DorlaTo.Model.NetworkModel;
+
+namespace DorlaTo.ICore.Bus
+{
+    /// <summary>
+    /// 资源袋（学习包）业务接口
+    /// </summary>
+    public interface ILearningBag
+    {
+        /// <summary>
+        /// 删除学习资料
+        /// </summary>
+        bool DeleteLearningBag(string fileID);
+
+        /// <summary>
+        /// 保存学习资料（下载计数）
+        /// </summary>
+        bool SaveLearningBag(string fileID);
+
+        /// <summary>
+        /// 设备（文件服务器）信息
+        /// </summary>
+        DeviceInfo GetDeviceinfo();
+    }
+}

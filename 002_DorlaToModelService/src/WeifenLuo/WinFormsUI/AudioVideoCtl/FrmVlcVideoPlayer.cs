@@ -1,0 +1,9 @@
+namespace WeifenLuo.WinFormsUI.AudioVideoCtl
+{
+    /// <summary>
+    /// 视频播放窗口
+    /// </summary>
+    public class FrmVlcVideoPlayer : FrmVlcPlayerBase
+    {
+    }
+}
