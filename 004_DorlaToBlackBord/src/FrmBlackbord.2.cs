@@ -1,25 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using DorlaTo.LessonControl.Common;
 using System.Drawing.Imaging;
 using DorlaTo.BlackBord.controls;
 using DorlaTo.BlackBord.views;
 using DorlaTo.Common.Controls;
 using System.Threading;
-using DorlaTo.BlackBord.GoldenTools;
 using System.IO;
 using Ionic.Zip;
 using DorlaTo.BlackBord.Services;
 using System.Drawing;
-using DorlaTo.BlackBord.Draw;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
-using ScreenPen;
-using DorlaTo.Common.Base;
-using DorlaTo.LessonControl.Services;
 using System.ComponentModel;
-using DorlaTo.Common.Common;
 
 namespace DorlaTo.BlackBord
 {

@@ -4,11 +4,8 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using DorlaTo.BlackBord.Services;
-using DorlaTo.Common.Constants;
-using DorlaTo.Common.Controls.CustomControls;
 using DorlaTo.Common.Extension;
 using DorlaTo.Common.Global;
-using DorlaTo.Common.Mouse;
 using DorlaTo.Common.Res;
 using DorlaTo.Define;
 
@@ -36,11 +33,11 @@ namespace DorlaTo.BlackBord
         private Size bsize = new Size(1024, 768);
 
         /// <summary>
-        /// Cuts the base directory at the last "bin\" to get the application root. If the path has
-        /// no "bin\" segment, LastIndexOf returns -1 and Substring throws, so the form cannot be
-        /// constructed.
+        /// Cuts the base directory at the last "bin" folder (with this system's separator) to get
+        /// the application root. If the path has no "bin" segment, LastIndexOf returns -1 and
+        /// Substring throws, so the form cannot be constructed.
         /// </summary>
-        private string appRoot = AppDomain.CurrentDomain.BaseDirectory.Substring(0, AppDomain.CurrentDomain.BaseDirectory.LastIndexOf("bin\\"));
+        private string appRoot = AppDomain.CurrentDomain.BaseDirectory.Substring(0, AppDomain.CurrentDomain.BaseDirectory.LastIndexOf("bin" + System.IO.Path.DirectorySeparatorChar));
 
         private FormWindowState _FrmState = FormWindowState.Minimized;
 

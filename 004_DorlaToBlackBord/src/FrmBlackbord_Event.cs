@@ -3,15 +3,10 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 using DorlaTo.Common.Res;
-using DorlaTo.BlackBord.Common;
 using DorlaTo.Common.Controls;
 using DorlaTo.BlackBord.Services;
-using DorlaTo.Common.Entity;
-using DorlaTo.Common.Controls.AbstractClass;
 using System.Drawing.Drawing2D;
 using DorlaTo.Common;
-using DorlaTo.Common.Interface;
-using DorlaTo.Common.Services;
 using DorlaTo.Common.Extension;
 
 namespace DorlaTo.BlackBord

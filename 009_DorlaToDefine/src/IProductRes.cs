@@ -27,6 +27,10 @@ namespace DorlaTo.Define
         /// </summary>
         bool contentxitiji_bookShopVisible { get; }
         #endregion
+        /// <summary>
+        /// 黑板程序名
+        /// </summary>
+        string BlackBordEXEName { get; }
         #region 登录界面
         /// <summary>
         /// 是否显示登录界面头像

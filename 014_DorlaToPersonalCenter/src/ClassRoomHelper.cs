@@ -4,19 +4,13 @@ using System.Linq;
 using System.Text;
 using DorlaTo.Common.Global;
 using System.Runtime.InteropServices;
-using DorlaTo.Personal;
 using DorlaTo.Model.Database;
-using DorlaTo.Common.Search;
-using DorlaTo.Common.Tools;
 using DorlaTo.ModelService;
-using DorlaTo.Common.Common;
 using System.Windows.Forms;
-using DorlaTo.Common.Util;
 using DorlaTo.Platform.Core;
 using DorlaTo.Platform.Core.MVVM;
 using System.IO;
 using DorlaTo.Common.Res;
-using DorlaTo.Common.Core;
 
 namespace DorlaTo.PersonalCenter
 {

@@ -2,9 +2,7 @@ using System;
 using DorlaTo.Platform.Core.App;
 using DorlaTo.Common.ICore;
 using DorlaTo.PersonalCenter.Module;
-using DorlaTo.Common.Common;
 using System.Windows.Forms;
-using DorlaTo.Common.Core;
 using DorlaTo.Personal.Module;
 
 namespace DorlaTo.PersonalCenter

@@ -1,6 +1,4 @@
 using System.Windows.Forms;
-using Student.DorlaTo.Control.Dialog;
-using Student.DorlaTo.Define;
 
 namespace DorlaTo.PersonalCenter
 {

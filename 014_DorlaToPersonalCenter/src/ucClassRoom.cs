@@ -1,14 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using DorlaTo.Personal;
-using DorlaTo.Common.Tools;
-using DorlaTo.Common.Search;
-using DorlaTo.Common.Common;
-using DorlaTo.Common.StrongTemplate;
-using DorlaTo.Common.Core;
-using DorlaTo.PersonalCenter.Module;
-using DorlaTo.Common.Util;
 using DorlaTo.Common.Global;
 using DorlaTo.Platform.Core.App;
 using DorlaTo.Common.Res;
@@ -36,7 +28,7 @@ namespace DorlaTo.PersonalCenter
             WebBrowser1.BackColor = Color.White;
 
             ucNojionClass = new UcShowNoJionClass();
-            ucNavigate = new UCNavigateStudent();
+            ucNavigate = new UCNavigateTeacher();
             ucNavigate.UCClassRoom = this;
 
             pnlNavgate.AutoScroll = true;
@@ -117,6 +109,9 @@ namespace DorlaTo.PersonalCenter
         }
         private void UCClassRoom_SizeChanged( object sender, EventArgs e )
         {
+            // Layout scaling in InitializeComponent can raise this before the controls exist.
+            if( ucNavigate == null )
+                return;
             Control _ucNavigate = ucNavigate as Control;
            
             // Keeps the navigation control at least as tall as pnlNavgate. It grows to

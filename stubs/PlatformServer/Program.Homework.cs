@@ -1,8 +1,9 @@
 // Stand-in for the platform server's homework services (hw_*, att_*). Data lists:
 // "classMembers" [{classId, className, userId, userName}] (class rosters),
 // "orgDevices" [{orgID, ftpHost, ftpPort, ftpUser, ftpPWD, ftpRelativeURL, relativeURL, httpURL, deviceType}]
-// (an organisation's file server), "homeworkRanges" [{teacherId, id, name}], and what the services
-// store: "homeworks", "homeworkAtts", "homeworkDistributes", "homeworkCompletes".
+// (an organisation's file server; without ftpHost it is the stand-in's own FTP server),
+// "homeworkRanges" [{teacherId, id, name}], and what the services store: "homeworks",
+// "homeworkAtts", "homeworkDistributes", "homeworkCompletes".
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,18 +20,35 @@ namespace PlatformServer
             && Register("hw_Range", (p, r) => new JArray(List("homeworkRanges").Where(x => (string)x["teacherId"] == (string)p["teacherId"])))
             && Register("hw_Do", DoHomework)
             && Register("hw_QueryHomeWorkDisById", QueryDistribute)
-            && Register("hw_QueryHomeWorkById", (p, r) => Find("homeworks", "homeworkId", (string)p["homeworkId"]) == null ? Error("hw_notfound") : HomeworkInfo((string)p["homeworkId"], (string)p["classId"]))
+            && Register("hw_QueryHomeWorkById", QueryHomework)
             && Register("hw_GetMemInfoList", MemberList)
             && Register("hw_GetComHomeWorkInfoByUser", StudentAnswer)
             && Register("hw_Mark", Mark)
             && Register("hw_QueryHomeWorkComById", QueryComplete)
-            && Register("hw_GetClassStaInfo", (p, r) => Find("homeworks", "homeworkId", (string)p["homeworkId"]) == null ? Error("hw_notfound") : HomeworkInfo((string)p["homeworkId"], (string)p["classId"]))
-            && Register("att_Upload", (p, r) => new JObject { { "result", new JArray(List("orgDevices").Where(d => (string)d["orgID"] == (string)p["orgID"])) } })
+            && Register("hw_GetClassStaInfo", QueryHomework)
+            && Register("att_Upload", (p, r) => new JObject { { "result", new JArray(new[] { Device((string)p["orgID"]) }.Where(d => d != null)) } })
             && Register("att_Down", AttachmentDown);
 
         private static JObject Find(string list, string key, string value)
         {
             return List(list).OfType<JObject>().FirstOrDefault(x => value != null && (string)x[key] == value);
+        }
+
+        /// <summary>
+        /// The organisation's file server; one given without ftpHost is this stand-in's own
+        /// (Program.FileServer.cs).
+        /// </summary>
+        private static JObject Device(string orgId)
+        {
+            var device = Find("orgDevices", "orgID", orgId);
+            if (device == null || device["ftpHost"] != null)
+            {
+                return device;
+            }
+            device = (JObject)device.DeepClone();
+            device["ftpHost"] = "127.0.0.1";
+            device["ftpPort"] = FtpPort.ToString();
+            return device;
         }
 
         private static string[] Split(JObject param, string name)
@@ -173,6 +191,12 @@ namespace PlatformServer
             return Ok(new JObject { { "completeId", completeId } });
         }
 
+        private static JToken QueryHomework(JObject param, HttpListenerRequest request)
+        {
+            var id = (string)param["homeworkId"];
+            return Find("homeworks", "homeworkId", id) == null ? Error("hw_notfound") : HomeworkInfo(id, (string)param["classId"]);
+        }
+
         private static JToken QueryDistribute(JObject param, HttpListenerRequest request)
         {
             var distribute = Find("homeworkDistributes", "distributeId", (string)param["distributeId"]);
@@ -280,7 +304,7 @@ namespace PlatformServer
         private static JToken AttachmentDown(JObject param, HttpListenerRequest request)
         {
             var att = Find("homeworkAtts", "attId", (string)param["attID"]);
-            var device = Find("orgDevices", "orgID", (string)param["orgID"]);
+            var device = Device((string)param["orgID"]);
             if (att == null || device == null)
             {
                 return Error("att_notfound");

@@ -17,7 +17,7 @@ namespace DorlaTo.ModelService.CommidityCrypt
 			string env = Environment.GetFolderPath(Environment.SpecialFolder.System);
 			// Parent of the System folder, so $(SystemDir) becomes the Windows directory rather
 			// than System32.
-			string rootDir = Path.GetDirectoryName(env);
+			string rootDir = string.IsNullOrEmpty(env) ? env : Path.GetDirectoryName(env);
 			comidityTempPathRoot = comidityTempPathRoot.Replace("$(SystemDir)", rootDir);
 			//变量StartupPath作替换
 			env = System.Windows.Forms.Application.StartupPath;
@@ -48,7 +48,7 @@ namespace DorlaTo.ModelService.CommidityCrypt
 			comidityTempPathRoot = ConfigAppSettingsHelper.GetStringValue("comidityTempPath", "");
 			//变量System作替换
 			string env = Environment.GetFolderPath(Environment.SpecialFolder.System);
-			string rootDir = Path.GetDirectoryName(env);
+			string rootDir = string.IsNullOrEmpty(env) ? env : Path.GetDirectoryName(env);
 			comidityTempPathRoot = comidityTempPathRoot.Replace("$(SystemDir)", rootDir);
 			//变量StartupPath作替换
 			env = apppath;

@@ -1,6 +1,5 @@
 using System;
 using DorlaTo.Model.ResModel;
-using DorlaTo.Control.WarmBoxView;
 using DorlaTo.ModelService.Service;
 using DorlaTo.Common.FileHelper;
 using DorlaTo.Model.ResModel.Vo;

@@ -8,6 +8,8 @@ using DorlaTo.Platform.Core.Service;
 using DorlaTo.Common.Global;
 using DorlaTo.Model.Database;
 using DorlaTo.Model;
+using DorlaTo.Model.CommidityModel;
+using SysDicHelper = DorlaTo.Common.SysDicHelper;
 using System.IO;
 
 namespace DorlaTo.ModelService.TeachAction

@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DorlaTo.BlackBord.Common;
 using System.IO;
 using System.Windows.Forms;
 using Ionic.Zip;
 using System.Drawing;
 using System.Xml;
-using Client.File;
-using Student.Common;
 
 namespace DorlaTo.BlackBord.Services
 {
@@ -175,7 +172,7 @@ namespace DorlaTo.BlackBord.Services
                                 {
                                     // Thumbnails sit beside the XML as "<ID>&<page index>.data";
                                     // e.g. board "A1" page 0 gives "A1&0.data".
-                                    string DataPath = s.Substring(0, s.LastIndexOf("\\")) + "\\" + model.ID + "&" + child.Attributes["index"].Value + ".data";
+                                    string DataPath = s.Substring(0, s.LastIndexOf(Path.DirectorySeparatorChar)) + "\\" + model.ID + "&" + child.Attributes["index"].Value + ".data";
                                     if (File.Exists(DataPath))
                                     {
                                         // A thumbnail for a page with no shapes is deleted instead
@@ -840,6 +837,9 @@ namespace DorlaTo.BlackBord.Services
 
                 if (File.Exists(ZipedFile)) //存在则删除
                     File.Delete(ZipedFile);
+                // The cache folder is otherwise made only when an archive is unpacked.
+                if (!Directory.Exists(CachePath))
+                    Directory.CreateDirectory(CachePath);
 
                 //文件
                 foreach (var file in FileList)//压缩文件 
@@ -1027,7 +1027,7 @@ namespace DorlaTo.BlackBord.Services
                             {
                                 // Thumbnails are looked up beside the XML as "<ID>&<page
                                 // index>.data", e.g. board "A1" page 2 gives "A1&2.data".
-                                string DataPath = ReadFilepath.Substring(0, ReadFilepath.LastIndexOf("\\")) + "\\" + model.ID + "&" + child.Attributes["index"].Value + ".data";
+                                string DataPath = ReadFilepath.Substring(0, ReadFilepath.LastIndexOf(Path.DirectorySeparatorChar)) + "\\" + model.ID + "&" + child.Attributes["index"].Value + ".data";
                                 if (File.Exists(DataPath))
                                 {
                                     // A thumbnail for a page with no shapes is deleted instead of

@@ -75,7 +75,7 @@ namespace DorlaTo.BookPack.UI
             this.Show();
             // Update repaints synchronously, so the window is drawn even while the caller keeps
             // the UI thread busy.
-            this.Invalidate(null, true);
+            this.Invalidate(true);
             this.Update();
         }
 
@@ -127,7 +127,7 @@ namespace DorlaTo.BookPack.UI
                 this.labelTotleProgress.Text = pectTotalized;
             } 
 
-            this.Invalidate(null, true);
+            this.Invalidate(true);
             this.Update();
         }
 
@@ -148,7 +148,7 @@ namespace DorlaTo.BookPack.UI
 
             this.labelIsCompressing.Text = sFileName;
 
-            this.Invalidate(null, true);
+            this.Invalidate(true);
             this.Update();
         }
 

@@ -9,6 +9,7 @@ using DorlaTo.Model.NetworkModel;
 using DorlaTo.ModelService;
 using DorlaTo.ModelService.Service;
 using DorlaTo.Platform.Core.App;
+using DorlaTo.Platform.Core.MVVM;
 using DorlaTo.Platform.Core.Service;
 using log4net;
 
@@ -98,6 +99,7 @@ namespace DorlaTo.Homework.NewHomeWork
                 {
                     foreach (HomeworkAttModel att in attList)
                     {
+                        // 附件类型2：学生提交的作品
                         att_DownCollections down = mgr.att_Down(att.attId, "2", userId, GlobalVariant.Instance.User.org_id);
                         if (down == null || down.result == null || down.result.Count == 0)
                         {

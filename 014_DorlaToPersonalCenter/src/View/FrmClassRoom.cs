@@ -15,7 +15,8 @@ namespace DorlaTo.PersonalCenter.View
 
             #region 这段与Web无关的代码在加载Cef环境以后执行
             // Queued with BeginInvoke so the browser is built on a later pass of the message loop,
-            // not inside the constructor.
+            // not inside the constructor. BeginInvoke needs the window handle, so it is made first.
+            CreateHandle();
             this.BeginInvoke(new MethodInvoker(() =>
             {
                 // The part after "#" is a fragment: the page's scripts can read it, but it is not

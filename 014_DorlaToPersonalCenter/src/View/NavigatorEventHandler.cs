@@ -1,12 +1,4 @@
 using System;
-using Student.DorlaTo.Control;
-using Student.DorlaTo.Define;
-using Student.DorlaTo.Platform;
-using DorlaTo.PersonalCenter.ServiceReferenceShare;
-using System.Windows.Forms;
-using Student.DorlaTo.Common;
-using DorlaTo.PersonalCenter.Service;
-using Student.DorlaTo.ModelService;
 
 namespace DorlaTo.PersonalCenter.View
 {

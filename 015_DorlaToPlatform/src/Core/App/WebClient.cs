@@ -75,6 +75,13 @@ namespace DorlaTo.Platform.Core.App
         public static Uri CasUri { get; set; }
         public static Uri ResPlatformUri { get; set; }
         public static Uri ResPlatformCasUri { get; set; }
+        /// <summary>
+        /// 主平台网页（班级空间、商城等页面）的地址，与主服务同一主机
+        /// </summary>
+        public static Uri MainboUri
+        {
+            get { return ValtetroUri; }
+        }
 
         public WebResponse<T> Execute<T>(WebRequest request)
         {

@@ -1,6 +1,9 @@
 using System;
+using System.Diagnostics;
+using System.IO;
 using System.Drawing;
 using System.Windows.Forms;
+using DorlaTo.Common.Global;
 using DorlaTo.Platform.Core.App;
 using DorlaTo.Platform.Core.MVVM;
 using DorlaTo.Platform.ICore;
@@ -32,10 +35,22 @@ namespace DorlaTo.Start
                 button.Click += (s, e) => PerformClick(name);
                 _pnlModules.Controls.Add(button);
             }
-            SetNetWorkState(NetworkState.Connectioned);
+            var blackBord = new Button { Text = "黑板", AutoSize = true };
+            blackBord.Click += (s, e) => OpenBlackBord();
+            _pnlModules.Controls.Add(blackBord);
         }
 
         public event Func<Form, Form, bool> HostChanging;
+
+        /// <summary>
+        /// 黑板是bin下的单独程序：参数为用户id和主窗体句柄
+        /// </summary>
+        private void OpenBlackBord()
+        {
+            string runFile = Path.Combine(Application.StartupPath, "bin", GlobalVariant.Instance.ProductProject.Resource.BlackBordEXEName);
+            var start = new ProcessStartInfo(runFile, GlobalVariant.Instance.User.id + " " + Handle) { WorkingDirectory = Path.GetDirectoryName(runFile), UseShellExecute = false };
+            Process.Start(start);
+        }
 
         /// <summary>
         /// 打开模块：名称中"?"或"&amp;"之后的部分交给视图的SetParams

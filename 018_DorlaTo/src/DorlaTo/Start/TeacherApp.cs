@@ -20,6 +20,19 @@ namespace DorlaTo.Start
             Name = "Teacher.DorlaTo";
             WebClient.Intiailize();
             // 各部分的LibLoader，以及没有LibLoader的模块的登记
+            // 个人中心、班级空间、互动课堂
+            new DorlaTo.PersonalCenter.LibLoader();
+            // 业务总线、书籍包、加密和传输服务；使用记录在退出时存到本地
+            new DorlaTo.ModelService.LibLoader();
+            new DorlaTo.BookPack.LibLoader();
+            var serviceBuilder = MyApp.ServiceLocator.GetInstance<IObjectBuilder>();
+            serviceBuilder.AddBuilder<ICryptoService>(() => new DorlaTo.Common.Crypto.CryptoService(), DorlaTo.Common.CommonStringDefinition.CRYPTO);
+            var resourceTasks = new DorlaTo.ModelService.Transfer.ResourceTaskManager();
+            serviceBuilder.AddBuilder<DorlaTo.ICore.ITransfer.IResourceFileManager>(() => resourceTasks, "ResourceTaskManager");
+            var bookTasks = new DorlaTo.ModelService.Transfer.BookTaskManager();
+            serviceBuilder.AddBuilder<DorlaTo.ICore.ITransfer.IBookTaskManager>(() => bookTasks, "BookTaskManager");
+            serviceBuilder.AddBuilder<DorlaTo.ICore.ITransfer.ITransferHelper>(() => new DorlaTo.ModelService.Transfer.TransferHelper(), "TransferHelper");
+            AppExitEvent += () => ((DorlaTo.ModelService.UserActionService)DorlaTo.Platform.Core.Service.FacadeExtension.BusLayer(MyApp.Facade).UserAction).SaveLocalFile();
             // 作业：学生作业模块要注册界面服务，界面层在InitApp后才有，所以用时才创建
             var homeworkHost = new System.Lazy<IHost>(() => new DorlaTo.Homework.Module.StuHomeworkModule());
             MyApp.ServiceLocator.GetInstance<IObjectBuilder>().AddBuilder<IHost>(() => homeworkHost.Value, "moduleHomework");
@@ -32,6 +45,8 @@ namespace DorlaTo.Start
 
         protected override void RunShell()
         {
+            // 欢迎屏在登录窗体之前建好（Mono下两个界面线程同时建窗体会出错）
+            Splash.Start();
             var configDao = DaoFactory.CreateUserConfigDao(RepositoryType.Database);
             GlobalVariant.Instance.SystemConfig = configDao.GetDefaultSystemConfig();
             using (var login = new FrmLoginView(new LoginViewModel()))
@@ -43,7 +58,6 @@ namespace DorlaTo.Start
             }
             configDao.SaveSystemConfig(GlobalVariant.Instance.SystemConfig);
             GlobalVariant.Instance.UserConfig = configDao.GetDefaultUserConfig();
-            // 登录后的同步
             var main = new FrmMain();
             Shell = main;
             var builder = MyApp.ServiceLocator.GetInstance<IObjectBuilder>();
@@ -53,7 +67,25 @@ namespace DorlaTo.Start
             MyApp.NetworkContext.Inialize();
             MyApp.NetworkContext.SetCurrentAdapter();
             MyApp.NetworkContext.StartMonitor();
+            // 登录后的同步
+            // 互动课堂的广播（当前课堂主机、锁屏），退出时停止
+            DorlaTo.ModelService.ClassSpaceSvrManager.StartReceiveBroadcast();
+            AppExitEvent += () => DorlaTo.ModelService.ClassSpaceSvrManager.StopReceiveBroadcast();
+            // 数据字典、平台上的用户信息（没有中心账号时同步账号），上次的使用记录在后台上传
+            new DorlaTo.ModelService.ServerDataService.Dic_SvrManager().GetDic_SvrList();
+            var userInfoSvr = new DorlaTo.ModelService.UserInfSvrManager();
+            GlobalVariant.Instance.Userinfo = userInfoSvr.user_getUserInfoByOrgAccount(GlobalVariant.Instance.User.id);
+            if (GlobalVariant.Instance.Userinfo != null && GlobalVariant.Instance.Userinfo.result != null && GlobalVariant.Instance.Userinfo.result.sysUser != null
+                && string.IsNullOrEmpty(GlobalVariant.Instance.Userinfo.result.sysUser.center_user_key))
+            {
+                GlobalVariant.Instance.Userinfo.result.sysUser.center_user_key = userInfoSvr.accountSync(GlobalVariant.Instance.User.id, GlobalVariant.Instance.Userinfo.result.sysUser.School_Org_id);
+            }
+            var userAction = (DorlaTo.ModelService.UserActionService)DorlaTo.Platform.Core.Service.FacadeExtension.BusLayer(MyApp.Facade).UserAction;
+            System.Threading.ThreadPool.QueueUserWorkItem(state => userAction.UploadLocalFile());
+            // 已加入班级的缓存（课堂广播按它判断），平台在线时才取
+            DorlaTo.ModelService.ClassSpaceSvrManager.UpdateCacheAsync();
             base.RunShell();
+            main.Shown += (s, e) => Splash.End();
             Application.Run(main);
             MyApp.NetworkContext.Dispose();
             ServerAuth.SendLogoOut();

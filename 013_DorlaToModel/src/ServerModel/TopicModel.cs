@@ -1,0 +1,9 @@
+namespace DorlaTo.Model.ServerModel
+{
+    /// <summary>
+    /// 章节下的一道题
+    /// </summary>
+    public class TopicModel : Topic
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace DorlaTo.PersonalCenter.View
+{
+    /// <summary>
+    /// 导航事件参数
+    /// </summary>
+    public class NavigateEventArg : EventArgs
+    {
+    }
+}
