@@ -34,7 +34,10 @@ namespace Teacher.DorlaTo.Tests
             server.Start("{\"accounts\":[" +
                 "{\"account\":\"t1\",\"password\":\"p1\",\"user_id\":\"501\",\"user_type\":27,\"deadline_end_date\":\"2099-01-01T00:00:00\"}," +
                 "{\"account\":\"t2\",\"password\":\"p2\",\"user_id\":\"502\",\"user_type\":27,\"deadline_end_date\":\"" + soon + "\"}]}");
-            WebClient.Intiailize();
+            if (MyApp.Instance == null)
+            {
+                new TeacherApp();
+            }
             GlobalVariant.Instance.SystemConfig = DaoFactory.CreateUserConfigDao(RepositoryType.Database).GetDefaultSystemConfig();
         }
 

@@ -23,7 +23,7 @@ namespace DorlaTo.Bookshelf
             this.dorlaToDetailInList3 = new DorlaToDetailInList();
             this.dorlaToDetailInList2 = new DorlaToDetailInList();
             this.dorlaToDetailInList1 = new DorlaToDetailInList();
-            this.ucShowShop1 = new UcShowShop();
+            this.ucShowShop1 = new UcShowShopTeacher();
             this.pnlCommand = new System.Windows.Forms.Panel();
             this.customPaging1 = new DorlaTo.Common.Controls.TrunPage.CustomPaging();
             ((System.ComponentModel.ISupportInitialize)(this.pbxClose)).BeginInit();
@@ -167,6 +167,6 @@ namespace DorlaTo.Bookshelf
         private DorlaToDetailInList dorlaToDetailInList1;
         private System.Windows.Forms.Panel pnlCommand;
         private DorlaTo.Common.Controls.TrunPage.CustomPaging customPaging1;
-        private UcShowShop ucShowShop1;
+        private UcShowShopTeacher ucShowShop1;
     }
 }

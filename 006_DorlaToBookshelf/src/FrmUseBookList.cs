@@ -9,8 +9,6 @@ using DorlaTo.Common.Controls;
 using DorlaTo.Platform.Core.Service;
 using DorlaTo.Platform.Core.App;
 using System.Drawing;
-using DorlaTo.Common.Utility;
-using DorlaTo.Common.Utility.Image;
 
 namespace DorlaTo.Bookshelf
 {

@@ -3,7 +3,6 @@ using DorlaTo.Model.ServerModel;
 using DorlaTo.ModelService;
 using System.Windows.Forms;
 using DorlaTo.Common.Controls;
-using DorlaTo.Platform.Action;
 using DorlaTo.Platform.Core.App;
 namespace DorlaTo.Bookshelf
 {

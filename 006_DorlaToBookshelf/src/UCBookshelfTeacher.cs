@@ -5,13 +5,10 @@ using System.Drawing;
 using System.Windows.Forms;
 using DorlaTo.Common;
 using DorlaTo.Common.Global;
-using DorlaTo.Common.Helper;
-using DorlaTo.Common.Log;
 using DorlaTo.Define;
 using DorlaTo.Model.CommidityModel;
 using DorlaTo.ModelService;
 using DorlaTo.ModelService.Service;
-using DorlaTo.Service;
 
 namespace DorlaTo.Bookshelf
 {
@@ -110,7 +107,7 @@ namespace DorlaTo.Bookshelf
         }
         #endregion 重新布局与锚点
 
-        private ICommityService commityService
+        private DorlaTo.ModelService.ICommityService commityService
         {
             get { return CommityService.Instance; }
         }

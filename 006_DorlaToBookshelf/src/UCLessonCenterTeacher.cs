@@ -6,17 +6,11 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using DorlaTo.Common.Controls;
-using DorlaTo.Common.CustomControl;
-using DorlaTo.Common.Dialogs;
 using DorlaTo.Common.Extension;
 using DorlaTo.Common.Global;
-using DorlaTo.ICore.AppManager;
 using DorlaTo.ICore.ITransfer;
-using DorlaTo.ICore.EventArg;
-using DorlaTo.Model.Common;
 using DorlaTo.Model.CommidityModel;
 using DorlaTo.Model.Database;
-using DorlaTo.Platform.Control;
 using DorlaTo.Read;
 using DorlaTo.Shop;
 using Microsoft.Practices.Unity;
@@ -24,8 +18,6 @@ using DorlaTo.Platform.Util;
 using DorlaTo.Platform.Core.App;
 using DorlaTo.Bookshelf.Service;
 using DorlaTo.ICore;
-using DorlaTo.ICore.Scheme;
-using DorlaTo.Model.AndBookModel;
 using DorlaTo.Platform;
 using DorlaTo.Core;
 using System.Data;
@@ -280,7 +272,7 @@ namespace DorlaTo.Bookshelf
         /// <summary>
         /// 图书提交服务
         /// </summary>
-        private ICommityService commityService
+        private DorlaTo.ModelService.ICommityService commityService
         {
             get
             {

@@ -19,7 +19,7 @@ namespace DorlaTo.Bookshelf
 
         private void InitializeComponent()
         {
-            this.flpBookDetail = new FixedBackgroundFlowLayoutPanel();
+            this.flpBookDetail = new DorlaTo.Shop.Control.FixedBackgroundFlowLayoutPanel();
             this.SuspendLayout();
             // 
             // flpBookDetail
@@ -51,6 +51,6 @@ namespace DorlaTo.Bookshelf
 
         }
 
-        private FixedBackgroundFlowLayoutPanel flpBookDetail;
+        private DorlaTo.Shop.Control.FixedBackgroundFlowLayoutPanel flpBookDetail;
     }
 }

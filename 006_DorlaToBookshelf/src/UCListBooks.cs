@@ -6,14 +6,7 @@ using DorlaTo.Core;
 using DorlaTo.ICore;
 using DorlaTo.Platform;
 using DorlaTo.Model;
-using DorlaTo.UserDomain;
 using DorlaTo.Model.CommidityModel;
-using DorlaTo.Platform.OnlineBook;
-using DorlaTo.Common.DataConvert;
-using DorlaTo.Common.Http;
-using DorlaTo.Platform.Config;
-using DorlaTo.Common.Log;
-using DorlaTo.Common.log4net;
 
 
 namespace DorlaTo.Bookshelf
@@ -54,7 +47,7 @@ namespace DorlaTo.Bookshelf
                 {
                     foreach (var control in this.flpBookDetail.Controls)
                     {
-                        var ud = control as DorlaToDetail;
+                        var ud = control as DorlaToDetailInList;
                         if (ud != null && ud.Book.commidity.id == (mb.Father as BookModel).commidity.id)
                         {
                             ud.InitiaData(mb.Father);
@@ -67,7 +60,7 @@ namespace DorlaTo.Bookshelf
 
             foreach (var control in this.flpBookDetail.Controls)
             {
-                var ud = control as DorlaToDetail;
+                var ud = control as DorlaToDetailInList;
                 if (ud != null && ud.Book.commidity.id == book.commidity.id)
                 {
                     ud.InitiaData(book);
@@ -106,7 +99,7 @@ namespace DorlaTo.Bookshelf
                 }
             }
 
-            DorlaToDetail dorlato = new DorlaToDetail();
+            DorlaToDetailInList dorlato = new DorlaToDetailInList();
 
             dorlato.BackColor = System.Drawing.Color.Transparent;
             dorlato.Parent = this;
@@ -124,11 +117,11 @@ namespace DorlaTo.Bookshelf
             // repainted on each change.
             this.flpBookDetail.Visible = false;
             {
-                List<DorlaToDetail> Bookdetail = new List<DorlaToDetail>();
+                List<DorlaToDetailInList> Bookdetail = new List<DorlaToDetailInList>();
 
                 foreach (var control in this.flpBookDetail.Controls)
                 {
-                    var ud = control as DorlaToDetail;
+                    var ud = control as DorlaToDetailInList;
                     if (ud != null)
                     {
                         Bookdetail.Add(ud);
@@ -200,7 +193,7 @@ namespace DorlaTo.Bookshelf
                 {
                     foreach (var control in this.flpBookDetail.Controls)
                     {
-                        var ud = control as DorlaToDetail;
+                        var ud = control as DorlaToDetailInList;
                         if (ud != null && ud.Book.commidity.id == (mb.Father as BookModel).commidity.id)
                         {
                             ud.InitiaData(mb.Father);
@@ -213,10 +206,10 @@ namespace DorlaTo.Bookshelf
 
             // The match is only recorded here and removed after the loop, since changing Controls
             // while enumerating it throws.
-            DorlaToDetail temp = null;
+            DorlaToDetailInList temp = null;
             foreach (var addControl in this.flpBookDetail.Controls)
             {
-                var ud = addControl as DorlaToDetail;
+                var ud = addControl as DorlaToDetailInList;
                 if (ud != null && ud.Book.commidity.id == book.commidity.id)
                 {
                     temp = ud;

@@ -44,6 +44,6 @@ namespace DorlaTo.Bookshelf
             this.PerformLayout();
         }
 
-        private System.Windows.Forms.LinkLabel btnGotoShop;
+        public System.Windows.Forms.LinkLabel btnGotoShop;
     }
 }

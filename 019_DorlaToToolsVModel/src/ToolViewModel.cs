@@ -9,7 +9,6 @@ using log4net;
 using DorlaTo.Common;
 using DorlaTo.Common.CharHelper;
 using DorlaTo.Common.Controls;
-using DorlaTo.Common.Controls.Calendar;
 using DorlaTo.Common.Global;
 using DorlaTo.Common.Res;
 using DorlaTo.Common.XmlHelper;
@@ -144,11 +143,10 @@ namespace DorlaTo.Tools.VModel
         public object ItemAdding(string itemData, int record)
         {
 
-            // The ID is taken from the app_user_config key sequence; the cast to long is needed
-            // because the column only accepts Int64 or Int32.
+            // The ID is taken from the app_user_config key sequence.
             AppUserTool add = new AppUserTool
             {
-                ID = (long)MyApp.ServiceLocator.GetInstance<IDataBaseTools>("DBTools").GetPid(typeof(app_user_config).Name), //数据库中ID只支持Int64与Int32
+                ID = MyApp.ServiceLocator.GetInstance<IDataBaseTools>("DBTools").GetPid(typeof(app_user_config).Name),
                 Icon = Icon.ExtractAssociatedIcon(itemData).ToBitmap(),
                 Comment = Path.GetFileNameWithoutExtension(itemData),
                 Path = itemData
@@ -184,7 +182,7 @@ namespace DorlaTo.Tools.VModel
             }
             AppUserTool entity = new AppUserTool
             {
-                ID = (long)MyApp.ServiceLocator.GetInstance<IDataBaseTools>("DBTools").GetPid(typeof(app_user_config).Name), //数据库中ID只支持Int64与Int32
+                ID = MyApp.ServiceLocator.GetInstance<IDataBaseTools>("DBTools").GetPid(typeof(app_user_config).Name),
                 Icon = Icon.ExtractAssociatedIcon(path).ToBitmap(),
                 Comment = comment,
                 Path = path

@@ -83,13 +83,14 @@ namespace Xilium.CefGlue.WindowsForms
             {
                 lifeSpan.AfterCreated(Browser);
             }
-            if (BrowserCreated != null)
-            {
-                BrowserCreated(this, EventArgs.Empty);
-            }
+            // As in CEF, the browser starts on StartUrl; a load asked for in BrowserCreated follows it.
             if (!string.IsNullOrEmpty(_startUrl))
             {
                 Browser.GetMainFrame().LoadUrl(_startUrl);
+            }
+            if (BrowserCreated != null)
+            {
+                BrowserCreated(this, EventArgs.Empty);
             }
         }
 

@@ -83,9 +83,23 @@ namespace PlatformServer
                 catch (Exception ex)
                 {
                     Console.WriteLine(ex);
-                    context.Response.StatusCode = 500;
+                    try
+                    {
+                        context.Response.StatusCode = 500;
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        // the answer had begun (a client that dropped a download)
+                    }
                 }
-                context.Response.Close();
+                try
+                {
+                    context.Response.Close();
+                }
+                catch (Exception ex)
+                {
+                    Console.WriteLine(ex.Message);
+                }
             }
         }
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using DorlaTo.ICore.VisualAction;
 using DorlaTo.ModelService.ResAction;
 using DorlaTo.Model.Database;
 using DorlaTo.Model.ResModel;

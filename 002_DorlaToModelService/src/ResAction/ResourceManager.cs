@@ -13,7 +13,11 @@ namespace DorlaTo.ModelService.ResAction
         /// <summary>
         /// SEARCH is pinned to 0, so a default NetworkType value is SEARCH, not NONE.
         /// </summary>
-        SEARCH = 0, NONE 
+        SEARCH = 0, NONE,
+        /// <summary>
+        /// 阅读器资源中心里的网络资源列表
+        /// </summary>
+        READER
     }
 
     #region Event Define
@@ -29,6 +33,12 @@ namespace DorlaTo.ModelService.ResAction
     {
         PUBLIC = 0,
         PRIVATE,
-        OTHER
+        OTHER,
+        /// <summary>
+        /// 阅读器资源中心：公共资源、第三方资源、共建共享资源
+        /// </summary>
+        LOCAL_NETWORK,
+        TRIPART_NETWORK,
+        SHARE_RESOURCE
     }
 }

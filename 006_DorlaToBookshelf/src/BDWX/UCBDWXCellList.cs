@@ -6,22 +6,14 @@ using System.Windows.Forms;
 using DorlaTo.Bookshelf.MicroClassroomTeacher;
 using DorlaTo.Common;
 using DorlaTo.Common.Catelog;
-using DorlaTo.Common.Enums;
 using DorlaTo.Common.Extension;
 using DorlaTo.Common.Global;
 using DorlaTo.Common.Res;
-using DorlaTo.Common.Utilitys;
-using DorlaTo.Data.Service.ICore;
-using DorlaTo.Data.Service.Model;
 using DorlaTo.Model.CommidityModel;
 using DorlaTo.Model.Database;
-using DorlaTo.Model.UserModel;
 using DorlaTo.Read;
 using DorlaTo.Read.Dao;
-using DorlaTo.Read.Enumeration;
-using DorlaTo.Read.Utils;
 using DorlaTo.Shop;
-using DorlaTo.UserComponent.CDNResource;
 
 namespace DorlaTo.Bookshelf.BDWX
 {

@@ -12,7 +12,6 @@ using DorlaTo.Bookshelf.MicroClassroomTeacher;
 using DorlaTo.Read.Dao;
 using DorlaTo.Model.Database;
 using DorlaTo.CustomControl.AudioVideoCtl;
-using DorlaTo.Common.Controls.AudioVideoCtl;
 using DorlaTo.Platform.Core.App;
 using DorlaTo.Common.CharHelper;
 using System.Diagnostics;

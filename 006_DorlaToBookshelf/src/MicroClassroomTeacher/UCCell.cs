@@ -6,18 +6,13 @@ using DorlaTo.Common.Res;
 using System.Net;
 using DorlaTo.CustomControl.AudioVideoCtl;
 using DorlaTo.Common.Global;
-using DorlaTo.Common.Controls.Business;
 using System.IO;
 using System.Diagnostics;
-using DorlaTo.Common.Controls.PdfReader;
 using DorlaTo.Read.Dao;
-using WeifenLuo.WinFormsUI.Docking;
 using System.Drawing;
 using System.Linq;
-using DorlaTo.Common.Base;
 using DorlaTo.Common.Extension;
 using DorlaTo.Common.Controls;
-using DorlaTo.Common.Controls.AudioVideoCtl;
 using WeifenLuo.WinFormsUI.AudioVideoCtl;
 
 namespace DorlaTo.Bookshelf.MicroClassroomTeacher

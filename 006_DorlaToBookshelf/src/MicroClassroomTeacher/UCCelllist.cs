@@ -1,4 +1,5 @@
 #pragma warning disable 1591
+using DorlaTo.Common.Extension;
 
 namespace DorlaTo.Bookshelf.MicroClassroomTeacher
 {
@@ -165,7 +166,7 @@ namespace DorlaTo.Bookshelf.MicroClassroomTeacher
             this.panel1 = new System.Windows.Forms.Panel();
             this.lblTitle = new System.Windows.Forms.Label();
             this.pboxTitle = new System.Windows.Forms.PictureBox();
-            this.FFblCellList = new DorlaTo.Bookshelf.MicroClassroomTeacher.FixedBackgroundFlowLayoutPanel();
+            this.FFblCellList = new DorlaTo.Shop.Control.FixedBackgroundFlowLayoutPanel();
             this.panel1.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pboxTitle)).BeginInit();
             this.SuspendLayout();
@@ -243,6 +244,6 @@ namespace DorlaTo.Bookshelf.MicroClassroomTeacher
         private System.Windows.Forms.Panel panel1;
         private System.Windows.Forms.PictureBox pboxTitle;
         private System.Windows.Forms.Label lblTitle;
-        private FixedBackgroundFlowLayoutPanel FFblCellList;
+        private DorlaTo.Shop.Control.FixedBackgroundFlowLayoutPanel FFblCellList;
     }
 }

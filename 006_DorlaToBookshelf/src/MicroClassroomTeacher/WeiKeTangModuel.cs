@@ -1,12 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
-using DorlaTo.Common.Enums;
-using DorlaTo.Common.Events;
 using DorlaTo.Common.Global;
-using DorlaTo.Data.Service.ICore;
-using DorlaTo.Data.Service.Model;
-using DorlaTo.Model.HelperModel;
-using DorlaTo.Model.UserModel;
 using DorlaTo.Platform.Core.App;
 
 namespace DorlaTo.Bookshelf.MicroClassroomTeacher
@@ -42,7 +36,7 @@ namespace DorlaTo.Bookshelf.MicroClassroomTeacher
             GC.Collect();
             // Passing -1 for both sizes asks Windows to trim the process working set once the
             // closed form has been collected.
-            SetProcessWorkingSetSize(System.Diagnostics.Process.GetCurrentProcess().Handle, -1, -1);
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT) SetProcessWorkingSetSize(System.Diagnostics.Process.GetCurrentProcess().Handle, -1, -1);
         }
 
         #region IModule 成员

@@ -36,7 +36,7 @@ namespace DorlaTo.Bookshelf.SXMove
             // the disposed one.
             _toolView = null;
             GC.Collect();
-            SetProcessWorkingSetSize(Process.GetCurrentProcess().Handle, -1, -1);
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT) SetProcessWorkingSetSize(Process.GetCurrentProcess().Handle, -1, -1);
         }
         public override string Name
         {

@@ -25,7 +25,7 @@ namespace DorlaTo.Bookshelf.SXMove
     /// </summary>
     public class UCSXMoveContent : UserControl
     {
-        CommidityModel.CurrentCommidity m_CurrentCommidity;//当前资源包数据模型
+        CurrentCommidity m_CurrentCommidity;//当前资源包数据模型
         OpenBookDlg _loading;
 
 
@@ -33,7 +33,7 @@ namespace DorlaTo.Bookshelf.SXMove
         /// The scripting object is attached here, before any navigation, so page script can call
         /// back from the first page loaded.
         /// </summary>
-        public UCSXMoveContent(CommidityModel.CurrentCommidity currentCommidity)
+        public UCSXMoveContent(CurrentCommidity currentCommidity)
         {
             InitializeComponent();
             m_CurrentCommidity = currentCommidity;
@@ -245,7 +245,7 @@ namespace DorlaTo.Bookshelf.SXMove
             // The shelf module is shown before Dispose runs. Dispose then fires the Disposed
             // handler, which removes the full-screen key and unhooks events.
             System.GC.Collect();
-            SetProcessWorkingSetSize(System.Diagnostics.Process.GetCurrentProcess().Handle, -1, -1);
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT) SetProcessWorkingSetSize(System.Diagnostics.Process.GetCurrentProcess().Handle, -1, -1);
             MyApp.ServiceLocator.GetInstance<IUnityContainer>().Resolve<IMainViewService>().PerformClick("moduleShelf");
             this.Dispose();
         }

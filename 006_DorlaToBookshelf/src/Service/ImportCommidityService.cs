@@ -4,6 +4,7 @@ using DorlaTo.Common.Global;
 using DorlaTo.Common.ICore;
 using DorlaTo.Common.Controls;
 using DorlaTo.Model.Database;
+using DorlaTo.ModelService.CommidityQueueImp;
 using DorlaTo.ModelService.Service;
 using DorlaTo.Platform.Core.App;
 using Microsoft.Practices.Unity;

@@ -33,7 +33,7 @@ namespace DorlaTo.Common.FastReflectionLib
             var body = Expression.Convert(Expression.Property(target, propertyInfo), typeof(object));
             return Expression.Lambda<Func<object, object>>(body, instance).Compile();
         }
-    
+
         /// <summary>
         /// 调用方法：第i个参数取parameters[i]，多出的参数不用；void方法返回null
         /// </summary>

@@ -5,7 +5,7 @@ using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Windows.Forms;
 using Newtonsoft.Json;
-using DorlaTo.Common.Log;
+using App = DorlaTo.Platform.Core.App;
 using DorlaTo.Platform.Core.MVVM;
 using DorlaTo.ICore.ITransfer;
 using DorlaTo.Platform.Core.App;

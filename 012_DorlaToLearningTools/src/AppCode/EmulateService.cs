@@ -13,7 +13,6 @@ using DorlaTo.Model.ServerModel;
 using MyApp =   DorlaTo.Platform.Core.App.MyApp;
 using DorlaTo.CommonCon.Annimal;
 using DorlaTo.LearningTools.AppCode;
-using DorlaTo.LearningTools.Interface;
 using System.IO;
 using DorlaTo.LearningTools.ToolModel;
 

@@ -22,6 +22,7 @@ namespace DorlaTo.Model.NetworkModel
     [JsonObject(MemberSerialization.OptIn)]
     public class Packagelist
     {
+        [JsonProperty("COM_TYPE")]
         public int COM_TYPE { get; set; }
 
         public string COM_TYPE_NAME { get; set; }

@@ -88,6 +88,16 @@ namespace DorlaTo.Model.TeachModel
         public Size Size { get; set; }
 
         /// <summary>
+        /// 背景色（元素界面绑定）
+        /// </summary>
+        public Color BackColor { get; set; }
+
+        /// <summary>
+        /// 前景色（元素界面绑定）
+        /// </summary>
+        public Color ForeColor { get; set; }
+
+        /// <summary>
         /// Tab 顺序
         /// </summary>
         public int TabIndex { get; set; }

@@ -10,7 +10,6 @@ using DorlaTo.Platform.Core.MVVM;
 using Xilium.CefGlue.WindowsForms;
 using Xilium.CefGlue;
 using DorlaTo.Common;
-using DorlaTo.Common.Util;
 using Microsoft.Practices.Unity;
 
 namespace DorlaTo.Read.View

@@ -234,7 +234,7 @@ namespace DorlaTo.Read.View
                 _ires = null;
                 // The new local manager starts at the book's content page index, taken from the
                 // current commodity.
-                int index = BookReaderManager.Instance.GetInterface<IReaderData>(_readerbz, FileDefineService.ReaderDataSvr).
+                int index = (int)BookReaderManager.Instance.GetInterface<IReaderData>(_readerbz, FileDefineService.ReaderDataSvr).
                     CurrentCommidity.MultimediaBookModel.commidity_book.content_page_index;
                 _ires = new LocalResourceManager(LocalManagerType.NORMAL, _readerbz, index);
                 _resManager = _ires as LocalResourceManager;

@@ -22,7 +22,7 @@ namespace DorlaTo.Shop.Control
         {
             foreach (System.Windows.Forms.Control ctrl in panel.Controls)
             {
-                if (ctrl is Bookshelf.View.BookItem)
+                if (ctrl is BookItem)
                 {
                     ctrl.Dispose();
                 }

@@ -5,12 +5,8 @@ using System.Drawing.Text;
 using System.Linq;
 using System.Windows.Forms;
 using DorlaTo.Common.Extension;
-using DorlaTo.Common.Common;
 using DorlaTo.Common.Controls.CustomButton;
-using DorlaTo.Common.Data;
-using DorlaTo.Common.Log;
 using DorlaTo.Common.Res;
-using DorlaTo.Common.Controls.Panel;
 namespace DorlaTo.Shop.Control
 {
     /// <summary>

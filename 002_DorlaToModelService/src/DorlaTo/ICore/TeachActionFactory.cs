@@ -1,5 +1,7 @@
+using System.Linq;
 using DorlaTo.Common.Extension;
 using DorlaTo.Model;
+using DorlaTo.Model.TeachModel;
 using DorlaTo.ModelService.ResAction;
 using DorlaTo.Platform.Core.App;
 using DorlaTo.Platform.Core.Service;
@@ -15,6 +17,32 @@ namespace DorlaTo.ICore
         {
             DbData = dbData;
             GetResourceDao = new ResourceAction { Factory = this };
+            // 没有给出读取方法时从数据集自己的各表读：结点按工程、页按结点、对象的资源按结点和页码（不含填充的资源）
+            if (dbData.GetFlowNodeCallback == null)
+            {
+                dbData.GetFlowNodeCallback = project => dbData.teach_flow_nodelist.Where(n => n.project_id == project.Teach_project.id).OrderBy(n => n.node_index);
+            }
+            if (dbData.GetPagesCallback == null)
+            {
+                dbData.GetPagesCallback = node => dbData.teach_pagelist.Where(p => p.flow_node_id == node.NodeId).OrderBy(p => p.page_index);
+            }
+            if (dbData.GetResourcesCallback == null)
+            {
+                dbData.GetResourcesCallback = page => dbData.resourcelist.Where(r => r.chapter_id == page.NodeModelValue.NodeId && r.index_id == page.PageNumber
+                    && !dbData.filllist.Any(f => f.resource_id == r.id));
+            }
+            if (dbData.GetObjectCallback == null)
+            {
+                dbData.GetObjectCallback = res => dbData.teach_object_propertylist.FirstOrDefault(o => o.res_id == res.id && o.name == TeachObjectBase.TabIndexName);
+            }
+            if (dbData.GetFillCallback == null)
+            {
+                dbData.GetFillCallback = id => dbData.filllist.FirstOrDefault(f => f.id == id);
+            }
+            if (dbData.GetResourceCallback == null)
+            {
+                dbData.GetResourceCallback = id => dbData.resourcelist.FirstOrDefault(r => r.id == id);
+            }
         }
 
         /// <summary>

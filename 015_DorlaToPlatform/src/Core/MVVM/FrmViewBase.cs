@@ -255,15 +255,15 @@ namespace DorlaTo.Platform.Core.MVVM
 
         private void InitialImage()
         {
-            btnClose.SetImage(t => t.NormalImage, GetImage("bookshelf_newsearch_search_bg", () => core_main_close_up));
-            btnClose.SetImage(t => t.PushedImage, GetImage("bookshelf_newsearch_search_bg", () => core_main_close_down));
-            btnClose.SetImage(t => t.HoverImage, GetImage("bookshelf_newsearch_search_bg", () => core_main_close_over));
-            btnMin.SetImage(t => t.NormalImage, GetImage("bookshelf_newsearch_search_bg", () => core_main_min_up));
-            btnMin.SetImage(t => t.PushedImage, GetImage("bookshelf_newsearch_search_bg", () => core_main_min_down));
-            btnMin.SetImage(t => t.HoverImage, GetImage("bookshelf_newsearch_search_bg", () => core_main_min_over));
-            btnMax.SetImage(t => t.NormalImage, GetImage("bookshelf_newsearch_search_bg", () => core_main_max_up));
-            btnMax.SetImage(t => t.PushedImage, GetImage("bookshelf_newsearch_search_bg", () => core_main_max_down));
-            btnMax.SetImage(t => t.HoverImage, GetImage("bookshelf_newsearch_search_bg", () => core_main_max_over));
+            btnClose.SetImage(t => t.NormalImage, GetImage("core_main_close_up", () => core_main_close_up));
+            btnClose.SetImage(t => t.PushedImage, GetImage("core_main_close_down", () => core_main_close_down));
+            btnClose.SetImage(t => t.HoverImage, GetImage("core_main_close_over", () => core_main_close_over));
+            btnMin.SetImage(t => t.NormalImage, GetImage("core_main_min_up", () => core_main_min_up));
+            btnMin.SetImage(t => t.PushedImage, GetImage("core_main_min_down", () => core_main_min_down));
+            btnMin.SetImage(t => t.HoverImage, GetImage("core_main_min_over", () => core_main_min_over));
+            btnMax.SetImage(t => t.NormalImage, GetImage("core_main_max_up", () => core_main_max_up));
+            btnMax.SetImage(t => t.PushedImage, GetImage("core_main_max_down", () => core_main_max_down));
+            btnMax.SetImage(t => t.HoverImage, GetImage("core_main_max_over", () => core_main_max_over));
             Icon = Icon.FromHandle(ImageResource.core_setup_logo.GetHicon());
         }
 

@@ -63,5 +63,13 @@ namespace DorlaTo.Platform.Core.Service
         {
             get { return Get<DorlaTo.ICore.UI.ITeachUI>(); }
         }
+
+        /// <summary>
+        /// 阅读模块的界面服务
+        /// </summary>
+        public DorlaTo.ICore.UI.IReaderUI ReaderUI
+        {
+            get { return Get<DorlaTo.ICore.UI.IReaderUI>(); }
+        }
     }
 }

@@ -20,6 +20,22 @@ namespace DorlaTo.Start
             Name = "Teacher.DorlaTo";
             WebClient.Intiailize();
             // 各部分的LibLoader，以及没有LibLoader的模块的登记
+            // 学习袋；它的下载任务管理每次取得一个新的（任务列表共用）
+            new DorlaTo.LearningBags.LibLoader();
+            MyApp.ServiceLocator.GetInstance<IObjectBuilder>().AddBuilder<DorlaTo.ICore.ITransfer.ILearningBagManager>(() => new DorlaTo.LearningBags.Transfer.LearningBagManager(), "LearningBagManager");
+            // 阅读器（书架打开书时按"moduleReader"打开，启动步骤中登记它的界面服务IReaderUI）和学习档案
+            var readerHost = new DorlaTo.Read.Module.ReaderModule();
+            MyApp.ServiceLocator.GetInstance<IObjectBuilder>().AddBuilder<IHost>(() => readerHost, readerHost.Name);
+            var archiveHost = new DorlaTo.Read.Module.ReaderArchive();
+            MyApp.ServiceLocator.GetInstance<IObjectBuilder>().AddBuilder<IHost>(() => archiveHost, archiveHost.Name);
+            // 书架（"moduleShelf"，注册IBookshelfUI）、尚学动漫（"moduleSXMove"）、微课室（"moduleWeiKeTang"）
+            foreach (IHost shelfHost in new IHost[] { new DorlaTo.Bookshelf.Module.BookshelfModule(), new DorlaTo.Bookshelf.SXMove.SXMoveModuel(), new DorlaTo.Bookshelf.MicroClassroomTeacher.WeiKeTangModuel() })
+            {
+                IHost host = shelfHost;
+                MyApp.ServiceLocator.GetInstance<IObjectBuilder>().AddBuilder<IHost>(() => host, host.Name);
+            }
+            // 书城（"moduleShop"、"moduleShopBookDetail"）
+            new DorlaTo.Shop.LibLoader();
             // 个人中心、班级空间、互动课堂
             new DorlaTo.PersonalCenter.LibLoader();
             // 业务总线、书籍包、加密和传输服务；使用记录在退出时存到本地
@@ -68,6 +84,12 @@ namespace DorlaTo.Start
             MyApp.NetworkContext.SetCurrentAdapter();
             MyApp.NetworkContext.StartMonitor();
             // 登录后的同步
+            // 书架上各书在平台上的版本（后台取，主界面关闭时停止）
+            new DorlaTo.Bookshelf.ServercommidityVersion().GetServercommidityVersion();
+            // 教学元素类型（MEF目录bin\{ApplicationTypeName}.DorlaTo.CommonCon.dll），教学对象按类型创建，退出时卸载
+            var teachTypes = (DorlaTo.ModelService.Service.TeachControlTypeFactory)((DorlaTo.ModelService.TeachService)DorlaTo.Platform.Core.Service.FacadeExtension.BusLayer(MyApp.Facade).TeachBus).TeachControlTypeFactory;
+            teachTypes.LoadAllTeachControlTypeMetaData();
+            AppExitEvent += () => teachTypes.UnLoadAllTeachControlTypeMetaData();
             // 互动课堂的广播（当前课堂主机、锁屏），退出时停止
             DorlaTo.ModelService.ClassSpaceSvrManager.StartReceiveBroadcast();
             AppExitEvent += () => DorlaTo.ModelService.ClassSpaceSvrManager.StopReceiveBroadcast();

@@ -21,5 +21,15 @@ namespace DorlaTo.ICore.Bus
         /// 设备（文件服务器）信息
         /// </summary>
         DeviceInfo GetDeviceinfo();
+
+        /// <summary>
+        /// 我的班级列表（失败时为null）
+        /// </summary>
+        ClassList GetClassList();
+
+        /// <summary>
+        /// 班级的学习资料（一页），服务器返回的JSON（失败时为null）
+        /// </summary>
+        string GetLearningBagData(string classID, int cpage, string subjectID, int scoup = 0);
     }
 }

@@ -34,6 +34,14 @@ namespace WeifenLuo.WinFormsUI.AudioVideoCtl
         /// </summary>
         public string MediaFile { get; private set; }
 
+        /// <summary>
+        /// 标题（默认显示文件名）
+        /// </summary>
+        public Label lblTitle
+        {
+            get { return _title; }
+        }
+
         public void InitialData(string fileName)
         {
             MediaFile = fileName;
@@ -43,7 +51,10 @@ namespace WeifenLuo.WinFormsUI.AudioVideoCtl
 
         private void Play()
         {
-            if (!File.Exists(MediaFile))
+            // 网上的视频（http、https地址）直接交给播放器，本地文件要先存在
+            Uri uri;
+            bool web = Uri.TryCreate(MediaFile, UriKind.Absolute, out uri) && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps);
+            if (!web && !File.Exists(MediaFile))
             {
                 _title.Text = "文件不存在：" + MediaFile;
                 return;

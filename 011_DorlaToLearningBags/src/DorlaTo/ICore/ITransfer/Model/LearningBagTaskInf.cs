@@ -15,6 +15,9 @@ namespace DorlaTo.ICore.ITransfer.Model
         /// </summary>
         public string HomeworkId { get; set; }
 
+        /// <summary>
+        /// 页面给的范围（学习资料列表的scope）
+        /// </summary>
         public string Scope { get; set; }
 
         /// <summary>
