@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Drawing;
 using System.Windows.Forms;
+using log4net;
 using DorlaTo.Common.Global;
 using DorlaTo.Platform.Core.App;
 using DorlaTo.Platform.Core.MVVM;
@@ -19,6 +20,7 @@ namespace DorlaTo.Start
         private readonly Panel _pnlContent = new Panel { Dock = DockStyle.Fill };
         private readonly Label _lblNetwork = new Label { Dock = DockStyle.Bottom, Height = 20, TextAlign = ContentAlignment.MiddleRight };
         private Form _current;
+        private readonly ILog _logger = LogManager.GetLogger("moduleAppStart");
 
         public FrmMain()
         {
@@ -64,7 +66,17 @@ namespace DorlaTo.Start
             }
             int index = name.IndexOfAny(new[] { '?', '&' });
             var host = MyApp.ServiceLocator.GetInstance<IHost>(index < 0 ? name : name.Substring(0, index)) as HostBase;
-            FrmViewBase view = host == null ? null : host.View;
+            FrmViewBase view;
+            try
+            {
+                view = host == null ? null : host.View;
+            }
+            catch (Exception ex)
+            {
+                // 模块的视图要有它的前提（例如阅读器要先打开一本书）
+                _logger.Error(string.Format("模块{0}打开失败", name), ex);
+                return;
+            }
             if (view == null)
             {
                 return;
