@@ -101,11 +101,33 @@ namespace Teacher.DorlaTo.Tests
         private static string[] MyClasses() =>
             new ClassSpaceSvrManager().GetJoinClassNameAndNumResult("601").result.Select(c => c.class_num).ToArray();
 
+        /// <summary>
+        /// Mono posts every WindowsFormsSynchronizationContext to one control, made by the first thread
+        /// to build a window (the shop's start-up thread, ended by now), so BackgroundWorker
+        /// completions would never arrive; while a main window is open they go to its thread.
+        /// </summary>
+        private sealed class MainWindowContext : SynchronizationContext
+        {
+            private readonly Control _main;
+
+            public MainWindowContext(Control main) => _main = main;
+
+            public override void Post(SendOrPostCallback d, object state) => _main.BeginInvoke(d, new[] { state });
+        }
+
         private static FrmMain NewMain()
         {
             var main = new FrmMain();
             MyApp.ServiceLocator.GetInstance<IObjectBuilder>().AddBuilder<IMainViewService>(() => main);
             main.Show();
+            var before = SynchronizationContext.Current;
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            SynchronizationContext.SetSynchronizationContext(new MainWindowContext(main));
+            main.Disposed += (s, e) =>
+            {
+                SynchronizationContext.SetSynchronizationContext(before);
+                WindowsFormsSynchronizationContext.AutoInstall = true;
+            };
             return main;
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using System.Windows.Forms;
 using DorlaTo.Core;
 using DorlaTo.Platform.Core.App;
@@ -15,6 +16,8 @@ namespace DorlaTo.Start
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            // 界面同步上下文先在主线程建立（模块加载时会在其他线程建窗体）
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             var program = new DorlaToProgram();
             AppBase.ProgramBeginEvent += program.Begin;
             AppBase.ProgramEndEvent += program.End;
