@@ -21,8 +21,8 @@ namespace DorlaTo.Shop
             // instance until it is removed.
             depend.AddBuilder<IHost>(() => _factory.CreateShopHost(), "moduleShop");
             depend.AddBuilder<IHost>(() => _factory.CreateShopBookDetailHost(), "moduleShopBookDetail");
-            //初始化
-            MultisTask.TaskLowestHandler(_factory.CreateShopView, ThreadPriority.Lowest);
+            //初始化（在界面线程：Mono下在其他线程同时建窗体会使绘图库崩溃）
+            _factory.CreateShopView();
         }
 
         private void CreateFactory()

@@ -77,6 +77,7 @@ namespace PlatformServer
                 writer.WriteLine("220 file server stand-in");
                 string cwd = "/", line;
                 TcpListener passive = null;
+                long restart = 0;
                 while ((line = reader.ReadLine()) != null)
                 {
                     int space = line.IndexOf(' ');
@@ -103,6 +104,10 @@ namespace PlatformServer
                             if (path != null && File.Exists(path)) writer.WriteLine("213 " + new FileInfo(path).Length);
                             else writer.WriteLine("550 no such file");
                             break;
+                        case "REST":
+                            long.TryParse(arg, out restart);
+                            writer.WriteLine("350 restarting at " + restart);
+                            break;
                         case "PASV":
                             passive = new TcpListener(IPAddress.Loopback, 0);
                             passive.Start();
@@ -122,7 +127,11 @@ namespace PlatformServer
                             {
                                 if (cmd == "RETR")
                                 {
-                                    using (var file = File.OpenRead(path)) file.CopyTo(dataStream);
+                                    using (var file = File.OpenRead(path))
+                                    {
+                                        file.Seek(Math.Min(restart, file.Length), SeekOrigin.Begin);
+                                        file.CopyTo(dataStream);
+                                    }
                                 }
                                 else
                                 {
@@ -131,6 +140,7 @@ namespace PlatformServer
                             }
                             passive.Stop();
                             passive = null;
+                            restart = 0;
                             writer.WriteLine("226 done");
                             break;
                         case "QUIT": writer.WriteLine("221 bye"); return;

@@ -160,16 +160,24 @@ namespace PlatformServer
             return new JObject { { "result", result } };
         }
 
+        /// <summary>
+        /// A blank 1x1 image for a commodity without a cover file (as a shop shows "no cover").
+        /// </summary>
+        private static readonly byte[] NoCover = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
+
+        /// <summary>
+        /// The commodity's cover file; a blank image when it has none; 404 for an unknown id.
+        /// </summary>
         private static void ShopCover(HttpListenerContext context)
         {
             var commodity = Commodity(context.Request.QueryString["id"]);
-            string file = commodity == null ? null : ShopFile(commodity, "cover");
-            if (file == null || !File.Exists(file))
+            if (commodity == null)
             {
                 context.Response.StatusCode = 404;
                 return;
             }
-            Write(context.Response, "image/png", File.ReadAllBytes(file));
+            string file = ShopFile(commodity, "cover");
+            Write(context.Response, "image/png", file != null && File.Exists(file) ? File.ReadAllBytes(file) : NoCover);
         }
     }
 }

@@ -21,11 +21,11 @@ namespace DorlaTo.BookPack.UI
         /// </summary>
         public static BuildProgress Instance
         {
-            // Creates the shared window on first access. DisposeInstance only drops the reference,
-            // so the next access builds a new form.
+            // Creates the shared window on first access, and again once the last one was closed
+            // (a closed form is disposed). DisposeInstance only drops the reference.
             get
             {
-                if (instance == null)
+                if (instance == null || instance.IsDisposed)
                 {
                     instance = new BuildProgress();
                 }

@@ -376,7 +376,8 @@ namespace DorlaTo.Bookshelf.MicroClassroomTeacher
                     imagepath = _cp.thumb;
                     System.Net.HttpWebRequest webrequest = (HttpWebRequest)HttpWebRequest.Create(imagepath);
                     System.Net.HttpWebResponse webreponse = (HttpWebResponse)webrequest.GetResponse();
-                    _upvideo = (Bitmap)Bitmap.FromStream(webreponse.GetResponseStream());
+                    // The picture is copied so the response (and its pooled connection) can be released at once.
+                    using (webreponse) _upvideo = new Bitmap(Bitmap.FromStream(webreponse.GetResponseStream()));
                 }
 
                 catch (Exception ex)

@@ -168,6 +168,8 @@ namespace DorlaTo.Shop.Control
                 System.IO.Stream remoteStream = WebRequest.Create(string.Format("{0}shop/picget.anys?id={1}", this._hosthttp, this._shopCommidityDetailModel.COM_ID)).
                     GetResponse().GetResponseStream();
                 remoteStream.CopyTo(ms);
+                // An unclosed response keeps its connection (Mono allows two per server, then every request waits).
+                remoteStream.Close();
                 ms.Seek(0, SeekOrigin.Begin);
                 var bitmap = FromStream(ms);
 

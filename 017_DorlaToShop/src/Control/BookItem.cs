@@ -396,6 +396,8 @@ namespace DorlaTo.Shop.Control
                 var webRes = webReq.GetResponse();
                 System.IO.Stream resStream = webRes.GetResponseStream();
                 resStream.CopyTo(ms);
+                // An unclosed response keeps its connection (Mono allows two per server, then every request waits).
+                webRes.Close();
                 ms.Seek(0, SeekOrigin.Begin);
                 var bmp = FromStream(ms);
                 // An empty response produces a null bitmap, and nothing is cached in that case.

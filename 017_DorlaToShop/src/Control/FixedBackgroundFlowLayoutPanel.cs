@@ -29,7 +29,15 @@ namespace DorlaTo.Shop.Control
 
         //通过Win API 获得当前系统的窗口拖放设置信息
         [DllImport("user32.dll", EntryPoint = "SystemParametersInfo", SetLastError = true)]
-        static extern bool SystemParametersInfoGetBool(int action, uint param, ref bool vparam, uint init);
+        static extern bool NativeSystemParametersInfoGetBool(int action, uint param, ref bool vparam, uint init);
+
+        /// <summary>
+        /// user32只在Windows上有；别的系统（Mono）当作查询失败
+        /// </summary>
+        static bool SystemParametersInfoGetBool(int action, uint param, ref bool vparam, uint init)
+        {
+            return Environment.OSVersion.Platform == PlatformID.Win32NT && NativeSystemParametersInfoGetBool(action, param, ref vparam, init);
+        }
         const int SPI_GETDRAGFULLWINDOWS = 38;
 
         bool bolDragFullWindows; //用于保存拖放设置信息的变量
@@ -75,8 +83,16 @@ namespace DorlaTo.Shop.Control
             }
         }
         #region ############################窗口消息###################################################
-        [DllImport("user32.dll")]
-        private static extern bool LockWindowUpdate(IntPtr hWnd);       //禁止重绘
+        [DllImport("user32.dll", EntryPoint = "LockWindowUpdate")]
+        private static extern bool NativeLockWindowUpdate(IntPtr hWnd);       //禁止重绘
+
+        /// <summary>
+        /// 只在Windows上冻结窗口重绘，别的系统（Mono）不做
+        /// </summary>
+        private static bool LockWindowUpdate(IntPtr hWnd)
+        {
+            return Environment.OSVersion.Platform == PlatformID.Win32NT && NativeLockWindowUpdate(hWnd);
+        }
         #endregion
         private bool _splitBookcase = false;
         [DefaultValue(false)]
