@@ -34,14 +34,15 @@ namespace DorlaTo.Common.CharHelper
             var totalValue = Interlocked.CompareExchange(ref Win32Helper.totalValue, 1, flag);
             if (totalValue == flag)
             {
-                // Collecting and running finalizers first lets the working-set trim below release
-                // memory the finalizers freed.
-                GC.Collect();
-                GC.WaitForPendingFinalizers();
-
-                // SetProcessWorkingSetSize exists only on NT-family Windows.
+                // SetProcessWorkingSetSize exists only on NT-family Windows. (Under Mono, waiting
+                // for the finalizers on a window's thread can wait forever on a lock that thread holds.)
                 if (Environment.OSVersion.Platform == PlatformID.Win32NT)
                 {
+                    // Collecting and running finalizers first lets the working-set trim below release
+                    // memory the finalizers freed.
+                    GC.Collect();
+                    GC.WaitForPendingFinalizers();
+
                     // Passing -1 for both sizes asks Windows to trim the working set as far as it
                     // can; a zero return means failure.
                     PrintError(SetProcessWorkingSetSize(Process.GetCurrentProcess().Handle, -1, -1) == 0, "释放内存错误！");
