@@ -44,11 +44,11 @@ public class BookshelfTests : IClassFixture<PlatformServerFixture>, IDisposable
     string _pick;
     Action<FrmUseBookList> _picker;
 
-    // the main window, noting modules asked for
+    // the main window, noting modules asked for (the shop and the reader have their own tests)
     class Probe : FrmMain, IMainViewService
     {
         public readonly List<string> Clicks = new List<string>();
-        public new void PerformClick(string n) { Clicks.Add(n); if (!n.StartsWith("moduleShop")) base.PerformClick(n); }
+        public new void PerformClick(string n) { Clicks.Add(n); if (!n.StartsWith("moduleShop") && n != "moduleReader") base.PerformClick(n); }
     }
 
     public BookshelfTests(PlatformServerFixture server)
@@ -78,6 +78,7 @@ public class BookshelfTests : IClassFixture<PlatformServerFixture>, IDisposable
     {
         _answer.Dispose();
         _main.Dispose();
+        MyApp.NetworkContext = new AppNetwork();
         Edition(ProductType.student);
     }
 

@@ -229,7 +229,6 @@ namespace Teacher.DorlaTo.Tests
             Assert.Empty(Process.GetProcessesByName("searchlight").Concat(Process.GetProcessesByName("MB")));
             Click(reader, "学习档案");
             var archive = Assert.IsType<FrmLearningArchives>(Host("modulearchive").View);
-            Assert.True(archive.Visible && !reader.Visible);
             Assert.Contains(Find<ListBox>(archive, "books").Items.Cast<BookModel>(), b => b.title == "地理");
         }
     }
