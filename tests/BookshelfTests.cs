@@ -58,9 +58,6 @@ public class BookshelfTests : IClassFixture<PlatformServerFixture>, IDisposable
         {
             server.Start("{'weikeVideos':[{'pid':'v1','comId':'E3','path':'download/v1.mp4'}]}".Replace('\'', '"'));
             _app = new TeacherApp();
-            // no form may be built while the shop builds its own on a thread (Mono)
-            var shop = Service<global::DorlaTo.Shop.ShopFactory>("ShopFactory");
-            Pump(() => Get<object>(shop, "_shopView") != null);
             _app.ExceSteps.ResumeSetups();
         }
         GlobalVariant.Instance.User = new app_user { id = "7001", account = "svc" };

@@ -103,8 +103,8 @@ namespace Teacher.DorlaTo.Tests
 
         /// <summary>
         /// Mono posts every WindowsFormsSynchronizationContext to one control, made by the first thread
-        /// to build a window (the shop's start-up thread, ended by now), so BackgroundWorker
-        /// completions would never arrive; while a main window is open they go to its thread.
+        /// to build a window (the test thread that started the program, maybe ended by now), so
+        /// BackgroundWorker completions would never arrive; while a main window is open they go to its thread.
         /// </summary>
         private sealed class MainWindowContext : SynchronizationContext
         {
@@ -115,7 +115,7 @@ namespace Teacher.DorlaTo.Tests
             public override void Post(SendOrPostCallback d, object state) => _main.BeginInvoke(d, new[] { state });
         }
 
-        private static FrmMain NewMain()
+        internal static FrmMain NewMain()
         {
             var main = new FrmMain();
             MyApp.ServiceLocator.GetInstance<IObjectBuilder>().AddBuilder<IMainViewService>(() => main);

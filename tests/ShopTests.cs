@@ -76,25 +76,8 @@ namespace Teacher.DorlaTo.Tests
             Assert.True(done());
         }
 
-        /// <summary>As in PersonalCenterTests: completions go to the main window's thread.</summary>
-        private sealed class MainWindowContext : SynchronizationContext
-        {
-            private readonly Control _main;
-            public MainWindowContext(Control main) => _main = main;
-            public override void Post(SendOrPostCallback d, object state) => _main.BeginInvoke(d, new[] { state });
-        }
-
-        private static FrmMain NewMain()
-        {
-            var main = new FrmMain();
-            MyApp.ServiceLocator.GetInstance<IObjectBuilder>().AddBuilder<IMainViewService>(() => main);
-            main.Show();
-            var before = SynchronizationContext.Current;
-            WindowsFormsSynchronizationContext.AutoInstall = false;
-            SynchronizationContext.SetSynchronizationContext(new MainWindowContext(main));
-            main.Disposed += (s, e) => { SynchronizationContext.SetSynchronizationContext(before); WindowsFormsSynchronizationContext.AutoInstall = true; };
-            return main;
-        }
+        /// <summary>A main window whose thread gets the completions (see PersonalCenterTests).</summary>
+        private static FrmMain NewMain() => PersonalCenterTests.NewMain();
 
         /// <summary>Opens the shop from the main window as the shelf's link does.</summary>
         private static FrmCommidityInfoView OpenShop(FrmMain main, string type)

@@ -16,7 +16,7 @@ namespace DorlaTo.Start
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            // 界面同步上下文先在主线程建立（模块加载时会在其他线程建窗体）
+            // 界面同步上下文先在主线程建立（欢迎屏在它自己的线程建窗体）
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             var program = new DorlaToProgram();
             AppBase.ProgramBeginEvent += program.Begin;
