@@ -61,7 +61,6 @@ public class BookshelfTests : IClassFixture<PlatformServerFixture>, IDisposable
             _app.ExceSteps.ResumeSetups();
         }
         GlobalVariant.Instance.User = new app_user { id = "7001", account = "svc" };
-        Edition(ProductType.teacher);
         _ = CommityService.Instance;
         _main = new Probe();
         Service<IObjectBuilder>(null).AddBuilder<IMainViewService>(() => _main);
@@ -76,11 +75,7 @@ public class BookshelfTests : IClassFixture<PlatformServerFixture>, IDisposable
         _answer.Dispose();
         _main.Dispose();
         MyApp.NetworkContext = new AppNetwork();
-        Edition(ProductType.student);
     }
-
-    // ProductPrj fixes the edition at build time; the shelf is the teacher's
-    static void Edition(ProductType t) => typeof(ProductPrj).GetProperty("ProductType").SetValue(GlobalVariant.Instance.ProductProject, t);
 
     void Answer()
     {

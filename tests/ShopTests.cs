@@ -79,10 +79,10 @@ namespace Teacher.DorlaTo.Tests
         /// <summary>A main window whose thread gets the completions (see PersonalCenterTests).</summary>
         private static FrmMain NewMain() => PersonalCenterTests.NewMain();
 
-        /// <summary>Opens the shop from the main window as the shelf's link does.</summary>
+        /// <summary>Opens the shop from the main window as the shelf's link does (its own button without a type).</summary>
         private static FrmCommidityInfoView OpenShop(FrmMain main, string type)
         {
-            main.PerformClick("moduleShop?type=" + type);
+            main.PerformClick(type == null ? "moduleShop" : "moduleShop?type=" + type);
             var view = MyApp.ServiceLocator.GetInstance<ShopFactory>("ShopFactory").GetShopView();
             Pump(() => All(view).OfType<FrmCommidityInfoView>().Any(i => Items(i).Any() || All(i).OfType<EmptyItemPanel>().Single().Visible));
             return All(view).OfType<FrmCommidityInfoView>().Single();
@@ -114,7 +114,7 @@ namespace Teacher.DorlaTo.Tests
         {
             using (var main = NewMain())
             {
-                var info = OpenShop(main, "book");
+                var info = OpenShop(main, null);
                 Choose(info, "七年级");
                 Pump(() => Items(info).Count == 20 && Items(info).All(n => n.StartsWith("数学七年级")));
                 Named<ButtonEx>(info, "nextpageBtn").PerformClick();
@@ -214,10 +214,14 @@ namespace Teacher.DorlaTo.Tests
             Assert.True(shelf.DeletCommity(book));
             using (var main = NewMain())
             {
-                var info = OpenShop(main, "book");
+                var info = OpenShop(main, null);
                 var item = All(info).OfType<BookItem>().Single(b => All(b).Any(c => c.Text == "下载用书"));
                 Named<ButtonEx>(item, "downBtn").PerformClick();
                 Pump(() => shelf.TeachMatlModelList.Any(m => m.commidity.id == book.commidity.id));
+                var shelfHost = (HostBase)MyApp.ServiceLocator.GetInstance<IHost>("moduleShelf");
+                if (shelfHost.ViewExist) shelfHost.View.Dispose();
+                main.PerformClick("moduleShelf");
+                Pump(() => All(shelfHost.View).OfType<global::DorlaTo.Bookshelf.UcShowBookTeacher>().Any(t => t.Book.commidity.id == book.commidity.id));
             }
         }
     }

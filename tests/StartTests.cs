@@ -149,6 +149,13 @@ namespace Teacher.DorlaTo.Tests
                 Assert.False(view.TopLevel);
                 Assert.Equal("bookId=7", view.Params);
                 Assert.True(module.ViewExist);
+                // without parameters the view gets an empty one; the reader opens only with a book, so it has no button
+                main.PerformClick("moduleProbe");
+                Assert.Equal("", view.Params);
+                var buttons = main.Controls.OfType<System.Windows.Forms.FlowLayoutPanel>().SelectMany(p => p.Controls.OfType<System.Windows.Forms.Button>()).Select(b => b.Text).ToList();
+                Assert.Contains("moduleProbe", buttons);
+                Assert.NotNull(MyApp.ServiceLocator.GetInstance<IHost>("moduleReader"));
+                Assert.DoesNotContain("moduleReader", buttons);
             }
             MyApp.ServiceLocator.GetInstance<IObjectBuilder>().RemoveBuidler<IHost>(module.Name);
         }

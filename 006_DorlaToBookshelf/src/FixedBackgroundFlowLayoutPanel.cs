@@ -41,12 +41,20 @@ namespace DorlaTo.Bookshelf
 
         #region -- Win32 API --
         [DllImport("user32.dll", EntryPoint = "SystemParametersInfo", SetLastError = true)]
-        private static extern bool SystemParametersInfoGetBool(
+        private static extern bool NativeSystemParametersInfoGetBool(
             int action,
             uint param,
             ref bool vparam,
             uint init
         );
+
+        /// <summary>
+        /// user32只在Windows上有；别的系统（Mono）当作查询失败
+        /// </summary>
+        private static bool SystemParametersInfoGetBool(int action, uint param, ref bool vparam, uint init)
+        {
+            return Environment.OSVersion.Platform == PlatformID.Win32NT && NativeSystemParametersInfoGetBool(action, param, ref vparam, init);
+        }
         #endregion
 
         #region -- 重写Handle事件 --
@@ -68,7 +76,15 @@ namespace DorlaTo.Bookshelf
 
         #region -- 冻结窗体 --
         [DllImport("user32.dll", EntryPoint = "LockWindowUpdate")]
-        private static extern bool LockWindowUpdate(IntPtr hWnd);
+        private static extern bool NativeLockWindowUpdate(IntPtr hWnd);
+
+        /// <summary>
+        /// 只在Windows上冻结窗口重绘，别的系统（Mono）不做
+        /// </summary>
+        private static bool LockWindowUpdate(IntPtr hWnd)
+        {
+            return Environment.OSVersion.Platform == PlatformID.Win32NT && NativeLockWindowUpdate(hWnd);
+        }
         #endregion
 
         #region -- CreateHandle --

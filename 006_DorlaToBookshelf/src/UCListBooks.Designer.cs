@@ -19,7 +19,7 @@ namespace DorlaTo.Bookshelf
 
         private void InitializeComponent()
         {
-            this.flpBookDetail = new DorlaTo.Shop.Control.FixedBackgroundFlowLayoutPanel();
+            this.flpBookDetail = new FixedBackgroundFlowLayoutPanel();
             this.SuspendLayout();
             // 
             // flpBookDetail
@@ -51,6 +51,6 @@ namespace DorlaTo.Bookshelf
 
         }
 
-        private DorlaTo.Shop.Control.FixedBackgroundFlowLayoutPanel flpBookDetail;
+        private FixedBackgroundFlowLayoutPanel flpBookDetail;
     }
 }

@@ -389,9 +389,9 @@ namespace DorlaTo.Define
         private static ProductType GetBuild_ProductType()
         {
            
-            // Fixed at build time. Student also determines which resource set the constructor
+            // Fixed at build time. Teacher also determines which resource set the constructor
             // registers.
-            return ProductType.student;
+            return ProductType.teacher;
         }
         /// <summary>
         /// 设置分支类型

@@ -20,7 +20,7 @@ namespace DorlaTo.Bookshelf.BDWX
             this.panel1 = new System.Windows.Forms.Panel();
             this.lblTitle = new System.Windows.Forms.Label();
             this.pboxTitle = new System.Windows.Forms.PictureBox();
-            this.FFblCellList = new DorlaTo.Shop.Control.FixedBackgroundFlowLayoutPanel();
+            this.FFblCellList = new FixedBackgroundFlowLayoutPanel();
             this.panel1.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pboxTitle)).BeginInit();
             this.SuspendLayout();
@@ -98,6 +98,6 @@ namespace DorlaTo.Bookshelf.BDWX
         private System.Windows.Forms.Panel panel1;
         private System.Windows.Forms.PictureBox pboxTitle;
         private System.Windows.Forms.Label lblTitle;
-        private DorlaTo.Shop.Control.FixedBackgroundFlowLayoutPanel FFblCellList;
+        private FixedBackgroundFlowLayoutPanel FFblCellList;
     }
 }

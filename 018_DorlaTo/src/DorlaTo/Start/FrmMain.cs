@@ -32,6 +32,11 @@ namespace DorlaTo.Start
             Controls.Add(_lblNetwork);
             foreach (IHost host in MyApp.ServiceLocator.GetAllInstances<IHost>())
             {
+                if (host is DorlaTo.Read.Module.ReaderModule)
+                {
+                    // 阅读器只随一本书打开（书架、学习档案），主窗体不单独打开它
+                    continue;
+                }
                 string name = host.Name;
                 var button = new Button { Text = name, AutoSize = true };
                 button.Click += (s, e) => PerformClick(name);
@@ -55,7 +60,7 @@ namespace DorlaTo.Start
         }
 
         /// <summary>
-        /// 打开模块：名称中"?"或"&amp;"之后的部分交给视图的SetParams
+        /// 打开模块：名称中"?"或"&amp;"之后的部分（没有时为空串）交给视图的SetParams
         /// </summary>
         public void PerformClick(string name)
         {
@@ -81,10 +86,6 @@ namespace DorlaTo.Start
             {
                 return;
             }
-            if (index >= 0)
-            {
-                view.SetParams(name.Substring(index + 1));
-            }
             if (_current != null && HostChanging != null)
             {
                 HostChanging(_current, view);
@@ -99,6 +100,8 @@ namespace DorlaTo.Start
             _current = view;
             view.Show();
             view.BringToFront();
+            // 视图在Load里建好它的内容之后再接参数；没有参数时给空串（书城按它打开默认的"book"页）
+            view.SetParams(index < 0 ? string.Empty : name.Substring(index + 1));
         }
 
         public void CloseModuleView(Form view)
