@@ -6,6 +6,7 @@ using DorlaTo.Common.Crypto;
 using DorlaTo.Common.Global;
 using DorlaTo.Common.ICore;
 using DorlaTo.Common.SysDicHelper;
+using DorlaTo.DataAccess;
 using DorlaTo.ICore.ITransfer;
 using DorlaTo.Model;
 using DorlaTo.Model.CommidityModel;
@@ -151,6 +152,11 @@ namespace Teacher.DorlaTo.Tests
             var opened = action.Open(project.commidity.id);
             Assert.Equal("第一课|导入|p1", opened.commidity.com_name + "|" + opened.teach_flow_nodelist.Single().name + "|" + opened.teach_pagelist.Single().id);
             Assert.Null(action.Open("no-such-project"));
+
+            data.filllist.Clear();
+            data.teach_project.def_page_fill_id = data.teach_pagelist[0].back_fill_id = null;
+            action.Save(data);
+            Assert.False(DaoFactory.CreateFillDao(RepositoryType.SQLITE).TryGetFill(f => f.id == "f1", out _));
         }
 
         [Fact]

@@ -471,6 +471,30 @@ namespace DorlaTo.DataAccess.AdoDotNet
 
         }
         /// <summary>
+        /// 执行带参数的sql语句
+        /// </summary>
+        /// <param name="sql">待执行的sql语句</param>
+        /// <param name="parameters">sql语句中的参数</param>
+        /// <returns>受影响的行数</returns>
+        public int ExecuteNonQuery(string sql, IEnumerable<SQLiteParameter> parameters)
+        {
+            using (SQLiteConnection conn = CreateConnection())
+            using (SQLiteCommand command = new SQLiteCommand(sql, conn))
+            {
+                command.Parameters.AddRange(parameters.ToArray());
+                try
+                {
+                    if (_logger.IsDebugEnabled) _logger.Debug(sql.Length > 200 ? sql.Remove(199) : sql);
+                    return command.ExecuteNonQuery();
+                }
+                catch (Exception ex)
+                {
+                    _logger.ErrorFormat("执行Sql错误-{0}", sql.Length > 200 ? sql.Remove(199) : sql);
+                    throw ex;
+                }
+            }
+        }
+        /// <summary>
         /// 执行简单sql语句
         /// </summary>
         /// <param name="sql">待执行的sql语句</param>

@@ -23,14 +23,16 @@ namespace DorlaTo.DataAccess.AdoDotNet
 
         public void AddFills(IList<fill> models)
         {
-            String sql = Helper.GetAddSql(models);
-            ExecuteNonQuery(sql);
+            var parameters = new List<SQLiteParameter>();
+            String sql = Helper.GetAddSql(models, parameters);
+            ExecuteNonQuery(sql, parameters);
         }
 
         public void DeletFills(IList<fill> models)
         {
-            String sql = Helper.DeleteListSql(models);
-            ExecuteNonQuery(sql);
+            var parameters = new List<SQLiteParameter>();
+            String sql = Helper.DeleteListSql(models, parameters);
+            ExecuteNonQuery(sql, parameters);
         }
 
         public void DeleteFill(DorlaTo.Model.Database.fill f)

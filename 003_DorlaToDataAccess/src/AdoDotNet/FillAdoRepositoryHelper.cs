@@ -1,27 +1,31 @@
 using System.Collections.Generic;
-using System.Globalization;
+using System.Data.SQLite;
 using System.Text;
 using DorlaTo.Model.Database;
 
 namespace DorlaTo.DataAccess.AdoDotNet
 {
     /// <summary>
-    /// fill 表的批量SQL（与其它 *AdoRepositoryHelper 一样生成SQL文本）：
-    /// 文本值加单引号（其中的单引号加倍），数值不加引号，null 写 NULL
+    /// fill 表的批量SQL：值作为参数加入 parameters（第i行为 @id{i}、@type{i} ...）
     /// </summary>
     public class FillAdoRepositoryHelper
     {
         /// <summary>
         /// 先删除列表中的ID，再逐行插入
         /// </summary>
-        public string GetAddSql(IList<fill> models)
+        public string GetAddSql(IList<fill> models, IList<SQLiteParameter> parameters)
         {
             StringBuilder strSql = new StringBuilder();
-            strSql.Append(DeleteListSql(models));
-            foreach (var item in models)
+            strSql.Append(DeleteListSql(models, parameters));
+            for (int i = 0; i < models.Count; i++)
             {
-                strSql.AppendFormat("insert into fill(id,type,direction,start_clr,end_clr,resource_id) values ({0},{1},{2},{3},{4},{5});",
-                    Text(item.id), Number(item.type), Number(item.direction), Number(item.start_clr), Number(item.end_clr), Text(item.resource_id));
+                var item = models[i];
+                strSql.AppendFormat("insert into fill(id,type,direction,start_clr,end_clr,resource_id) values (@id{0},@type{0},@direction{0},@start_clr{0},@end_clr{0},@resource_id{0});", i);
+                parameters.Add(new SQLiteParameter("@type" + i, item.type));
+                parameters.Add(new SQLiteParameter("@direction" + i, item.direction));
+                parameters.Add(new SQLiteParameter("@start_clr" + i, item.start_clr));
+                parameters.Add(new SQLiteParameter("@end_clr" + i, item.end_clr));
+                parameters.Add(new SQLiteParameter("@resource_id" + i, item.resource_id));
             }
             return strSql.ToString();
         }
@@ -29,24 +33,15 @@ namespace DorlaTo.DataAccess.AdoDotNet
         /// <summary>
         /// 删除列表中各ID的行；列表为空时不删除任何行
         /// </summary>
-        public string DeleteListSql(IList<fill> models)
+        public string DeleteListSql(IList<fill> models, IList<SQLiteParameter> parameters)
         {
             var ids = new List<string>();
-            foreach (var item in models)
+            for (int i = 0; i < models.Count; i++)
             {
-                ids.Add(Text(item.id));
+                ids.Add("@id" + i);
+                parameters.Add(new SQLiteParameter("@id" + i, models[i].id));
             }
             return "delete from fill where id in (" + string.Join(",", ids) + ");";
-        }
-
-        private static string Text(string value)
-        {
-            return value == null ? "NULL" : "'" + value.Replace("'", "''") + "'";
-        }
-
-        private static string Number(long? value)
-        {
-            return value.HasValue ? value.Value.ToString(CultureInfo.InvariantCulture) : "NULL";
         }
     }
 }
