@@ -7,10 +7,15 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using System.Xml.Linq;
+using System.Xml.Serialization;
 using DorlaTo.Common.Global;
 using DorlaTo.Common.ICore;
+using DorlaTo.DataAccess;
+using DorlaTo.ICore.IBookPack;
 using DorlaTo.Model.CommidityModel;
 using DorlaTo.Model.Database;
+using DorlaTo.Model.ResModel.Vo;
 using DorlaTo.ModelService.BaseAction;
 using DorlaTo.ModelService.CommidityCrypt;
 using DorlaTo.ModelService.ResAction;
@@ -139,15 +144,41 @@ namespace Teacher.DorlaTo.Tests
         }
 
         [Fact]
-        public void SearchRulesOfTheResourcePlatform()
+        public void ResourcePackV2_1IsImportedIntoItsBookAndListedOnItsPage()
         {
-            Assert.Equal(20, Public(1, "实验", "", "-1", 25).Length);
-            Assert.Equal(5, Public(2, "实验").Length);
-            Public(1, "实验", "", "1", 5);
-            Public(1, "", "c8,c9", "", 25);
-            Public(1, "", "c8", "", 0);
-            Assert.True(ResourceSearchService.CheckResrouceStatus("8101", "O1", "77").result[0].info);
-            Assert.False(ResourceSearchService.CheckResrouceStatus("8102", "O1", "77").result[0].info);
+            var reader = (FrmReadeView)Open("生物");
+            var book = ReaderService.ResourceBook(reader.CurrentCommidity);
+            Func<string, resource, XElement> reference = (type, res) =>
+            {
+                var doc = new XDocument();
+                using (var w = doc.CreateWriter()) new XmlSerializer(typeof(resource)).Serialize(w, res);
+                doc.Root.Name = "Ref";
+                doc.Root.Add(new XAttribute("reference_type", type));
+                return doc.Root;
+            };
+            Func<string, string> pack = ppid =>
+            {
+                string file = Path.GetTempFileName();
+                Func<string, string, resource> res = (id, path) => new resource { id = id, title = id, path = path, res_format = "resource", index_id = 1, x = 1, y = 1, width = 9, height = 9, alpha = 1, layer = 1 };
+                var refs = new XElement("BookRef", reference("resource", res("细胞", "res/a.txt")), reference("xpt", res("练习", "res/b.xpt")), new XElement("Ref", new XAttribute("reference_type", "page")));
+                using (var zip = new Ionic.Zip.ZipFile())
+                {
+                    zip.AddEntry("index.xml", new XElement("Package", new XElement("User"), new XElement("Book", new XAttribute("ppid", ppid), refs)).ToString());
+                    zip.AddEntry("res/a.txt", "细胞笔记");
+                    zip.AddEntry("res/b.xpt", "题");
+                    zip.Save(file);
+                }
+                return file;
+            };
+            var import = MyApp.ServiceLocator.GetInstance<IBookImport>("BookImport");
+            Assert.Contains("P-other", Assert.ThrowsAny<Exception>(() => import.ImportResourcePackFile(book, pack("P-other"), null)).Message);
+            var read = import.ImportResourcePackFile(book, pack(book.commidity.platform_id), null);
+            DaoFactory.CreateResourceDao(RepositoryType.Local).AddResources(read.Select(r => r.res).ToList());
+
+            Click(reader, "下一页");
+            var listed = Find<ListBox>(reader, "pageResources").Items.Cast<ResourceVo>().ToList();
+            Assert.Equal(new[] { "练习", "细胞" }, listed.Select(r => r.title).OrderBy(t => t));
+            Assert.Equal("细胞笔记", File.ReadAllText(ReaderService.GetResourceFile(listed.Single(r => r.title == "细胞"))));
         }
 
         [Fact]

@@ -7,9 +7,9 @@ namespace DorlaTo.BookPack.Service.CustmRead
     using DorlaTo.Model.CommidityModel;
     using DorlaTo.Model.Database;
     using DorlaTo.Model.ResModel;
-    using System;
     using System.Collections.Generic;
     using System.IO;
+    using System.Xml.Linq;
     using System.Xml.Serialization;
 
     /// <summary>
@@ -79,11 +79,32 @@ namespace DorlaTo.BookPack.Service.CustmRead
         }
 
         /// <summary>
-        /// 2.1版资源包的资源不再导入
+        /// 2.1版资源包：tmp.xml的Book下每个引用一条资源记录（子元素同resource.xml），path为文件在包里的位置；
+        /// 记录改属目标书和当前用户，文件移到各资源的位置
         /// </summary>
         public IList<ResourceBase> ReadResource2_1(BookModel bookModel, string dir)
         {
-            throw new NotSupportedException("不支持2.1版资源包");
+            var result = new List<ResourceBase>();
+            var serializer = new XmlSerializer(typeof(resource));
+            foreach (XElement node in XElement.Load(Path.Combine(dir, "tmp.xml")).Element("Book").Elements())
+            {
+                node.Name = typeof(resource).Name;
+                var res = (resource)serializer.Deserialize(node.CreateReader());
+                string source = Path.Combine(dir, res.path ?? "");
+                res.commidity_id = bookModel.commidity.id;
+                res.commidity_platform_id = bookModel.commidity.platform_id;
+                res.user_platform_id = GlobalVariant.Instance.User.id;
+                ResourceBase model = ResourceModelFactory.CreateResourceModel(res, bookModel.SignString);
+                if (model == null)
+                {
+                    continue;
+                }
+                model.SetFileNameFromPath();
+                model.SetPath();
+                FileHelper.MoveFile(source, model.GetFullFileName());
+                result.Add(model);
+            }
+            return result;
         }
     }
 }
