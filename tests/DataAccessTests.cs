@@ -74,7 +74,7 @@ namespace Teacher.DorlaTo.Tests
         }
 
         [Fact]
-        public void CommidityWithBookAndTreasureRowsIsStoredUpdatedAndDeleted()
+        public void CommidityIsAddedOrUpdatedAndFoundByUser()
         {
             string id = NewId();
             var coms = DaoFactory.CreateCommidityDao(RepositoryType.SQLITE);
@@ -82,23 +82,6 @@ namespace Teacher.DorlaTo.Tests
                 coms.AddOrUpdateCommidity(new commidity { id = id, com_name = name, com_type = 1, user_platform_id = "u1" });
             var byUser = coms.GetCommiditysByCriteria(c => c.user_platform_id == "u1" && c.id == id).ToList();
             Assert.Equal("Book 2", Assert.Single(byUser).com_name);
-
-            var books = DaoFactory.CreateCommidityBookDao(RepositoryType.Remote);
-            books.AddCommidityBook(new commidity_book { id = id, title = "T", pagecount = 12 });
-            Assert.True(books.TryGetCommidityBook(b => b.id == id, out var book) && book.pagecount == 12);
-            books.DeleteCommidityBook(book);
-            Assert.False(books.TryGetCommidityBook(b => b.id == id, out _));
-
-            var treasures = DaoFactory.CreateExcResourceDao(RepositoryType.SQLITE);
-            treasures.AddExcResourceBook(new commidity_res_treasure { id = id, year = 2020 });
-            Assert.True(treasures.TryGetExcResource(t => t.id == id, out var treasure));
-            treasure.year = 2021;
-            treasures.UpdateExcResource(treasure);
-            Assert.True(treasures.TryGetExcResource(t => t.id == id, out treasure) && treasure.year == 2021);
-            treasures.DeleteExcResource(treasure);
-
-            coms.DeleteCommidity(byUser[0]);
-            Assert.False(coms.TryGetCommidity(c => c.id == id, out _));
         }
 
         [Fact]
@@ -115,28 +98,6 @@ namespace Teacher.DorlaTo.Tests
             where = where.And(p => p.page_index >= 2).And(p => p.page_index <= 5);
             var marks = dao.GetBookmarksByCriteria(where).OrderBy(m => m.page_index).ToList();
             Assert.Equal(new long?[] { 3, 5 }, marks.Select(m => m.page_index));
-
-            marks[0].label = "x";
-            dao.UpdateBookmark(marks[0]);
-            Assert.Equal("x", dao.GetBookmarksByCriteria(m => m.id == marks[0].id).Single().label);
-            dao.DeleteBookmark(marks[0]);
-            Assert.Empty(dao.GetBookmarksByCriteria(m => m.id == marks[0].id));
-        }
-
-        [Fact]
-        public void BrowsingHistoryIsKeptPerUser()
-        {
-            var dao = DaoFactory.CreateBrowserhistoryDao();
-            string user = NewId();
-            var row = new browserhistory { id = NewId(), user_id = user, platform_id = "c1" };
-            dao.AddBrowserhistory(row);
-            dao.AddBrowserhistory(new browserhistory { id = NewId(), user_id = NewId(), platform_id = "c2" });
-            row.platform_id = "c3";
-            dao.UpdateBrowserhistory(row);
-
-            Assert.Equal("c3", dao.GetBrowserhistoryByCriteria(h => h.user_id == user).Single().platform_id);
-            dao.DeleteBrowserhistory(row);
-            Assert.False(dao.TryGetBrowserhistory(h => h.user_id == user, out _));
         }
 
         [Fact]

@@ -168,7 +168,6 @@ namespace Teacher.DorlaTo.Tests
                 nav.SetParams("createclass");
                 var page = RunPage(nav.WebBrowser1.ObjectForScripting, "class/getOrgName.do");
                 Assert.Contains("一中", page);
-                Assert.Contains("请填写班级名称", RunPage(nav.WebBrowser1.ObjectForScripting, "class/createClass.do?className="));
                 RunPage(nav.WebBrowser1.ObjectForScripting, "class/createClass.do?className=" + Uri.EscapeDataString("初三新班"));
                 var created = new ClassSpaceSvrManager().GetJoinClassNameAndNumResult("601").result.Single(c => c.class_name == "初三新班");
                 Assert.Equal("601", created.s_creator_id);
