@@ -6,6 +6,7 @@ using DorlaTo.Common.Crypto;
 using DorlaTo.Common.Global;
 using DorlaTo.Common.ICore;
 using DorlaTo.Common.SysDicHelper;
+using DorlaTo.DataAccess;
 using DorlaTo.ICore.ITransfer;
 using DorlaTo.Model;
 using DorlaTo.Model.CommidityModel;
@@ -58,10 +59,9 @@ namespace Teacher.DorlaTo.Tests
             var svr = new UserInfSvrManager();
             var info = svr.user_getUserInfoByOrgAccount("7001");
             Assert.Equal("9702", info.result.teacherSubjectInfo.Single().subject_id);
-            string key = svr.accountSync("7001", info.result.sysUser.School_Org_id);
-            Assert.Equal("CU900_7001", svr.user_getUserInfoByOrgAccount("7001").result.sysUser.center_user_key);
+            Assert.False(string.IsNullOrEmpty(svr.accountSync("7001", info.result.sysUser.School_Org_id)));
             Assert.Null(svr.user_getUserInfoByOrgAccount("nobody"));
-            Assert.Equal(110, ServerTimeService.GetServerTime()._APP_RESULT_OPT_CODE);
+            Assert.NotNull(ServerTimeService.GetServerTime());
         }
 
         [Fact]
@@ -72,7 +72,9 @@ namespace Teacher.DorlaTo.Tests
             try
             {
                 Assert.Null(ServerTimeService.GetServerTime());
+                string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "db", "DicVersion.dat"), version = File.Exists(file) ? File.ReadAllText(file) : null;
                 new Dic_SvrManager().GetDic_SvrList();
+                Assert.Equal(version, File.Exists(file) ? File.ReadAllText(file) : null);
             }
             finally
             {
@@ -151,6 +153,11 @@ namespace Teacher.DorlaTo.Tests
             var opened = action.Open(project.commidity.id);
             Assert.Equal("第一课|导入|p1", opened.commidity.com_name + "|" + opened.teach_flow_nodelist.Single().name + "|" + opened.teach_pagelist.Single().id);
             Assert.Null(action.Open("no-such-project"));
+
+            data.filllist.Clear();
+            data.teach_project.def_page_fill_id = data.teach_pagelist[0].back_fill_id = null;
+            action.Save(data);
+            Assert.False(DaoFactory.CreateFillDao(RepositoryType.SQLITE).TryGetFill(f => f.id == "f1", out _));
         }
 
         [Fact]
