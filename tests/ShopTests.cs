@@ -203,6 +203,10 @@ namespace Teacher.DorlaTo.Tests
             var shelf = CommityService.Instance;
             var action = ActionFactory.CreateCommidityAction(1);
             var book = (TeachMatlModel)action.CreateInstance("书城下载的书");
+            // the package is the shop's commodity DL1, as the platform's packages are
+            book.commidity.platform_id = "DL1";
+            book.commidity.id = book.commidity_book.id = commidity.MakeId(GlobalVariant.Instance.User.id, "DL1");
+            book.commidity_book.platform_id = "DL1";
             string pages = Directory.CreateDirectory(book.GetBookPageDir()).FullName;
             File.WriteAllText(Path.Combine(pages, "1.txt"), "page");
             new CommidityEncrypt().CryptDir(pages);

@@ -31,8 +31,9 @@ namespace DorlaTo.BookPack.Service.Settle
             //移动book文件未系统目录
             var _bookpath = rVariant.BookModel.GetCommidityDestFileName();
             // The comparison ignores case because Windows paths do, and copying a file onto itself
-            // would fail.
-            if (rVariant.EpubFileName.ToLower() != _bookpath.ToLower())
+            // would fail. Both paths are made full with one kind of separator first (a downloaded
+            // package already lies at the book's place, named with "\\" or "/").
+            if (Path.GetFullPath(rVariant.EpubFileName.Replace('\\', '/')).ToLower() != Path.GetFullPath(_bookpath.Replace('\\', '/')).ToLower())
             {
                 FileHelper.CopyFile(rVariant.EpubFileName, _bookpath);
             }
