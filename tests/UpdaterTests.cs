@@ -76,7 +76,10 @@ namespace Teacher.DorlaTo.Tests
         public void NewerVersionIsDownloadedAndUnpacked()
         {
             ConfigService.Instance.Version = "3.0.0";
+            // a running program (a process whose command line names Student.DorlaTo.Start.exe, as under Mono) is closed first
+            var program = System.Diagnostics.Process.Start("/bin/bash", "-c \"exec -a Student.DorlaTo.Start.exe sleep 60\"");
             Assert.True(RunAnsweringDialogs(() => UpdateService.Instance.GetUpdateInfo()));
+            Assert.True(program.WaitForExit(5000));
             var installer = global::Teacher.DorlaTo.Updater.GlobalVariant.Instance.UpdateAppPath;
             Assert.Equal("update.exe", Path.GetFileName(installer));
             Assert.Equal("3.1.0", File.ReadAllText(Path.Combine(Path.GetDirectoryName(installer), "readme.txt")));

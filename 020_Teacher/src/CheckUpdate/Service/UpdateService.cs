@@ -109,9 +109,9 @@ namespace CheckUpdate.Service
         {
             Process[] p = null;
             if (Teacher.DorlaTo.Updater.Service.ConfigService.Instance.ProjectType.ToLower() == "common2x")
-                p = Process.GetProcessesByName("Student");
+                p = GetProcessesByName("Student");
             else
-                p = Process.GetProcessesByName("Student.DorlaTo.Start");
+                p = GetProcessesByName("Student.DorlaTo.Start");
             foreach (Process process in p)
             {
                 process.Kill();
@@ -120,6 +120,27 @@ namespace CheckUpdate.Service
             }
         }
 
+
+        /// <summary>
+        /// 按程序名找进程；Mono把它运行的程序都叫mono-sgen，程序名在命令行里
+        /// </summary>
+        private static Process[] GetProcessesByName(string name)
+        {
+            Process[] p = Process.GetProcessesByName(name);
+            if (p.Length > 0 || Environment.OSVersion.Platform != PlatformID.Unix)
+                return p;
+            return Process.GetProcesses().Where(process =>
+            {
+                try
+                {
+                    return File.ReadAllText("/proc/" + process.Id + "/cmdline").Split('\0').Any(arg => Path.GetFileNameWithoutExtension(arg) == name);
+                }
+                catch (Exception)
+                {
+                    return false;
+                }
+            }).ToArray();
+        }
 
         /// <summary>
         /// 弹出信息框
