@@ -9,6 +9,7 @@ using System.Threading;
 using System.Windows.Forms;
 using DorlaTo.Common.Global;
 using DorlaTo.Common.ICore;
+using DorlaTo.DataAccess;
 using DorlaTo.Model.CommidityModel;
 using DorlaTo.Model.Database;
 using DorlaTo.ModelService.BaseAction;
@@ -230,6 +231,31 @@ namespace Teacher.DorlaTo.Tests
             Click(reader, "学习档案");
             var archive = Assert.IsType<FrmLearningArchives>(Host("modulearchive").View);
             Assert.Contains(Find<ListBox>(archive, "books").Items.Cast<BookModel>(), b => b.title == "地理");
+        }
+
+        [Fact]
+        public void MediaTypeFilterNarrowsTheSearch()
+        {
+            DaoFactory.CreateSysdicDao(RepositoryType.Sqlite).AddSys_dics(new[] { new sys_dic { id = 1, parent_id = 267, dic_name = "视频" } });
+            var centre = DropAndOpenCentre(Open("生物"), "m.txt");
+            var box = Find<CustomTextBox>(centre, "searchBox");
+            box.Keywrod = "实验";
+            Raise(box, "OnMouseEnter", EventArgs.Empty);
+            Down(centre, "searchBtn");
+            Down(centre, "listBtn");
+            var list = Of<ListBox>(Application.OpenForms.OfType<FrmMediaTypeList>().Single());
+            list.SelectedIndex = 1;
+            Raise(list, "OnClick", EventArgs.Empty);
+            Assert.Equal(5, Find<NetworkResourceManager>(centre, "searchLocalManager").Resources.Count);
+        }
+
+        [Fact]
+        public void ResourceDroppedOnAPageIsListedByItsTitle()
+        {
+            var reader = Open("音乐");
+            DropAndOpenCentre(reader, "讲义.txt");
+            var onPage = Find<ListBox>(reader, "pageResources");
+            Assert.Equal("讲义.txt", onPage.GetItemText(onPage.Items[0]));
         }
     }
 }

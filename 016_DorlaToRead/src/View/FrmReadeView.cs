@@ -40,7 +40,7 @@ namespace DorlaTo.Read.View
         private readonly ListBox _chapterList = new ListBox { Dock = DockStyle.Left, Width = 180, DisplayMember = "NodeName" };
         private readonly ListView _markList = new ListView { Name = "markList", Dock = DockStyle.Right, Width = 180, View = System.Windows.Forms.View.List, LabelEdit = true };
         private readonly PictureBox _pageBox = new PictureBox { Name = "pageBox", Dock = DockStyle.Fill, SizeMode = PictureBoxSizeMode.Zoom, BackColor = Color.White };
-        private readonly ListBox _pageResources = new ListBox { Name = "pageResources", Dock = DockStyle.Bottom, Height = 80, DisplayMember = "title" };
+        private readonly ListBox _pageResources = new ListBox { Name = "pageResources", Dock = DockStyle.Bottom, Height = 80, FormattingEnabled = true };
         private readonly CurrentCommidity _commidity;
         private readonly BookModel _book;
         private readonly List<Charpter> _chapters;
@@ -91,6 +91,7 @@ namespace DorlaTo.Read.View
             _chapterList.Click += (s, e) => { if (_chapterList.SelectedItem != null) GoPage(((Charpter)_chapterList.SelectedItem).startIndex); };
             _markList.DoubleClick += (s, e) => { if (_markList.SelectedItems.Count > 0) GoPage((int)((book_mark)_markList.SelectedItems[0].Tag).page_index.GetValueOrDefault()); };
             _markList.AfterLabelEdit += MarkList_AfterLabelEdit;
+            _pageResources.Format += (s, e) => e.Value = ((ResourceVo)e.ListItem).title;
             _pageResources.DoubleClick += (s, e) => { if (_pageResources.SelectedItem != null) new ReadBookServiceHelper(_readerbz).OpenResource((ResourceVo)_pageResources.SelectedItem); };
             _pageBox.AllowDrop = true;
             _pageBox.DragEnter += PageBox_DragEnter;

@@ -21,13 +21,13 @@ namespace DorlaTo.Read.ToolBar.View
             ShowInTaskbar = false;
             StartPosition = FormStartPosition.Manual;
             Height = Math.Min(300, Math.Max(1, dics.Count) * 20 + 4);
+            Controls.Add(_list);
             _list.DataSource = dics;
             if (current != null)
             {
                 _list.SelectedIndex = dics.FindIndex(d => d.id == current.id);
             }
             _list.Click += List_Click;
-            Controls.Add(_list);
         }
 
         private void List_Click(object sender, EventArgs e)
