@@ -3,8 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
 using DorlaTo.Common.Global;
 using DorlaTo.Core.Models;
+using DorlaTo.Core.View;
 using DorlaTo.Core.VModel;
 using DorlaTo.DataAccess;
 using DorlaTo.Platform.Core.App;
@@ -44,9 +46,9 @@ namespace Teacher.DorlaTo.Tests
         /// <summary>
         /// Runs the view model's login command and waits for its result.
         /// </summary>
-        private static LoginViewModel SignIn(string account, string password)
+        private static LoginViewModel SignIn(string account, string password, bool auto = false)
         {
-            var vm = new LoginViewModel { Account = account, Password = password };
+            var vm = new LoginViewModel { Account = account, Password = password, Auto = auto, RemberPassword = auto };
             var done = new ManualResetEventSlim();
             vm.Logined += result => done.Set();
             vm.loginClick.Execute(new CommandContext(null, null));
@@ -81,6 +83,20 @@ namespace Teacher.DorlaTo.Tests
             var vm = SignIn("t2", "p2");
             Assert.True(string.IsNullOrEmpty(vm.ErrorMessage), vm.ErrorMessage);
             Assert.Equal(1, vm.LoginUser.DeadStatus);
+        }
+
+        [Fact]
+        public void AutoLoginSignsInTheLastUserWhenTheWindowOpens()
+        {
+            SignIn("t1", "p1", true);
+            GlobalVariant.Instance.User = null;
+            using (var login = new FrmLoginView(new LoginViewModel()))
+            {
+                login.Show();
+                for (var watch = System.Diagnostics.Stopwatch.StartNew(); login.DialogResult != DialogResult.OK && watch.ElapsedMilliseconds < 20000; Thread.Sleep(20)) Application.DoEvents();
+                Assert.Equal("501", GlobalVariant.Instance.User?.id);
+            }
+            Splash.End();
         }
 
         [Fact]

@@ -21,5 +21,15 @@ namespace DorlaTo.Core.View
         /// 把视图模型的命令绑定到控件事件
         /// </summary>
         public CommandManager CommandManager { get; private set; }
+
+        /// <summary>
+        /// 自动登录: 显示后(派生窗体在 base.OnShown 之后绑定上次登录的用户)勾了自动登录和记住密码时,
+        /// 如同点了登录
+        /// </summary>
+        protected override void OnShown(System.EventArgs e)
+        {
+            base.OnShown(e);
+            BeginInvoke(new System.Action(() => { if (ViewModel.Auto && ViewModel.RemberPassword) ViewModel.loginClick.Execute(new CommandContext(null, this)); }));
+        }
     }
 }
