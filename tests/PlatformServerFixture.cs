@@ -12,7 +12,7 @@ namespace Teacher.DorlaTo.Tests
 {
     /// <summary>
     /// Runs the platform server stand-in once in this process, on 127.0.0.1 at the port of the
-    /// program's "host" setting, over a data file in a fresh folder; test classes add the data
+    /// program's "host" setting and the FTP port of its usage-log setting, over a data file in a fresh folder; test classes add the data
     /// they need with Start.
     /// </summary>
     public sealed class PlatformServerFixture
@@ -38,7 +38,8 @@ namespace Teacher.DorlaTo.Tests
             Directory.CreateDirectory(_folder);
             var host = new Uri(ConfigAppSettingsHelper.GetStringValue("host"));
             var dataFile = Path.Combine(_folder, "data.json");
-            new Thread(() => PlatformServer.Program.Main(new[] { host.Port.ToString(), dataFile })) { IsBackground = true }.Start();
+            var ftpPort = System.Xml.Linq.XElement.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "config", "userdatasvrinf", "userdatasvrinf.xml")).Element("port").Value;
+            new Thread(() => PlatformServer.Program.Main(new[] { host.Port.ToString(), dataFile, ftpPort })) { IsBackground = true }.Start();
             for (int i = 0; i < 50; i++)
             {
                 try

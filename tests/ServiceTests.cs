@@ -192,12 +192,10 @@ namespace Teacher.DorlaTo.Tests
         [Fact]
         public void UsageLogIsWrittenAndUploadedByFtp()
         {
-            var req = WebRequest.Create("att_Upload", "appRequest", RestSharp.Method.POST);
-            req.AddWebParam("orgID", "svc");
-            string port = (string)new WebClient(_server.Url).Execute<JObject>(req).Entity["result"][0]["ftpPort"];
+            // the shipped setting, where the code looks for it under the test host (its BaseDirectory has no closing separator)
             string config = AppDomain.CurrentDomain.BaseDirectory + @"config\userdatasvrinf\";
             Directory.CreateDirectory(config);
-            File.WriteAllText(config + "userdatasvrinf.xml", "<x><host>127.0.0.1</host><port>" + port + "</port></x>");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "config", "userdatasvrinf", "userdatasvrinf.xml"), config + "userdatasvrinf.xml", true);
             string dir = AppDomain.CurrentDomain.BaseDirectory + @"user\UserActionPath\";
             if (Directory.Exists(dir)) Directory.Delete(dir, true);
             var actions = (UserActionService)FacadeExtension.BusLayer(MyApp.Facade).UserAction;

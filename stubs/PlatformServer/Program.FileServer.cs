@@ -1,6 +1,6 @@
-// Stand-in for an organisation's FTP file server (homework attachments, error notes): a passive-mode
+// Stand-in for an organisation's FTP file server (homework attachments, error notes, usage logs): a passive-mode
 // FTP server on 127.0.0.1 that stores files under "files" beside the data file. It starts with the
-// first request that names it (att_Upload, att_Down) and takes any user name and password.
+// server, on the port named on its command line (else any free one), and takes any user name and password.
 using System;
 using System.IO;
 using System.Net;
@@ -13,9 +13,10 @@ namespace PlatformServer
     public partial class Program
     {
         private static TcpListener _ftp;
+        private static int _ftpPort;
 
         /// <summary>
-        /// The FTP server's port, started on first use.
+        /// The FTP server's port; Main starts it.
         /// </summary>
         private static int FtpPort
         {
@@ -23,7 +24,7 @@ namespace PlatformServer
             {
                 if (_ftp == null)
                 {
-                    _ftp = new TcpListener(IPAddress.Loopback, 0);
+                    _ftp = new TcpListener(IPAddress.Loopback, _ftpPort);
                     _ftp.Start();
                     new Thread(() =>
                     {

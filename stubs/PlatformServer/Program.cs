@@ -1,7 +1,7 @@
 // Stand-in for the school-book platform server, which can't be had here. It answers only the
 // requests the client sends (POST /appRequest by serviceId, and file downloads), on 127.0.0.1,
 // from a JSON data file it creates beside itself unless one is named on the command line.
-// usage: mono PlatformServer.exe <port> [data.json]
+// usage: mono PlatformServer.exe <port> [data.json] [ftp port]
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -65,6 +65,7 @@ namespace PlatformServer
         public static void Main(string[] args)
         {
             _port = args.Length > 0 ? int.Parse(args[0]) : 8090;
+            _ftpPort = args.Length > 2 ? int.Parse(args[2]) : 0;
             _dataFile = Path.GetFullPath(args.Length > 1 ? args[1] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "platform-data.json"));
             _data = File.Exists(_dataFile) ? JObject.Parse(File.ReadAllText(_dataFile)) : new JObject();
             Save();
@@ -72,7 +73,7 @@ namespace PlatformServer
             var listener = new HttpListener();
             listener.Prefixes.Add(string.Format("http://127.0.0.1:{0}/", _port));
             listener.Start();
-            Console.WriteLine("platform server stand-in on http://127.0.0.1:{0}/ data {1}", _port, _dataFile);
+            Console.WriteLine("platform server stand-in on http://127.0.0.1:{0}/ data {1} ftp port {2}", _port, _dataFile, FtpPort);
             while (true)
             {
                 var context = listener.GetContext();
