@@ -9,6 +9,7 @@ using DorlaTo.Core.Models;
 using DorlaTo.Core.View;
 using DorlaTo.Core.VModel;
 using DorlaTo.DataAccess;
+using DorlaTo.Define;
 using DorlaTo.Platform.Core.App;
 using DorlaTo.Platform.Core.Command;
 using DorlaTo.Platform.Core.MVVM;
@@ -97,6 +98,28 @@ namespace Teacher.DorlaTo.Tests
                 Assert.Equal("501", GlobalVariant.Instance.User?.id);
             }
             Splash.End();
+        }
+
+        [Fact]
+        public void BranchSignInGoesThroughItsOAuthServer()
+        {
+            _server.Start("{\"caldarioAccounts\":[{\"username\":\"t1\",\"password\":\"p1\",\"uid\":\"c501\",\"name\":\"t1\",\"roleId\":\"3\"}]}");
+            var project = GlobalVariant.Instance.ProductProject;
+            var branch = project.GetType().GetProperty("BranchType");
+            var was = branch.GetValue(project);
+            branch.SetValue(project, BranchType.beldevio);
+            try
+            {
+                var refused = SignIn("t1", "bad");
+                Assert.True(refused.LoginUser == null && refused.ErrorMessage.Length > 0);
+                var vm = SignIn("t1", "p1");
+                Assert.True(string.IsNullOrEmpty(vm.ErrorMessage), vm.ErrorMessage);
+                Assert.Equal("501", vm.LoginUser.id);
+            }
+            finally
+            {
+                branch.SetValue(project, was);
+            }
         }
 
         [Fact]
