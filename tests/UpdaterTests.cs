@@ -41,22 +41,33 @@ namespace Teacher.DorlaTo.Tests
             ConfigService.Instance.Url = server.Url;
             ConfigService.Instance.ProductType = "teacher";
             ConfigService.Instance.ProjectType = "common";
+            // messages other tests' windows left queued are handled here, not by the first dialog's loop, which they end
+            Application.DoEvents();
         }
 
         /// <summary>
-        /// Answers every dialog the updater shows with OK until the call ends.
+        /// Answers every dialog the updater shows with OK, once, until the call ends (not the windows
+        /// other tests left open; the UI thread may change the list meanwhile).
         /// </summary>
         private static bool RunAnsweringDialogs(Func<bool> call)
         {
             bool done = false;
+            var seen = Application.OpenForms.Cast<Form>().ToList();
             var answerer = new Thread(() =>
             {
                 while (!Volatile.Read(ref done))
                 {
-                    foreach (var form in Application.OpenForms.Cast<Form>().ToList())
+                    try
                     {
-                        if (form is DownloadDlg || !form.Visible) continue;
-                        form.BeginInvoke(new MethodInvoker(() => { form.DialogResult = DialogResult.OK; form.Close(); }));
+                        foreach (var form in Application.OpenForms.Cast<Form>().Except(seen).ToList())
+                        {
+                            if (form is DownloadDlg || !form.Visible) continue;
+                            seen.Add(form);
+                            form.BeginInvoke(new MethodInvoker(() => { form.DialogResult = DialogResult.OK; form.Close(); }));
+                        }
+                    }
+                    catch (InvalidOperationException)
+                    {
                     }
                     Thread.Sleep(200);
                 }
