@@ -29,7 +29,7 @@ namespace PlatformServer
             using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
             {
                 var form = HttpUtility.ParseQueryString(reader.ReadToEnd());
-                Write(context.Response, "application/json", Encoding.UTF8.GetBytes(answer(form).ToString(Formatting.None)));
+                Write(context.Response, "application/json; charset=utf-8", Encoding.UTF8.GetBytes(answer(form).ToString(Formatting.None)));
             }
         }
 
