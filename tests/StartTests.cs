@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using DorlaTo.Common.Global;
@@ -91,13 +92,15 @@ namespace Teacher.DorlaTo.Tests
         {
             SignIn("t1", "p1", true);
             GlobalVariant.Instance.User = null;
+            // the splash a sign-in shows is taken as already there: under Mono its second UI thread stalls other tests' windows
+            typeof(Splash).GetField("_thread", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Thread.CurrentThread);
+            typeof(Splash).GetField("_ready", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new ManualResetEvent(true));
             using (var login = new FrmLoginView(new LoginViewModel()))
             {
                 login.Show();
                 for (var watch = System.Diagnostics.Stopwatch.StartNew(); login.DialogResult != DialogResult.OK && watch.ElapsedMilliseconds < 20000; Thread.Sleep(20)) Application.DoEvents();
                 Assert.Equal("501", GlobalVariant.Instance.User?.id);
             }
-            Splash.End();
         }
 
         [Fact]
