@@ -262,5 +262,30 @@ namespace Teacher.DorlaTo.Tests
             var archive = Assert.IsType<FrmLearningArchives>(Host("modulearchive").View);
             Assert.Contains(Find<ListBox>(archive, "books").Items.Cast<BookModel>(), b => b.title == "地理");
         }
+
+        [Fact]
+        public void MediaTypeFilterNarrowsTheSearch()
+        {
+            DaoFactory.CreateSysdicDao(RepositoryType.Sqlite).AddSys_dics(new[] { new sys_dic { id = 1, parent_id = 267, dic_name = "视频" } });
+            var centre = DropAndOpenCentre(Open("生物"), "m.txt");
+            var box = Find<CustomTextBox>(centre, "searchBox");
+            box.Keywrod = "实验";
+            Raise(box, "OnMouseEnter", EventArgs.Empty);
+            Down(centre, "searchBtn");
+            Down(centre, "listBtn");
+            var list = Of<ListBox>(Application.OpenForms.OfType<FrmMediaTypeList>().Single());
+            list.SelectedIndex = 1;
+            Raise(list, "OnClick", EventArgs.Empty);
+            Assert.Equal(5, Find<NetworkResourceManager>(centre, "searchLocalManager").Resources.Count);
+        }
+
+        [Fact]
+        public void ResourceDroppedOnAPageIsListedByItsTitle()
+        {
+            var reader = Open("音乐");
+            DropAndOpenCentre(reader, "讲义.txt");
+            var onPage = Find<ListBox>(reader, "pageResources");
+            Assert.Equal("讲义.txt", onPage.GetItemText(onPage.Items[0]));
+        }
     }
 }

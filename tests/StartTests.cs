@@ -2,11 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
 using DorlaTo.Common.Global;
 using DorlaTo.Core.Models;
+using DorlaTo.Core.View;
 using DorlaTo.Core.VModel;
 using DorlaTo.DataAccess;
+using DorlaTo.Define;
 using DorlaTo.Platform.Core.App;
 using DorlaTo.Platform.Core.Command;
 using DorlaTo.Platform.Core.MVVM;
@@ -44,9 +48,9 @@ namespace Teacher.DorlaTo.Tests
         /// <summary>
         /// Runs the view model's login command and waits for its result.
         /// </summary>
-        private static LoginViewModel SignIn(string account, string password)
+        private static LoginViewModel SignIn(string account, string password, bool auto = false)
         {
-            var vm = new LoginViewModel { Account = account, Password = password };
+            var vm = new LoginViewModel { Account = account, Password = password, Auto = auto, RemberPassword = auto };
             var done = new ManualResetEventSlim();
             vm.Logined += result => done.Set();
             vm.loginClick.Execute(new CommandContext(null, null));
@@ -81,6 +85,44 @@ namespace Teacher.DorlaTo.Tests
             var vm = SignIn("t2", "p2");
             Assert.True(string.IsNullOrEmpty(vm.ErrorMessage), vm.ErrorMessage);
             Assert.Equal(1, vm.LoginUser.DeadStatus);
+        }
+
+        [Fact]
+        public void AutoLoginSignsInTheLastUserWhenTheWindowOpens()
+        {
+            SignIn("t1", "p1", true);
+            GlobalVariant.Instance.User = null;
+            // the splash a sign-in shows is taken as already there: under Mono its second UI thread stalls other tests' windows
+            typeof(Splash).GetField("_thread", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Thread.CurrentThread);
+            typeof(Splash).GetField("_ready", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new ManualResetEvent(true));
+            using (var login = new FrmLoginView(new LoginViewModel()))
+            {
+                login.Show();
+                for (var watch = System.Diagnostics.Stopwatch.StartNew(); login.DialogResult != DialogResult.OK && watch.ElapsedMilliseconds < 20000; Thread.Sleep(20)) Application.DoEvents();
+                Assert.Equal("501", GlobalVariant.Instance.User?.id);
+            }
+        }
+
+        [Fact]
+        public void BranchSignInGoesThroughItsOAuthServer()
+        {
+            _server.Start("{\"caldarioAccounts\":[{\"username\":\"t1\",\"password\":\"p1\",\"uid\":\"c501\",\"name\":\"t1\",\"roleId\":\"3\"}]}");
+            var project = GlobalVariant.Instance.ProductProject;
+            var branch = project.GetType().GetProperty("BranchType");
+            var was = branch.GetValue(project);
+            branch.SetValue(project, BranchType.beldevio);
+            try
+            {
+                var refused = SignIn("t1", "bad");
+                Assert.True(refused.LoginUser == null && refused.ErrorMessage.Length > 0);
+                var vm = SignIn("t1", "p1");
+                Assert.True(string.IsNullOrEmpty(vm.ErrorMessage), vm.ErrorMessage);
+                Assert.Equal("501", vm.LoginUser.id);
+            }
+            finally
+            {
+                branch.SetValue(project, was);
+            }
         }
 
         [Fact]
