@@ -1,6 +1,6 @@
 namespace DorlaTo.Homework.NewHomeWork
 {
-    partial class FrmViewStuHomeworkResult
+    partial class FrmNHomeWork
     {
        
         private System.ComponentModel.IContainer components;

@@ -82,6 +82,74 @@ namespace DorlaTo.Homework.NewHomeWork
         }
 
         /// <summary>
+        /// 作业业务（错题本、自测记录、附件上传下载）
+        /// </summary>
+        public HomeworkService Service
+        {
+            get { return (HomeworkService)FacadeExtension.BusLayer(MyApp.Facade).HomeworkBus; }
+        }
+
+        /// <summary>
+        /// 老师发布的作业的一页
+        /// </summary>
+        public List<HomeWorkCourse> GetHomeworkList(int cpage, int cpagesize)
+        {
+            using (HomevorkSvrManager mgr = new HomevorkSvrManager())
+            {
+                return mgr.GetCourseHomeworkList(GlobalVariant.Instance.User.id, cpage, cpagesize);
+            }
+        }
+
+        /// <summary>
+        /// 发布作业：附件依次上传到机构文件服务器，都上传后发布。上传失败时published(false)；
+        /// 超过10MB的附件由上传提示，两个回调都不调用，作业不发布
+        /// </summary>
+        public void PublishHomework(HomeWork homework, string[] files, Action<bool> published)
+        {
+            homework.ownerId = GlobalVariant.Instance.User.id;
+            homework.owner = GlobalVariant.Instance.User.name;
+            UploadAttachments(homework, files, new List<HomeWorkDisAtt>(), published);
+        }
+
+        private void UploadAttachments(HomeWork homework, string[] files, List<HomeWorkDisAtt> atts, Action<bool> published)
+        {
+            if (atts.Count == files.Length)
+            {
+                using (HomevorkSvrManager mgr = new HomevorkSvrManager())
+                {
+                    published(mgr.Publish(homework, atts, ""));
+                }
+                return;
+            }
+            string file = files[atts.Count];
+            Service.UpLoadHomeWork(file, Path.GetFileName(file), task =>
+            {
+                // 服务器上的相对路径即上传的远程文件名
+                atts.Add(new HomeWorkDisAtt { filename = Path.GetFileName(file), title = Path.GetFileNameWithoutExtension(file),
+                    relativeUrl = task.FileTransferInf.RemoteFileName.Trim('/'), size = new FileInfo(file).Length.ToString() });
+                UploadAttachments(homework, files, atts, published);
+            }, task => published(false));
+        }
+
+        /// <summary>
+        /// 批阅本作业中一个学生的作业；学生没有完成记录（未完成）时不批阅，返回false
+        /// </summary>
+        public bool Mark(string studentId, string rank, string comment)
+        {
+            CheckHomeWork answer = GetUserHomeworkAnswerNModel(studentId, HomeworkId, ClassId);
+            if (answer == null || answer.homeWorkComplete == null)
+            {
+                return false;
+            }
+            HomeWorkComplete complete = new HomeWorkComplete { completeId = answer.homeWorkComplete.completeId,
+                homeworkId = answer.homeWorkComplete.homeworkId, studentId = answer.homeWorkComplete.studentId };
+            using (HomevorkSvrManager mgr = new HomevorkSvrManager())
+            {
+                return mgr.hw_Mark(rank, comment, complete);
+            }
+        }
+
+        /// <summary>
         /// 后台把学生的作品附件下载到本地作品目录
         /// </summary>
         public Task asycDownStudentProduce(string userId, string completeId, List<HomeworkAttModel> attList)
@@ -94,7 +162,7 @@ namespace DorlaTo.Homework.NewHomeWork
                 }
                 string dir = GetProduceDir(userId, completeId);
                 Directory.CreateDirectory(dir);
-                HomeworkService service = (HomeworkService)FacadeExtension.BusLayer(MyApp.Facade).HomeworkBus;
+                HomeworkService service = Service;
                 using (HomevorkSvrManager mgr = new HomevorkSvrManager())
                 {
                     foreach (HomeworkAttModel att in attList)

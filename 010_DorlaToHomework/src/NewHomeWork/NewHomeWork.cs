@@ -21,7 +21,7 @@ using Newtonsoft.Json;
 
 namespace DorlaTo.Homework.NewHomeWork
 {
-    public partial class FrmViewStuHomeworkResult : HomeWorkDesign
+    public partial class FrmNHomeWork : HomeWorkDesign
     {
         #region 事件
         #endregion
@@ -37,7 +37,7 @@ namespace DorlaTo.Homework.NewHomeWork
         #endregion
 
         #region 构造
-        public FrmViewStuHomeworkResult()
+        public FrmNHomeWork()
             : base(new HomeWorkViewModel())
         {
             InitializeComponent();
@@ -134,6 +134,19 @@ namespace DorlaTo.Homework.NewHomeWork
             // Needs web_view to exist. It stays null until the BeginInvoke callback in InitWebView
             // has run.
             UcCefClient.PostWebPageMessage(web_view.Browser, _jsonhelper.makeEditMsg("setStudentHomeworkContent", new object[] { arg3 }));
+        }
+
+        /// <summary>
+        /// 把结果交给页面；上传完成的回调可能在窗体关闭后才到
+        /// </summary>
+        private void PostWebPage(string action, object answer)
+        {
+            var view = web_view;
+            var json = _jsonhelper;
+            if (view != null && json != null)
+            {
+                UcCefClient.PostWebPageMessage(view.Browser, json.makeEditMsg(action, new object[] { answer }));
+            }
         }
 
         private void removehandler()
@@ -257,6 +270,42 @@ namespace DorlaTo.Homework.NewHomeWork
                         }));
 
                         break;
+                    //老师的作业列表：页码、每页条数
+                    case "getHomeworkList":
+                        PostWebPage("showHomeworkList", ViewModel.GetHomeworkList(Convert.ToInt32(objmsg.arguments[0]), Convert.ToInt32(objmsg.arguments[1])));
+                        break;
+                    //一个班级的作业和统计：作业id、班级id
+                    case "showHomeworkResult":
+                        ViewModel.HomeworkId = objmsg.arguments[0].ToString();
+                        ViewModel.ClassId = objmsg.arguments[1].ToString();
+                        ViewModel.DoHw();
+                        break;
+                    //发布作业：作业、附件文件；超过10MB的附件弹出提示，不发布
+                    case "publishHomework":
+                        Invoke(new MethodInvoker(() =>
+                        {
+                            ViewModel.PublishHomework(JsonConvert.DeserializeObject<DorlaTo.ModelService.HomeWork>(objmsg.arguments[0].ToString()),
+                                JsonConvert.DeserializeObject<string[]>(objmsg.arguments[1].ToString()), ok => PostWebPage("publishHomework", ok));
+                        }));
+                        break;
+                    //批阅：学生id、等级、评语
+                    case "markHomework":
+                        PostWebPage("markHomework", ViewModel.Mark(objmsg.arguments[0].ToString(), objmsg.arguments[1].ToString(), objmsg.arguments[2].ToString()));
+                        break;
+                    //错题本：保存（科目id、资源目录、错题）、删除（科目id、错题id）、重算错题数
+                    case "appendErrorTopics":
+                        ViewModel.Service.SaveErrorNote(objmsg.arguments[0].ToString(), objmsg.arguments[1].ToString(), objmsg.arguments[2].ToString());
+                        break;
+                    case "delTopic":
+                        ViewModel.Service.DeleteTopic(objmsg.arguments[0].ToString(), objmsg.arguments[1].ToString());
+                        break;
+                    case "refreshErrorData":
+                        ViewModel.Service.CheckErrorInfo();
+                        break;
+                    //习题集自测记录：目录、记录
+                    case "saveSelfTestResult":
+                        ViewModel.Service.SaveSelfTestResult(msg);
+                        break;
                 }
             }
             catch (Exception e)
@@ -281,7 +330,7 @@ namespace DorlaTo.Homework.NewHomeWork
                 if (webBrowser == null) return false;
                 // Assumes the browser control sits in panel2, which sits directly on this form.
                 // Any extra container in between makes this null.
-                var currentViewResult = webBrowser.Parent.Parent as FrmViewStuHomeworkResult;
+                var currentViewResult = webBrowser.Parent.Parent as FrmNHomeWork;
                 // "ready" arrives as a bare string, not JSON. It starts the homework load. Every
                 // other message must be JSON for RecieveCefMsg.
                 if ("ready" == messageBody)
