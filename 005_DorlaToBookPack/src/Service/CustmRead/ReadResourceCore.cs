@@ -36,20 +36,31 @@ namespace DorlaTo.BookPack.Service.CustmRead
             string fileDir = DirectoryUtility.GetOpsResourceDirectory(dir);
             foreach (resource res in records)
             {
-                string source = Path.Combine(fileDir, res.filename ?? "");
-                res.commidity_id = bookModel.commidity.id;
-                res.commidity_platform_id = bookModel.commidity.platform_id;
-                res.user_platform_id = GlobalVariant.Instance.User.id;
-                ResourceBase model = ResourceModelFactory.CreateResourceModel(res, bookModel.SignString);
-                if (model == null)
-                {
-                    continue;
-                }
-                model.SetPath();
-                FileHelper.MoveFile(source, model.GetFullFileName());
-                result.Add(model);
+                AddResource(bookModel, res, Path.Combine(fileDir, res.filename ?? ""), false, result);
             }
             return result;
+        }
+
+        /// <summary>
+        /// 记录改属目标书和当前用户，文件从source移到资源的位置（nameFromPath时文件名取自path）
+        /// </summary>
+        private static void AddResource(BookModel bookModel, resource res, string source, bool nameFromPath, IList<ResourceBase> result)
+        {
+            res.commidity_id = bookModel.commidity.id;
+            res.commidity_platform_id = bookModel.commidity.platform_id;
+            res.user_platform_id = GlobalVariant.Instance.User.id;
+            ResourceBase model = ResourceModelFactory.CreateResourceModel(res, bookModel.SignString);
+            if (model == null)
+            {
+                return;
+            }
+            if (nameFromPath)
+            {
+                model.SetFileNameFromPath();
+            }
+            model.SetPath();
+            FileHelper.MoveFile(source, model.GetFullFileName());
+            result.Add(model);
         }
 
         /// <summary>
@@ -90,19 +101,7 @@ namespace DorlaTo.BookPack.Service.CustmRead
             {
                 node.Name = typeof(resource).Name;
                 var res = (resource)serializer.Deserialize(node.CreateReader());
-                string source = Path.Combine(dir, res.path ?? "");
-                res.commidity_id = bookModel.commidity.id;
-                res.commidity_platform_id = bookModel.commidity.platform_id;
-                res.user_platform_id = GlobalVariant.Instance.User.id;
-                ResourceBase model = ResourceModelFactory.CreateResourceModel(res, bookModel.SignString);
-                if (model == null)
-                {
-                    continue;
-                }
-                model.SetFileNameFromPath();
-                model.SetPath();
-                FileHelper.MoveFile(source, model.GetFullFileName());
-                result.Add(model);
+                AddResource(bookModel, res, Path.Combine(dir, res.path ?? ""), true, result);
             }
             return result;
         }
