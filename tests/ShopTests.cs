@@ -121,6 +121,8 @@ namespace Teacher.DorlaTo.Tests
                 Pump(() => Items(info).Count == 5);
                 Assert.Equal(2, All(info).OfType<TurnPage>().Single().CurrentIndex);
                 Named<TextBox>(info, "keywordTxt").Text = "第1";
+                // the clear button, shown with the text, lies left of the search button, not over it
+                Assert.True(Named<PictureBox>(info, "clearBtn").Visible && Named<PictureBox>(info, "clearBtn").Right <= Named<PictureBox>(info, "searchBtn").Left);
                 Choose(info, "人教社");
                 Pump(() => Items(info).Count == 11);
                 Assert.Equal(new[] { "数学七年级第1册", "数学七年级第10册" }, Items(info).Take(2));

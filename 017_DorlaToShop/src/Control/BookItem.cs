@@ -486,6 +486,10 @@ namespace DorlaTo.Shop.Control
             downBtn.NormalFontColor = Color.White;
             downBtn.DownFontColor = Color.White;
             downBtn.HoverFontColor = Color.White;
+            // Mono stacks a tile shown with an empty (zero-width) publisher line with the cover
+            // under its shadow; showing the cover again puts it back on top, as the designer orders it.
+            coverPic.Visible = false;
+            coverPic.Visible = true;
         }
 
         /// <summary>

@@ -39,7 +39,6 @@ namespace DorlaTo.Shop.Control
             this.clearBtn.Size = new System.Drawing.Size(16, 16);
             this.clearBtn.TabIndex = 2;
             this.clearBtn.TabStop = false;
-            this.clearBtn.Visible = false;
             // 
             // KeyWrodSearchControl
             // 

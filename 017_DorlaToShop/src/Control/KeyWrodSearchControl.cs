@@ -40,6 +40,7 @@ namespace DorlaTo.Shop.Control
             searchBtn.Click += new EventHandler(searchBtn_Click);
             this.clearBtn.Click += new EventHandler(clearBtn_Click);
             keywordTxt.TextChanged += new EventHandler(keywordTxt_TextChanged);
+            this.Load += new EventHandler(KeyWrodSearchControl_Load);
         }
         private void LoadImage()
         {
@@ -87,7 +88,16 @@ namespace DorlaTo.Shop.Control
         }
 
         /// <summary>
-        /// The clear button is shown only while there is text; the designer starts it hidden.
+        /// The clear button starts hidden only once the control has its size: Mono moves no hidden
+        /// control by its anchor, so one hidden in the designer stays where the scaled size put it.
+        /// </summary>
+        private void KeyWrodSearchControl_Load(object sender, EventArgs e)
+        {
+            keywordTxt_TextChanged(sender, e);
+        }
+
+        /// <summary>
+        /// The clear button is shown only while there is text.
         /// </summary>
         private void keywordTxt_TextChanged(object sender, EventArgs e)
         {
