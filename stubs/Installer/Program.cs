@@ -1,6 +1,6 @@
 // Stand-in for the installer update.exe that the updater unpacks from the update zip and starts.
 // It copies the files unpacked beside it into the install folder (first argument) and starts the
-// program (second argument). The third argument, the download folder, is not used.
+// program (second argument) in the install folder. The third argument, the download folder, is not used.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -27,7 +27,7 @@ namespace Installer
             }
             if (args.Length > 1 && File.Exists(args[1]))
             {
-                Process.Start(args[1]);
+                Process.Start(new ProcessStartInfo(args[1]) { WorkingDirectory = target });
             }
         }
     }
