@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using DorlaTo.Common.Controls.CustomButton;
@@ -196,6 +198,32 @@ namespace Teacher.DorlaTo.Tests
             Assert.Equal(new[] { "B2", "B3", "B4", "B5", "B6" }, new CommityData(h1).browserhistoryList.Select(h => h.platform_id).OrderBy(s => s));
             Assert.Contains("B6 again", new CommityData(h1).ShowRecordCommity());
             Assert.Single(new CommityData(h2).browserhistoryList);
+        }
+
+        [DllImport("libX11")]
+        private static extern int XQueryTree(IntPtr display, IntPtr window, out IntPtr root, out IntPtr parent, out IntPtr children, out int count);
+
+        /// <summary>A control's X window under Mono ("whole_window", or "client_window" that holds its children's).</summary>
+        private static IntPtr XWindow(Control control, string field)
+        {
+            var hwnd = typeof(Control).Assembly.GetType("System.Windows.Forms.Hwnd");
+            return (IntPtr)hwnd.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(hwnd.GetMethod("ObjectFromHandle").Invoke(null, new object[] { control.Handle }));
+        }
+
+        [Fact]
+        public void FirstPageCoverLiesAboveItsShadow()
+        {
+            using (var main = NewMain())
+            {
+                var item = All(OpenShop(main, null)).OfType<BookItem>().First();
+                Pump(() => item.IsHandleCreated);
+                Application.DoEvents();
+                var display = (IntPtr)typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUIX11").GetField("DisplayHandle", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+                XQueryTree(display, XWindow(item, "client_window"), out _, out _, out var children, out var count);
+                // X lists the children bottom first
+                var stack = Enumerable.Range(0, count).Select(i => Marshal.ReadIntPtr(children, i * IntPtr.Size)).ToList();
+                Assert.True(stack.IndexOf(XWindow(Named<PictureBox>(item, "coverPic"), "whole_window")) > stack.IndexOf(XWindow(Named<PictureBox>(item, "shadowPic"), "whole_window")));
+            }
         }
 
         [Fact]
