@@ -199,7 +199,8 @@ namespace DorlaTo.CommonCon
                 {
                     value.View.Disposed += (e, g) =>
                     {
-                        this._currentTeachControl = null;
+                        if (ReferenceEquals(this._currentTeachControl, value))
+                            this._currentTeachControl = null;
                     };
                 }
 
@@ -276,7 +277,8 @@ namespace DorlaTo.CommonCon
                 // instead of returning the dead instance.
                 cachedObject.Disposed += (e, g) =>
                     {
-                        m_cache.Remove(key);
+                        if (m_cache != null)
+                            m_cache.Remove(key);
                     };
             }
             return cachedObject;
