@@ -205,7 +205,7 @@ namespace DorlaTo.ModelService.BaseAction
                 XmlSerializer ser = new XmlSerializer(typeof(DbDatasSerializer));
 
                 //创建文件对象
-                FileStream ftStream = new FileStream(projectPath, FileMode.OpenOrCreate);
+                FileStream ftStream = new FileStream(projectPath, FileMode.Create);
 
                 //序列化
                 ser.Serialize(ftStream, projectModelSerlizer);
