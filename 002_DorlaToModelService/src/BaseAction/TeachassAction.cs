@@ -293,7 +293,14 @@ namespace DorlaTo.ModelService.BaseAction
 				dictionary.Add("expirationtime", GlobalVariant.Instance.User.deadline_end_date.ToString("yyyyMMdd"));
 				// User type 27 is sent as utype "2", every other type as "1".
 				dictionary.Add("utype", (GlobalVariant.Instance.User.user_type == 27L) ? "2" : "1");
-				bool flag2 = this.SXUserInfo(dictionary, ref message);
+				bool flag2 = false;
+				try
+				{
+					flag2 = this.SXUserInfo(dictionary, ref message);
+				}
+				catch (Exception)
+				{
+				}
 				if (flag2)
 				{
 					issucess = true;
