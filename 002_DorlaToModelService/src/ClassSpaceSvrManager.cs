@@ -209,7 +209,8 @@ namespace DorlaTo.ModelService
             {
                 if (recvSocket != null)
                 {
-                    recvSocket.Shutdown(SocketShutdown.Both);
+                    try { recvSocket.Shutdown(SocketShutdown.Both); }
+                    catch { }
                     Thread.Sleep(1000);
                     recvSocket.Close();
                 }
@@ -250,7 +251,12 @@ namespace DorlaTo.ModelService
                         }
                     }
                 }
-                catch { continue; }
+                catch
+                {
+                    if (!recvSocket.IsBound)
+                        Thread.Sleep(1000);
+                    continue;
+                }
 
                 if (result != null)
                 {
