@@ -31,7 +31,7 @@ namespace DorlaTo.ModelService.CommidityCrypt
 				comidityTempPathRoot = comidityTempPathRoot.Replace("$(StartupPath)", rootDir);
 			}
 			//规整路径格式
-			DirectoryInfo tmpdi = new DirectoryInfo(comidityTempPathRoot);
+			DirectoryInfo tmpdi = new DirectoryInfo(comidityTempPathRoot.Length == 0 ? "." : comidityTempPathRoot);
 			// FullName gives an absolute, normalised path, so later Combine calls do not depend on
 			// the working directory.
 			comidityTempPathRoot = tmpdi.FullName;
@@ -59,7 +59,7 @@ namespace DorlaTo.ModelService.CommidityCrypt
 				comidityTempPathRoot = comidityTempPathRoot.Replace("$(StartupPath)", rootDir);
 			}
 			//规整路径格式
-			DirectoryInfo tmpdi = new DirectoryInfo(comidityTempPathRoot);
+			DirectoryInfo tmpdi = new DirectoryInfo(comidityTempPathRoot.Length == 0 ? "." : comidityTempPathRoot);
 			comidityTempPathRoot = tmpdi.FullName;
 			//创建目录
 			DorlaTo.Common.FileHelper.FileHelper.CreateDirectoy( comidityTempPathRoot );
