@@ -137,8 +137,8 @@ namespace DorlaTo.ModelService.ResAction
         private void fileDropWorker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
             // Runs on the UI thread after DoWork returns, whether the work finished or stopped,
-            // and always ends with OK.
-            this.DialogResult = System.Windows.Forms.DialogResult.OK;
+            // and ends with OK unless the work threw, in which case it ends with Abort.
+            this.DialogResult = (e.Error == null) ? System.Windows.Forms.DialogResult.OK : System.Windows.Forms.DialogResult.Abort;
             this.Dispose();
         }
         /// <summary>
