@@ -103,6 +103,13 @@ namespace DorlaTo.ModelService.ResAction
             this.searchType = searchType;
             visualType = type;
             ChangeGridViewColumn(visualType);
+            this.Disposed += (s, e) =>
+            {
+                if (tip != null)
+                {
+                    tip.Dispose();
+                }
+            };
         }
 
         public void Clear()
@@ -146,9 +153,8 @@ namespace DorlaTo.ModelService.ResAction
 
         public void RefreshList(IList<ResourceSearchVo> list)
         {
-            // Only a List<ResourceSearchVo> is kept; any other IList implementation makes the
-            // as-cast yield null.
-            reslist = list as List<ResourceSearchVo>;
+            // A List<ResourceSearchVo> is kept as it is; any other IList is copied into one.
+            reslist = list as List<ResourceSearchVo> ?? new List<ResourceSearchVo>(list);
             RefreshGridView();
         }
 
@@ -321,8 +327,8 @@ namespace DorlaTo.ModelService.ResAction
         #region IDispose成员
 
         /// <summary>
-        /// Explicit implementation: it runs only through an IDisposable reference, not through
-        /// Control.Dispose, and drops the tooltip, the list and the preview subscribers.
+        /// Explicit implementation: it runs only through an IDisposable reference, drops the
+        /// tooltip, the list and the preview subscribers, then disposes the control itself.
         /// </summary>
         void IDisposable.Dispose()
         {
@@ -333,6 +339,7 @@ namespace DorlaTo.ModelService.ResAction
             }
             reslist = null;
             PreViewEvent = null;
+            this.Dispose();
         }
 
         #endregion
