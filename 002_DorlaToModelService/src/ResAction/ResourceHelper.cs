@@ -226,9 +226,10 @@ namespace DorlaTo.ModelService.ResAction
             // ResType is a one-shot override: it is read and cleared here, so it applies to this
             // download only.
             FacadeExtension.UILayer(MyApp.Facade).ReaderUI.INetResSvr.ResType = "";
-            // The url must contain a '.'. format keeps the dot, so a ResType such as "mp4" never
-            // equals it and any non-empty ResType turns the extension into ".mp4".
-            string format = url.Substring(url.LastIndexOf("."));
+            // The url before any '?' must contain a '.'. format keeps the dot, so a ResType such
+            // as "mp4" never equals it and any non-empty ResType turns the extension into ".mp4".
+            string urlPath = url.Split('?')[0];
+            string format = urlPath.Substring(urlPath.LastIndexOf("."));
             if (!string.IsNullOrEmpty(resType))
             {
                 if (format != resType)
