@@ -67,7 +67,7 @@ namespace DorlaTo.ModelService.ResPlatformService
                         //同步
                         if (string.IsNullOrEmpty(params1.result.sysUser.center_user_key))
                         {
-                            svr.accountSync(account, params1.result.sysUser.School_Org_id);
+                            user.account = svr.accountSync(account, params1.result.sysUser.School_Org_id);
                         }                        
                         else
                         {
