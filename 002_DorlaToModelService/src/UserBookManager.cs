@@ -72,7 +72,7 @@ namespace DorlaTo.ModelService
         public List<commidity> DowloadBook()
         {
             UserinfoSysResult userinfo = GlobalVariant.Instance.Userinfo;
-            if (userinfo == null)
+            if (userinfo == null || userinfo.result == null || userinfo.result.sysUser == null)
             {
                 return new List<commidity>();
             }
