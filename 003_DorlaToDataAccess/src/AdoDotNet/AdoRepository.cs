@@ -119,7 +119,7 @@ namespace DorlaTo.DataAccess.AdoDotNet
                 if (_logger.IsDebugEnabled) _logger.Debug(sql);
                 try
                 {
-                    return command.ExecuteReader();
+                    return command.ExecuteReader(CommandBehavior.CloseConnection);
                 }
                 catch (Exception ex)
                 {
@@ -131,7 +131,7 @@ namespace DorlaTo.DataAccess.AdoDotNet
 
         public IEnumerable<T> ExceuteSelectSql(string sql)
         {
-            var conn = CreateConnection();
+            using (var conn = CreateConnection())
             using (SQLiteCommand command = new SQLiteCommand())
             {
                 command.Connection = conn;
@@ -246,7 +246,7 @@ namespace DorlaTo.DataAccess.AdoDotNet
         /// <param name="entity">待添加的实体</param>
         public void Add(T entity)
         {
-            SQLiteConnection conn = CreateConnection();
+            using (SQLiteConnection conn = CreateConnection())
             try
             {
                 conn.InsertObject(entity, DefaultTableName(), DbSettings.MySQL, DefaultIncludeFields(), DefaultExcludeFields());
@@ -315,7 +315,7 @@ namespace DorlaTo.DataAccess.AdoDotNet
         /// <param name="entity">实体</param>
         public void Update(T entity)
         {
-            var conn = CreateConnection();
+            using (var conn = CreateConnection())
             
             try
             {
@@ -397,25 +397,29 @@ namespace DorlaTo.DataAccess.AdoDotNet
         public int BatchInsert(List<string> sqllist)
         {
             int result = 0;
-            var connection = CreateConnection();
-            var command = new SQLiteCommand();
-            command.Connection = connection;
-            SQLiteTransaction trans = connection.BeginTransaction();
-            command.Transaction = trans;
-            try
+            using (var connection = CreateConnection())
+            using (var command = new SQLiteCommand())
             {
-                foreach (var m in sqllist)
+                command.Connection = connection;
+                using (SQLiteTransaction trans = connection.BeginTransaction())
                 {
-                    command.CommandText = m;
-                    result = command.ExecuteNonQuery();
-                }
-                trans.Commit();
+                    command.Transaction = trans;
+                    try
+                    {
+                        foreach (var m in sqllist)
+                        {
+                            command.CommandText = m;
+                            result = command.ExecuteNonQuery();
+                        }
+                        trans.Commit();
 
-            }
-            catch (SQLiteException ex)
-            {
-                trans.Rollback();
-                throw new Exception(ex.Message);
+                    }
+                    catch (SQLiteException ex)
+                    {
+                        trans.Rollback();
+                        throw new Exception(ex.Message);
+                    }
+                }
             }
 
             return result;
@@ -429,7 +433,7 @@ namespace DorlaTo.DataAccess.AdoDotNet
         public object ExecuteScalar(string sql)
         {
             object result = null;
-            SQLiteConnection conn = CreateConnection();
+            using (SQLiteConnection conn = CreateConnection())
             try
             {
                 using (SQLiteCommand command = new SQLiteCommand())
@@ -502,7 +506,7 @@ namespace DorlaTo.DataAccess.AdoDotNet
         public int ExecuteNonQuery(string sql)
         {
             int result = 0;
-            SQLiteConnection conn = CreateConnection();
+            using (SQLiteConnection conn = CreateConnection())
             try
             {
                 using (SQLiteCommand command = new SQLiteCommand())
@@ -623,6 +627,13 @@ namespace DorlaTo.DataAccess.AdoDotNet
         {
             string sql = string.Format(@"DELETE FROM {0} {1};", DefaultTableName(), whereString);
             if (args == null) return sql;
+            for (int i = 0; i < args.Length; i++)
+            {
+                if (args[i] == null)
+                {
+                    sql = sql.Replace(" = {" + i + "}", " is null ");
+                }
+            }
             return string.Format(sql, args);
         }
         protected virtual string DefaultPIDCriteria(T entity)
