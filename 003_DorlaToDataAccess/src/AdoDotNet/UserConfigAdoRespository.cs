@@ -117,6 +117,7 @@ namespace DorlaTo.DataAccess.AdoDotNet
         {
             var predicate = PredicateBuilder.True<app_user_config>();
             predicate = predicate.And(p => p.group == "tool");
+            predicate = predicate.And(p => p.user_id == GlobalVariant.Instance.User.id);
             // tag1 holds bool.ToString(), for example "True", so the check compares in lower case;
             // a null tag1 throws here. An empty tag2 yields sort number 0.
             return GetConfigsByCriteria(predicate).Select(config => new AppUserTool
@@ -282,9 +283,9 @@ namespace DorlaTo.DataAccess.AdoDotNet
                 app_user_config uc = configs.FirstOrDefault(GetUserConfigpredicate(pi.Name).Compile());
                 if (uc == null)
                 {
-                    // Reading stops at the first property with no stored row, so that property and
-                    // all later ones keep their default values.
-                    return configEntity;
+                    // A property with no stored row keeps its default value, and reading
+                    // continues with the next property.
+                    continue;
                 }
                 pi.SetValueFromString(configEntity,uc.value);
             }
@@ -344,7 +345,7 @@ namespace DorlaTo.DataAccess.AdoDotNet
                     app_user_config uc = configs.FirstOrDefault(GetSystemConfigpredicate(pi.Name).Compile());
                     if (uc == null)
                     {
-                        return configEntity;
+                        continue;
                     }
                     pi.SetValueFromString(configEntity,uc.value);
                 }
