@@ -355,8 +355,8 @@ namespace DorlaTo.DataAccess.RawSql
         public List<resource> QueryResource(string userid, string bookid, string charpid, string keyword,
                                             int page, int pagesize, out int rowcount, string restype = "resource")
         {
-            // Matches on title with Contains, then narrows by each comma-separated chapter term in
-            // turn.
+            // Matches on title with Contains, then keeps rows whose chapter_id contains any of the
+            // comma-separated chapter terms.
             rowcount = 0;
             var resdata = DaoFactory.CreateResourceDao(RepositoryType.ADO);
             var parts = resdata.GetResourcesByCriteria(item => item.commidity_id == bookid &&
@@ -364,16 +364,15 @@ namespace DorlaTo.DataAccess.RawSql
                                                                item.res_format == restype &&
                                                                item.title.Contains(keyword));
             var reslist = new List<resource>();
-            // The filter on parts is reassigned inside the loop, so each pass applies all terms
-            // seen so far and adds its result to reslist. With "a,b", rows from the first pass
-            // matching a are added, then rows matching both a and b are added again, so such rows
-            // appear twice.
+            // Each pass adds the rows whose chapter_id contains its term and no earlier term, so
+            // with "a,b" a row matching both a and b is added only once.
             var terms = charpid.Split(',');
             for (int i = 0; i < terms.Length; i++)
             {
                 string term = terms[i];
-                parts = parts.Where(part => part.chapter_id.Contains(term));
-                reslist.AddRange(parts.ToArray());
+                int earlier = i;
+                reslist.AddRange(parts.Where(part => part.chapter_id.Contains(term) &&
+                                                     !terms.Take(earlier).Any(t => part.chapter_id.Contains(t))).ToArray());
             }
             reslist.Sort((s, b) =>
                              {
@@ -383,7 +382,7 @@ namespace DorlaTo.DataAccess.RawSql
                                      return 0;
                                  return -1;
                              });
-            // rowcount counts the combined list, duplicates included, before paging.
+            // rowcount counts the combined list before paging.
             rowcount = reslist.Count();
 
             // page is 1-based: page 2 with pagesize 10 skips 10 rows and takes the next 10, newest
