@@ -488,7 +488,7 @@ namespace DorlaTo.BlackBord.Services
                     //节点
                     for (int i = 0; i < model.Dicpagelist.Count; i++)
                     {
-                        if (model.DicthumImage.Count > 0)
+                        if (model.DicthumImage.ContainsKey(i))
                         {
                             CreateThum(Path1 + model.ID + "&" + i + ".data", model.DicthumImage[i]);
                         }
@@ -1322,10 +1322,9 @@ namespace DorlaTo.BlackBord.Services
                     root.AppendChild(blacknode);
                     doc.Save(ReadFilepath);
                     sourceFile.Add(ReadFilepath);
-                    // The result of packing is ignored, so true is returned even if the archive
-                    // was not written.
-                    ZipFileDB(sourceFile, CachePath + model.name + "_" + model.ID + ".dbb");
-                    flag = true;
+                    // The result of packing is returned, so false means the archive was not
+                    // written.
+                    flag = ZipFileDB(sourceFile, CachePath + model.name + "_" + model.ID + ".dbb");
                 }
 
             }
