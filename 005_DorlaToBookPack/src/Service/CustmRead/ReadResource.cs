@@ -95,23 +95,25 @@ namespace DorlaTo.BookPack.Service.CustmRead
         /// </summary>
         private void ExtractV2_1(object extractProgress)
         {
-            ZipFile file = new ZipFile(this.TempUnpackFileName);
-            string rootDir = Path.GetFullPath(this.TempUnpackRootDir);
-            // The trailing separator stops a sibling such as "tmp_resPack2" from passing the
-            // prefix test.
-            if (!rootDir.EndsWith(Path.DirectorySeparatorChar.ToString()))
+            using (ZipFile file = new ZipFile(this.TempUnpackFileName))
             {
-                rootDir += Path.DirectorySeparatorChar;
-            }
-            foreach (ZipEntry entry in file)
-            {
-                string target = Path.GetFullPath(Path.Combine(rootDir, entry.FileName));
-                if (!target.StartsWith(rootDir, StringComparison.OrdinalIgnoreCase))
+                string rootDir = Path.GetFullPath(this.TempUnpackRootDir);
+                // The trailing separator stops a sibling such as "tmp_resPack2" from passing the
+                // prefix test.
+                if (!rootDir.EndsWith(Path.DirectorySeparatorChar.ToString()))
                 {
-                    throw new IOException("压缩包条目路径无效: " + entry.FileName);
+                    rootDir += Path.DirectorySeparatorChar;
                 }
+                foreach (ZipEntry entry in file)
+                {
+                    string target = Path.GetFullPath(Path.Combine(rootDir, entry.FileName));
+                    if (!target.StartsWith(rootDir, StringComparison.OrdinalIgnoreCase))
+                    {
+                        throw new IOException("压缩包条目路径无效: " + entry.FileName);
+                    }
+                }
+                file.ExtractAll(this.TempUnpackRootDir);
             }
-            file.ExtractAll(this.TempUnpackRootDir);
         }
 
         private void Clear()
