@@ -119,7 +119,6 @@ namespace DorlaTo.BookPack.Utility
                     subSf = g.MeasureString(subStr, ft);
                     if (subSf.Width >= subWidth)
                     {
-                        index--;
                         break;
                     }
                 }
