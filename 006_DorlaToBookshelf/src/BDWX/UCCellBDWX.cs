@@ -178,6 +178,7 @@ namespace DorlaTo.Bookshelf.BDWX
             // A type other than wmv, flv or swf opens no player, but the tile is still marked
             // below.
             string ex = _cp.VideoType;
+            int curenttimePlay = 0;
             switch (ex)
             {
                 case "wmv":
@@ -189,7 +190,7 @@ namespace DorlaTo.Bookshelf.BDWX
                     frm.ShowDialog();
                     if (_cp.time != frm.CurrentTimePlay)
                     {
-                        int curenttimePlay = frm.CurrentTimePlay;
+                        curenttimePlay = frm.CurrentTimePlay;
                     }
                     break;
                 case "flv":
@@ -219,7 +220,7 @@ namespace DorlaTo.Bookshelf.BDWX
                     }
                 }
             }
-            AddPlayMark(0);
+            AddPlayMark(curenttimePlay);
         }
 
         void Instance_RefreshEvent(object sender, EventArgs e)
