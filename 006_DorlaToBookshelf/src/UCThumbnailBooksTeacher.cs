@@ -242,9 +242,9 @@ namespace DorlaTo.Bookshelf
             else
             {
                 // Any other sort key, including the empty one sent by AddControlDown, sorts by
-                // newest download. A download_time that DateTime.Parse cannot read throws here,
-                // and so does a null one.
-                _Linq = from item in _Linq orderby DateTime.Parse(item.Book.commidity.download_time) descending select item;
+                // newest download. A download_time that cannot be read, or a null one, sorts as
+                // the oldest.
+                _Linq = from item in _Linq orderby ParseDownloadTime(item.Book.commidity.download_time) descending select item;
             }
 
             List<UcShowBookTeacher> _ResultBook = _Linq.ToList();
@@ -256,6 +256,12 @@ namespace DorlaTo.Bookshelf
                 flpBooks.Controls.SetChildIndex(_ResultBook[i], i);
             }
             flpBooks.Visible = true;
+        }
+
+        private static DateTime ParseDownloadTime(string value)
+        {
+            DateTime result;
+            return DateTime.TryParse(value, out result) ? result : DateTime.MinValue;
         }
 
         /// <summary>
