@@ -109,8 +109,6 @@ namespace DorlaTo.Bookshelf
             this.DisposeFileTransfer();
             this.pboxDelBlue.Dispose();
             this.pboxBookDDel.Dispose();
-
-            _logger = null;
         }
 
         #endregion
