@@ -61,7 +61,7 @@ namespace DorlaTo.Common.CharHelper
                     }
                     else if (nWidth > -1 && scan0[0] == red && scan0[1] == green && scan0[2] == blue && scan0[3] == alpha)
                     {
-                        gp.AddRectangle(new Rectangle(nWidth, row, col - nWidth - 1, 1));
+                        gp.AddRectangle(new Rectangle(nWidth, row, col - nWidth, 1));
                         nWidth = -1;
                     }
 
@@ -84,7 +84,7 @@ namespace DorlaTo.Common.CharHelper
         }
         public static Image GenrateLayoutImage(Image srcImage, int scaleWidth, int scaleHeight, Color backColor, ImageLayout imageLayout)
         {
-            if (scaleHeight < 0 || scaleWidth < 0) return null;
+            if (scaleHeight <= 0 || scaleWidth <= 0) return null;
             Rectangle destRect = new Rectangle(0, 0, scaleWidth, scaleHeight);
             Bitmap destImg = new Bitmap(scaleWidth, scaleHeight);
             Graphics g = Graphics.FromImage(destImg);
