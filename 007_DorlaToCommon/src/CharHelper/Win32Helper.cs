@@ -24,7 +24,7 @@ namespace DorlaTo.Common.CharHelper
        
 
         [DllImport("kernel32.dll", SetLastError = true)]
-        private static extern int SetProcessWorkingSetSize(IntPtr process, int minSize, int maxSize);
+        private static extern int SetProcessWorkingSetSize(IntPtr process, IntPtr minSize, IntPtr maxSize);
 
         public static void ClearMemorySafe()
         {
@@ -45,7 +45,7 @@ namespace DorlaTo.Common.CharHelper
 
                     // Passing -1 for both sizes asks Windows to trim the working set as far as it
                     // can; a zero return means failure.
-                    PrintError(SetProcessWorkingSetSize(Process.GetCurrentProcess().Handle, -1, -1) == 0, "释放内存错误！");
+                    PrintError(SetProcessWorkingSetSize(Process.GetCurrentProcess().Handle, new IntPtr(-1), new IntPtr(-1)) == 0, "释放内存错误！");
                 }
 
                 // Resets the flag so later calls can trim again; if anything above throws, the
@@ -419,6 +419,11 @@ namespace DorlaTo.Common.CharHelper
 
                 return bmp;
             }
+
+            SelectObject(hmemdc, holdbitmap);
+            DeleteObject(hbitmap);
+            DeleteDC(hmemdc);
+            ReleaseDC(control.Handle, hsrcdc);
 
             return null;
         }
