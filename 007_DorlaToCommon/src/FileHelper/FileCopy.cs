@@ -24,6 +24,11 @@ namespace DorlaTo.Common.FileHelper
                 FileHelper.CreateDirectoyFromFileName(toFile);
                 CopyFileCore(fromFile, toFile, sectSize, progress);
             }
+            catch (OperationCanceledException)
+            {
+                // A cancel from progress returns false, leaving a partly written file.
+                return false;
+            }
             catch (Exception)
             {
                 try
@@ -36,8 +41,7 @@ namespace DorlaTo.Common.FileHelper
                 }
                 catch (Exception)
                 {
-                    // Returns false only when both ways fail. A cancel from progress still returns
-                    // true, leaving a partly written file.
+                    // Returns false only when both ways fail.
                     return false;
                 }
             }
@@ -60,64 +64,72 @@ namespace DorlaTo.Common.FileHelper
             toStream.Dispose();
             //开始复制
             FileStream fromStream = new FileStream(fromFile, FileMode.Open, FileAccess.Read);
-            toStream = new FileStream(toFile, FileMode.Append, FileAccess.Write);
-            long fromLength = fromStream.Length;
-            Int32 blockCount = Convert.ToInt32(
-                Math.Ceiling((double)fromStream.Length / (double)sectSize));
-
-            bool isCancel = false;//是否终止
-
-            // A file no bigger than one block, including an empty one, is copied in one read. A
-            // sectSize of zero or less throws, and the fallback File.Copy then runs.
-            if (sectSize < fromStream.Length)//只有当文件大小大于块大小的时候，才需要分块读写
+            toStream = null;
+            try
             {
-                long iStreamRead;
-                byte[] srcBuffer = new byte[sectSize];
-                long iSoFar = 0;
-                // The loop runs while at least a whole block remains: with 10 bytes and a block of
-                // 4, it copies 4 and 4, then the last 2 below.
-                while (iSoFar <= fromStream.Length - sectSize)//不是最后的那一块
+                toStream = new FileStream(toFile, FileMode.Append, FileAccess.Write);
+                long fromLength = fromStream.Length;
+                Int32 blockCount = Convert.ToInt32(
+                    Math.Ceiling((double)fromStream.Length / (double)sectSize));
+
+                bool isCancel = false;//是否终止
+
+                // A file no bigger than one block, including an empty one, is copied in one read. A
+                // sectSize of zero or less throws, and the fallback File.Copy then runs.
+                if (sectSize < fromStream.Length)//只有当文件大小大于块大小的时候，才需要分块读写
                 {
-                    iStreamRead = fromStream.Read(srcBuffer, 0, sectSize);
+                    long iStreamRead;
+                    byte[] srcBuffer = new byte[sectSize];
+                    long iSoFar = 0;
+                    // The loop runs while at least a whole block remains: with 10 bytes and a block of
+                    // 4, it copies 4 and 4, then the last 2 below.
+                    while (iSoFar <= fromStream.Length - sectSize)//不是最后的那一块
+                    {
+                        iStreamRead = fromStream.Read(srcBuffer, 0, sectSize);
+                        fromStream.Flush();
+                        // Writes sectSize bytes whatever Read returned, so the copy is correct only
+                        // when every read fills the buffer.
+                        toStream.Write(srcBuffer, 0, sectSize);
+                        toStream.Flush();
+                        toStream.Position = fromStream.Position;
+                        //更新已读取的长度
+                        iSoFar += iStreamRead;
+                        //触发进度变化事件
+                        if (progress != null)
+                            isCancel = progress(iSoFar, fromStream.Length);
+                        // progress returns true to stop; the copy then ends without the remaining bytes.
+                        if (isCancel == true)
+                            throw new OperationCanceledException();
+                    }
+                    //开始读取最后一个数组。
+                    if (!isCancel)
+                    {
+                        long nLastPiece = fromStream.Length - iSoFar;//剩余的字节数。
+                        iStreamRead = fromStream.Read(srcBuffer, 0, (int)nLastPiece);
+                        toStream.Write(srcBuffer, 0, (int)nLastPiece);                    
+                    }
                     fromStream.Flush();
-                    // Writes sectSize bytes whatever Read returned, so the copy is correct only
-                    // when every read fills the buffer.
-                    toStream.Write(srcBuffer, 0, sectSize);
                     toStream.Flush();
-                    toStream.Position = fromStream.Position;
-                    //更新已读取的长度
-                    iSoFar += iStreamRead;
-                    //触发进度变化事件
-                    if (progress != null)
-                        isCancel = progress(iSoFar, fromStream.Length);
-                    // progress returns true to stop; the remaining bytes are then skipped.
-                    if (isCancel == true)
-                        break;
                 }
-                //开始读取最后一个数组。
-                if (!isCancel)
+                else//文件大小不超过一整块，那么就一次性读完。
                 {
-                    long nLastPiece = fromStream.Length - iSoFar;//剩余的字节数。
-                    iStreamRead = fromStream.Read(srcBuffer, 0, (int)nLastPiece);
-                    toStream.Write(srcBuffer, 0, (int)nLastPiece);                    
+                    byte[] srcBuffer = new byte[fromStream.Length];
+                    int iRead = fromStream.Read(srcBuffer, 0, (int)fromStream.Length);
+                    fromStream.Flush();
+                    toStream.Write(srcBuffer, 0, (int)fromStream.Length);
+                    toStream.Flush();
                 }
-                fromStream.Flush();
-                toStream.Flush();
+                //复制完成，可能计算会有误差导致进度没走完，手工修正进度。
+                if (progress != null)
+                    progress(fromLength, fromLength);
             }
-            else//文件大小不超过一整块，那么就一次性读完。
+            finally
             {
-                byte[] srcBuffer = new byte[fromStream.Length];
-                int iRead = fromStream.Read(srcBuffer, 0, (int)fromStream.Length);
-                fromStream.Flush();
-                toStream.Write(srcBuffer, 0, (int)fromStream.Length);
-                toStream.Flush();
+                //释放流
+                fromStream.Close();
+                if (toStream != null)
+                    toStream.Close();
             }
-            //复制完成，可能计算会有误差导致进度没走完，手工修正进度。
-            if (progress != null)
-                progress(fromLength, fromLength);
-            //释放流
-            fromStream.Close();
-            toStream.Close();
         }
         /// <summary>
         /// 调用系统API进行复制操作。
