@@ -61,7 +61,12 @@ namespace DorlaTo.Core
             Process[] processList = Process.GetProcessesByName("Student.DorlaTo.Updater");
             foreach (Process process in processList)
             {
-                process.Kill();
+                try
+                {
+                    process.Kill();
+                }
+                catch (Exception)
+                { }
             }
         }
         void UpdateWork()
@@ -241,7 +246,7 @@ namespace DorlaTo.Core
         bool Instance_HttpHeaderCaptureing(Fiddler.Session oSession)
         {
             // Only traffic to the host of WebClient.ValtetroUri is captured.
-            return oSession.host == WebClient.ValtetroUri.Host;
+            return WebClient.ValtetroUri != null && oSession.host == WebClient.ValtetroUri.Host;
         }
         private const string COOKIENAME = "Cookie";
         //替换
