@@ -152,8 +152,6 @@ namespace DorlaTo.Core.View
 
             Setresource();
 
-            setTitleMethod();
-
 
         }
         private void SetProxyVisible()
