@@ -47,7 +47,7 @@ namespace DorlaTo.Define
         {
             get
             {
-                return "alvorioteachtest";
+                return "alvorioselftest";
             }
         }
         #endregion
