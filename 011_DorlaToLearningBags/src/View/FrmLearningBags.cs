@@ -346,7 +346,7 @@ namespace DorlaTo.LearningBags.View
                 {
                     this.BeginInvoke(new Action(() =>
                     {
-                        using (FrmWebPage frm = new FrmWebPage(fileUrl))
+                        using (FrmWebPage frm = new FrmWebPage(filePath))
                         {
                             frm.Text = "查看课件";
                             frm.WindowState = FormWindowState.Maximized;
