@@ -65,7 +65,12 @@ namespace DorlaTo.LearningTools.AppCode
         public void AddControl(Control ctrl, StructDrag data)
         {
             // Removes whatever the area held before, so only one player is in it at a time.
+            var old = ctrl.Controls.Cast<Control>().ToArray();
             ctrl.Controls.Clear();
+            foreach (var c in old)
+            {
+                c.Dispose();
+            }
 
             var swf = new UcSWFPlayer();
             swf.Name = "swfplayer";
