@@ -66,12 +66,12 @@ namespace DorlaTo.Model.Database
             get { return _chapterId_; }
             set
             {
-                // The change notification uses "chapterId_", not the property name "chapterId";
+                // The change notification uses the property name "chapterId";
                 // the tracked member name must match the model's property name, or setting this
                 // value fails or is not tracked.
-                this.ReportPropertyChanging("chapterId_");
+                this.ReportPropertyChanging("chapterId");
                 _chapterId_ = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value, true);
-                this.ReportPropertyChanged("chapterId_");
+                this.ReportPropertyChanged("chapterId");
             }
         }
 
@@ -139,12 +139,12 @@ namespace DorlaTo.Model.Database
             get { return _correctRate_; }
             set
             {
-                // As with chapterId, the notification name "correctRate_" differs from the
+                // As with chapterId, the notification name "correctRate" is the
                 // property name and has to agree with the model.
-                this.ReportPropertyChanging("correctRate_");
+                this.ReportPropertyChanging("correctRate");
                 // Stored as a whole number, so any rate assigned here has no fractional part.
                 _correctRate_ = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
-                this.ReportPropertyChanged("correctRate_");
+                this.ReportPropertyChanged("correctRate");
             }
         }
 
