@@ -88,7 +88,7 @@ namespace DorlaTo.Model.Database
         /// <param name="deleteStatus"></param>
         public void SetDataDeleteStatus(long deleteStatus)
         {
-            this.data_status = (this.data_status & ~0x000FL) | (deleteStatus & 0x000F);
+            this.data_status = (this.data_status.GetValueOrDefault() & ~0x000FL) | (deleteStatus & 0x000F);
         }
 
         /// <summary>
@@ -98,7 +98,7 @@ namespace DorlaTo.Model.Database
         /// <returns></returns>
         public long GetDataDeleteStatus()
         {
-            return (this.data_status.Value & 0x000F);
+            return (this.data_status.GetValueOrDefault() & 0x000F);
         }
 
         /// <summary>
@@ -117,7 +117,7 @@ namespace DorlaTo.Model.Database
         /// <param name="packStatus"></param>
         public void SetDataPackStatus(long packStatus)
         {
-            this.data_status = (this.data_status & ~0x0010L) | (packStatus & 0x0010);
+            this.data_status = (this.data_status.GetValueOrDefault() & ~0x0010L) | (packStatus & 0x0010);
         }
 
         /// <summary>
@@ -127,7 +127,7 @@ namespace DorlaTo.Model.Database
         /// <returns></returns>
         public long GetDataPackStatus()
         {
-            return (this.data_status.Value & 0x0010);
+            return (this.data_status.GetValueOrDefault() & 0x0010);
         }
         /// <summary>
         /// 返回图书是否有被压缩
@@ -144,7 +144,7 @@ namespace DorlaTo.Model.Database
         /// <param name="save2shelfStatus"></param>
         public void SetDataSave2ShelfStatus(long save2shelfStatus)
         {
-            this.data_status = (this.data_status & ~0x0F00L) | (save2shelfStatus & 0x0F00);
+            this.data_status = (this.data_status.GetValueOrDefault() & ~0x0F00L) | (save2shelfStatus & 0x0F00);
         }
 
         /// <summary>
@@ -154,7 +154,7 @@ namespace DorlaTo.Model.Database
         /// <returns></returns>
         public long GetDataSave2ShelfStatus()
         {
-            return this.data_status.Value & 0x0F00;
+            return this.data_status.GetValueOrDefault() & 0x0F00;
         }
         /// <summary>
         /// 标题：图书是否保存在书架上
@@ -173,7 +173,7 @@ namespace DorlaTo.Model.Database
         /// <param name="registStatus"></param>
         public void SetDataRegistStatus(long registStatus)
         {
-            this.data_status = (this.data_status & ~0x0020L) | (registStatus & 0x0020);
+            this.data_status = (this.data_status.GetValueOrDefault() & ~0x0020L) | (registStatus & 0x0020);
         }
 
         /// <summary>
@@ -183,7 +183,7 @@ namespace DorlaTo.Model.Database
         /// <returns></returns>
         public long GetDataRegistStatus()
         {
-            return (this.data_status.Value & 0x0020);
+            return (this.data_status.GetValueOrDefault() & 0x0020);
         }
         /// <summary>
         /// 返回图书是否被注册
@@ -201,7 +201,7 @@ namespace DorlaTo.Model.Database
         /// <param name="uploadStatus"></param>
         public void SetDataUploadStatus(long uploadStatus)
         {
-            this.data_status = (this.data_status & ~0x0040L) | (uploadStatus & 0x0040);
+            this.data_status = (this.data_status.GetValueOrDefault() & ~0x0040L) | (uploadStatus & 0x0040);
         }
 
         /// <summary>
@@ -211,7 +211,7 @@ namespace DorlaTo.Model.Database
         /// <returns></returns>
         public long GetDataUploadStatus()
         {
-            return (this.data_status.Value & 0x0040);
+            return (this.data_status.GetValueOrDefault() & 0x0040);
         }
         /// <summary>
         /// 返回图书是否已经上传
