@@ -4,10 +4,10 @@ using Newtonsoft.Json;
 namespace DorlaTo.Model.NetworkModel
 {
     /// <summary>
-    /// With OptIn and no JsonProperty attributes, none of these properties are filled by
+    /// With OptOut, all public properties are filled by
     /// deserialization.
     /// </summary>
-    [JsonObject(MemberSerialization.OptIn)]
+    [JsonObject(MemberSerialization.OptOut)]
     public class LearningBagData
     {
         public Datalist[] dataList { get; set; }
@@ -18,7 +18,7 @@ namespace DorlaTo.Model.NetworkModel
     /// <summary>
     /// 分页信息
     /// </summary>
-    [JsonObject(MemberSerialization.OptIn)]
+    [JsonObject(MemberSerialization.OptOut)]
     public class Pagedata
     {
         public int _APP_P_NO { get; set; }
@@ -30,7 +30,7 @@ namespace DorlaTo.Model.NetworkModel
     /// <summary>
     /// 资料包信息
     /// </summary>
-    [JsonObject(MemberSerialization.OptIn)]
+    [JsonObject(MemberSerialization.OptOut)]
     public class Datalist
     {
         #region start const
@@ -76,7 +76,7 @@ namespace DorlaTo.Model.NetworkModel
     /// <summary>
     /// 科目列表
     /// </summary>
-    [JsonObject(MemberSerialization.OptIn)]
+    [JsonObject(MemberSerialization.OptOut)]
     public class Subjectlist
     {
         public string SUBJECT { get; set; }
