@@ -61,9 +61,8 @@ namespace DorlaTo.Model.ResModel
 
             var srcPath = this.GetFullPathName();
             var dstPath = model.GetFullPathName();
-            // The folder moves rather than copies, so the source note's folder is left at its old
-            // place no longer.
-            FileHelper.MovePath_copy_delete(srcPath, dstPath);
+            // The folder is copied, so the source note keeps its own folder.
+            FileHelper.CopyDirectory(srcPath, dstPath);
 
             return model;
         }
