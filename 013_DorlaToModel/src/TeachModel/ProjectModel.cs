@@ -175,7 +175,7 @@ namespace DorlaTo.Model.TeachModel
             if (MontiorEnable && Property_Changed != null)
             {
                 // 触发事件
-                Property_Changed.Notify(() => property);
+                Property_Changed.Notify(property);
             }
         }
         #endregion
