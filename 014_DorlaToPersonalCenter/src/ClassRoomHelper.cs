@@ -119,9 +119,9 @@ namespace DorlaTo.PersonalCenter
                     if( i != 0 )
                         ret.Append( ',' );
                     ret.Append( "{\"id\":\"" );
-                    ret.Append( item.class_num );
+                    ret.Append( System.Web.HttpUtility.JavaScriptStringEncode( item.class_num ) );
                     ret.Append( "\",\"displayName\":\"" );
-                    ret.Append( item.class_name );
+                    ret.Append( System.Web.HttpUtility.JavaScriptStringEncode( item.class_name ) );
                     ret.Append( "\"}" );
 
                     i++;
