@@ -575,7 +575,7 @@ namespace DorlaTo.PersonalCenter
         //加入班级
         private void btnPublish_Click(object sender, EventArgs e)
         {
-            if (JoinClassresult.result.Count > 0){
+            if (JoinClassresult != null && JoinClassresult.result.Count > 0){
                 UCClassRoom.HideNoJionClass();
             }
             if (sender == this.btnCreateClass)
