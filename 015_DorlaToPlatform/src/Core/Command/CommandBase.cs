@@ -118,7 +118,7 @@ namespace DorlaTo.Platform.Core.Command
         /// <returns></returns>
         public override string ToString()
         {
-            return string.Format("command<[Text:{0}],[Guid:{1}],[ID:{2}]>", Name, CommandID.Guid, CommandID.ID);
+            return string.Format("command<[Text:{0}],[Guid:{1}],[ID:{2}]>", Name, CommandID?.Guid, CommandID?.ID);
         }
         #endregion
         #region IDisposable Members
