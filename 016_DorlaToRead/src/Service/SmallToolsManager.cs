@@ -62,7 +62,11 @@ namespace DorlaTo.Read.Service
             }
             catch (Exception ex)
             {
- 
+                if (object.ReferenceEquals(pCurrent, pSearchLight))
+                {
+                    pCurrent = null;
+                }
+                pSearchLight = null;
             }
         }
  
@@ -103,7 +107,11 @@ namespace DorlaTo.Read.Service
             }
             catch (Exception ex)
             {
- 
+                if (object.ReferenceEquals(pCurrent, pBlackScreen))
+                {
+                    pCurrent = null;
+                }
+                pBlackScreen = null;
             }
         }
  
