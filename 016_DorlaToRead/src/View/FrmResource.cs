@@ -597,7 +597,10 @@ namespace DorlaTo.Read.View
                 ps++;
             pageCtrl.SetPage(ps, rev._APP_P_NO);
             List<ResourceSearchVo> vos = new List<ResourceSearchVo>();
-            vos.AddRange(rev._APP_RESULT_LIST);
+            if (rev._APP_RESULT_LIST != null)
+            {
+                vos.AddRange(rev._APP_RESULT_LIST);
+            }
             _netResManager.Resources = vos;
             _curindex = rev._APP_P_NO;
             _pagecount = ps;
@@ -822,15 +825,17 @@ namespace DorlaTo.Read.View
                                             GlobalVariant.Instance.MbookAttribute.subject_id, "", "", "");
                         FillData(pagination2);
                         break;
-                    // Paging the shared tab calls GetPrivateResource, while opening that tab calls
-                    // SearchShareResource.
+                    // Paging the shared tab calls SearchShareResource, as opening that tab does.
                     case ResourceViewType.SHARE:
                         ResourceSearchResult pagination3 =
-                            ResourceSearchService.GetPrivateResource(e.Index, 20, "", "",
+                            ResourceSearchService.SearchShareResource(e.Index, 20, "", "",
                                                                        GetChapterIds(),
                                                                        GlobalVariant.Instance.MbookAttribute.publisher_id,
                                                                        GlobalVariant.Instance.MbookAttribute.grade_level_id,
-                                                                       GlobalVariant.Instance.MbookAttribute.subject_id, "", "", "");
+                                                                       GlobalVariant.Instance.MbookAttribute.subject_id, "",
+                                                                       "",
+                                                                       GlobalVariant.Instance.User.org_id,
+                                                                       ResourceSearchType.GROUP);
                         FillData(pagination3);
                         break;
                 }
