@@ -128,7 +128,7 @@ namespace DorlaTo.Read.View
 
             var host = ConfigAppSettingsHelper.GetStringValue("host", "http://v3.video-host.example/");
             // This string, sent as UTF-8, is the POST body; resType is always 11.
-            var content = $"resId={charpter.CID}&userId={loginer.id}&orgId={loginer.org_id}&orgName={loginer.org_name}&comId={commidity.ID_ENTITY}&comName={commidity.com_name}&resType=11";
+            var content = $"resId={Uri.EscapeDataString(charpter.CID ?? "")}&userId={Uri.EscapeDataString(loginer.id ?? "")}&orgId={Uri.EscapeDataString(loginer.org_id ?? "")}&orgName={Uri.EscapeDataString(loginer.org_name ?? "")}&comId={Uri.EscapeDataString(commidity.ID_ENTITY ?? "")}&comName={Uri.EscapeDataString(commidity.com_name ?? "")}&resType=11";
 
             request = CefRequest.Create();
             request.Url = $"{host}/weike/getVideoView.anys";
