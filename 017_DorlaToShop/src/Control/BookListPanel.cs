@@ -20,7 +20,7 @@ namespace DorlaTo.Shop.Control
         /// </summary>
         public void Clear()
         {
-            foreach (System.Windows.Forms.Control ctrl in panel.Controls)
+            foreach (System.Windows.Forms.Control ctrl in new System.Collections.ArrayList(panel.Controls))
             {
                 if (ctrl is BookItem)
                 {
