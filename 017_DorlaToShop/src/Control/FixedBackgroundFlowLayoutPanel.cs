@@ -131,7 +131,7 @@ namespace DorlaTo.Shop.Control
             if (myBgImage != null)
             {
                 RectangleF rect = new RectangleF(0, this.ClientSize.Height - myBgImage.Height, myBgImage.Width, myBgImage.Height);
-                RectangleF rect2 = new RectangleF(0, this.ClientSize.Height - myBgImage.Height, myBgImage.Width, myBgImage.Height);
+                RectangleF rect2 = new RectangleF(0, 0, myBgImage.Width, myBgImage.Height);
                 GraphicsUnit m = GraphicsUnit.Pixel;
                 e.Graphics.DrawImage(myBgImage, rect, rect2, m);
             }
