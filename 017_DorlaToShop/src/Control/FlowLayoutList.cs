@@ -142,6 +142,7 @@ namespace DorlaTo.Shop.Control
                 {
                     return a.GetHashCode() == selecteditem.GetHashCode();
                 });
+                (this.panel.Controls[selecteditemIndex] as ListLabel).Selected = true;
                 OnSelectedChanged();
             }
         }
