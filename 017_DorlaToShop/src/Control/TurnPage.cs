@@ -130,9 +130,9 @@ namespace DorlaTo.Shop.Control
 
         private void UnloadImage()
         {
-            _leftbgImg = null;
-            _centerbgImg = null;
-            _rightbgImg = null;
+            _leftbgImg?.Dispose();
+            _centerbgImg?.Dispose();
+            _rightbgImg?.Dispose();
 
             this.SetButtonExImage(prepageBtn, null);
             this.SetButtonExImage(nextpageBtn, null);
@@ -144,9 +144,9 @@ namespace DorlaTo.Shop.Control
             this.firstpageBtn.Dispose();
             this.lastpageBtn.Dispose();
 
-            _leftbgImg.Dispose();
-            _centerbgImg.Dispose();
-            _rightbgImg.Dispose();
+            _leftbgImg = null;
+            _centerbgImg = null;
+            _rightbgImg = null;
 
             this.DisposePageButtons();
 
@@ -630,8 +630,8 @@ namespace DorlaTo.Shop.Control
             this.DisposePageButtons();
             this.panel.Controls.Clear();
             // The leading "..." appears once the current page passes the first window. With
-            // DisplayCount 5 that means page 4 and up; with DisplayCount 4, page 3 and up.
-            if ((_total > _displaycount) && (_currentIndex > (_displaycount / 2 + (_displaycount % 2))))
+            // DisplayCount 5 that means page 4 and up; with DisplayCount 4, page 4 and up.
+            if ((_total > _displaycount) && (_currentIndex > (_displaycount / 2 + 1)))
             {
                 var label = this.CreateThumbLabel();
                 this.panel.Controls.Add(label);
@@ -645,7 +645,7 @@ namespace DorlaTo.Shop.Control
                 for (int i = 1; i <= _displaycount; i++)
                 {
                     ButtonEx pbtn = null;
-                    if (_currentIndex > (_displaycount / 2 + (_displaycount % 2)))
+                    if (_currentIndex > (_displaycount / 2 + 1))
                     {
                         pbtn = this.CreatePageButton(_currentIndex - ((_displaycount / 2) - (i - 1)));
                     }
