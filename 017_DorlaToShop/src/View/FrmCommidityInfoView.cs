@@ -707,8 +707,8 @@ namespace DorlaTo.Shop.View
         {
             conditionBar.Clear();
 
-            // The video tab binds the same three lists as the e-book tab.
-            conditionBar.AddBotton(gradebtn, gradelist_book);
+            // The video tab binds the video grade list and the e-book publisher and subject lists.
+            conditionBar.AddBotton(gradebtn, gradelist_video);
             conditionBar.AddBotton(publisherbtn, publisherlist_book);
             conditionBar.AddBotton(subjectbtn, subjectlist_book);
             conditionBar.BackgroundColor = System.Drawing.Color.FromArgb(249, 249, 249);
@@ -1235,8 +1235,8 @@ namespace DorlaTo.Shop.View
                             break;
                     }
                 }
+                commidityList.ResumeLayout(true);
             }
-            commidityList.ResumeLayout(true);
             TimeSpan ts2 = new TimeSpan(DateTime.Now.Ticks);
 
             _logger.Info(string.Format("书城展现花费时间：{0}", ts2.Subtract(ts1).TotalMilliseconds));
