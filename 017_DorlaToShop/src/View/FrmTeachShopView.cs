@@ -180,16 +180,16 @@ namespace DorlaTo.Shop.View
                 }
 
                 // Any missing list shows the error page and sets initalerror, so refresh rebuilds
-                // everything. Execution still continues past this point, and the catalogue view is
-                // built anyway.
+                // everything. Loading stops at this point, and no catalogue view is built.
                 if (grade == null || Material == null || Publisher == null || Subject == null)
                 {
                     this.Invoke(new MethodInvoker(delegate
                     {
                         initalerror = true;
+                        CloseOpenDlg();
                         ErrorView();
                     }));
-
+                    return;
                 }
                 //电子教辅
                 var tassdata = SysDicHelper.GetChild(SysDicHelper.GetSysDicID("电子教辅"));
@@ -241,6 +241,12 @@ namespace DorlaTo.Shop.View
             catch (Exception ex)
             {
                 _logger.Warn("创建新SHOPVIEW异常", ex);
+                this.Invoke(new MethodInvoker(delegate
+                {
+                    initalerror = true;
+                    CloseOpenDlg();
+                    ErrorView();
+                }));
             }
         }
 
@@ -353,6 +359,7 @@ namespace DorlaTo.Shop.View
                 this.Controls.Remove((sender as FrmViewBase));
                 (sender as FrmViewBase).Dispose();
                 Inital();
+                return;
             }
             this.Controls.Remove((sender as FrmViewBase));
             (sender as FrmShopErrorView).Dispose();
@@ -424,7 +431,7 @@ namespace DorlaTo.Shop.View
             else
             {
                 // The view stays null if Inital threw before building it. In that case nothing is
-                // added and the loading dialog stays open.
+                // added here, and Inital shows the error page instead.
                 if (commidityinfoview != null)
                 {
                     this.Controls.Add(commidityinfoview);
