@@ -206,8 +206,8 @@ namespace DorlaTo.Tools.VModel
 
         public void SaveAll()
         {
-            //这里一定是3
-            Entitys.RemoveRange(0, 3);
+            //移除所有系统工具
+            Entitys.RemoveAll(tool => tool.IsSystem);
             // The remaining list order is what is written as the sort order.
             Repository.UpdateToolSort(Entitys);
         }
