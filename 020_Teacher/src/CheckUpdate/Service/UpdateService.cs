@@ -303,12 +303,14 @@ namespace CheckUpdate.Service
                 fs1.Close();
                 if (complete != null)
                     complete("error:" + e.Message);
+                return;
             }
             catch (Exception ex)
             {
                 fs1.Close();
                 if (complete != null)
                     complete("error:" + ex.Message);
+                return;
             }
             finally
             {
@@ -405,6 +407,7 @@ namespace CheckUpdate.Service
                 Directory.Delete(info2.DirectoryName, true);
                 System.Windows.Forms.MessageBox.Show("更新程序下载出错，请稍后再试", "提示", System.Windows.Forms.MessageBoxButtons.OK);
                 Application.Exit();
+                return;
             }
 
             
