@@ -15,7 +15,7 @@ namespace DorlaTo.Bookshelf.MicroClassroomTeacher
         /// </summary>
         WeiKeTangFrm _toolView;
         [DllImport("kernel32.dll", EntryPoint = "SetProcessWorkingSetSize")]
-        public static extern int SetProcessWorkingSetSize(IntPtr process, int minSize, int maxSize);
+        public static extern int SetProcessWorkingSetSize(IntPtr process, IntPtr minSize, IntPtr maxSize);
         protected override DorlaTo.Platform.Core.MVVM.FrmViewBase GetFormView()
         {
             // The form is created once and reused, and later calls only refresh it. Disposed
@@ -36,7 +36,7 @@ namespace DorlaTo.Bookshelf.MicroClassroomTeacher
             GC.Collect();
             // Passing -1 for both sizes asks Windows to trim the process working set once the
             // closed form has been collected.
-            if (Environment.OSVersion.Platform == PlatformID.Win32NT) SetProcessWorkingSetSize(System.Diagnostics.Process.GetCurrentProcess().Handle, -1, -1);
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT) SetProcessWorkingSetSize(System.Diagnostics.Process.GetCurrentProcess().Handle, new IntPtr(-1), new IntPtr(-1));
         }
 
         #region IModule 成员

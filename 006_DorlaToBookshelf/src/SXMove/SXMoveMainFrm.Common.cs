@@ -55,7 +55,7 @@ namespace DorlaTo.Bookshelf.SXMove
         {
             this.Dispose();
             GC.Collect();
-            if (Environment.OSVersion.Platform == PlatformID.Win32NT) SetProcessWorkingSetSize(Process.GetCurrentProcess().Handle, -1, -1);
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT) SetProcessWorkingSetSize(Process.GetCurrentProcess().Handle, new IntPtr(-1), new IntPtr(-1));
         }
 
         /// <summary>

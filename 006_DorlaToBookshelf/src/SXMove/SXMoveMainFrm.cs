@@ -8,6 +8,6 @@ namespace DorlaTo.Bookshelf.SXMove
         /// Passing -1 for both sizes asks Windows to trim the process working set.
         /// </summary>
         [DllImport("kernel32.dll")]
-        public static extern int SetProcessWorkingSetSize(System.IntPtr process, int minSize, int maxSize);
+        public static extern int SetProcessWorkingSetSize(System.IntPtr process, System.IntPtr minSize, System.IntPtr maxSize);
     }
 }

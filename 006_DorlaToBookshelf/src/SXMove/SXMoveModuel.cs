@@ -11,7 +11,7 @@ namespace DorlaTo.Bookshelf.SXMove
     {
         private SXMoveMainFrm _toolView;
         [DllImport("kernel32.dll")]
-        public static extern int SetProcessWorkingSetSize(System.IntPtr process, int minSize, int maxSize);
+        public static extern int SetProcessWorkingSetSize(System.IntPtr process, System.IntPtr minSize, System.IntPtr maxSize);
         /// <summary>
         /// Only one form is kept; reopening rebuilds its content through RefreshControl instead of
         /// creating a new form.
@@ -36,7 +36,7 @@ namespace DorlaTo.Bookshelf.SXMove
             // the disposed one.
             _toolView = null;
             GC.Collect();
-            if (Environment.OSVersion.Platform == PlatformID.Win32NT) SetProcessWorkingSetSize(Process.GetCurrentProcess().Handle, -1, -1);
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT) SetProcessWorkingSetSize(Process.GetCurrentProcess().Handle, new IntPtr(-1), new IntPtr(-1));
         }
         public override string Name
         {

@@ -245,7 +245,7 @@ namespace DorlaTo.Bookshelf.SXMove
             // The shelf module is shown before Dispose runs. Dispose then fires the Disposed
             // handler, which removes the full-screen key and unhooks events.
             System.GC.Collect();
-            if (Environment.OSVersion.Platform == PlatformID.Win32NT) SetProcessWorkingSetSize(System.Diagnostics.Process.GetCurrentProcess().Handle, -1, -1);
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT) SetProcessWorkingSetSize(System.Diagnostics.Process.GetCurrentProcess().Handle, new IntPtr(-1), new IntPtr(-1));
             MyApp.ServiceLocator.GetInstance<IUnityContainer>().Resolve<IMainViewService>().PerformClick("moduleShelf");
             this.Dispose();
         }
@@ -311,7 +311,7 @@ namespace DorlaTo.Bookshelf.SXMove
         }
 
         [DllImport("kernel32.dll", EntryPoint = "SetProcessWorkingSetSize")]
-        public static extern int SetProcessWorkingSetSize(IntPtr process, int minSize, int maxSize);
+        public static extern int SetProcessWorkingSetSize(IntPtr process, IntPtr minSize, IntPtr maxSize);
 
         #region Component Designer generated code
 
