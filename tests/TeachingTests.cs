@@ -235,6 +235,17 @@ namespace Teacher.DorlaTo.Tests
             var restarted = new ToolViewModel();
             var mine = restarted.Entitys.Where(t => t.Path == first || t.Path == second).ToList();
             Assert.Equal(new[] { second, first }, mine.Select(t => t.Path));
+            // Another teacher on this computer does not get them.
+            var teacher = GlobalVariant.Instance.User;
+            GlobalVariant.Instance.User = new app_user { id = NewId() };
+            try
+            {
+                Assert.DoesNotContain(new ToolViewModel().Entitys, t => t.Path == first || t.Path == second);
+            }
+            finally
+            {
+                GlobalVariant.Instance.User = teacher;
+            }
             mine.ForEach(restarted.Remove);
             Assert.DoesNotContain(new ToolViewModel().Entitys, t => t.Path == first || t.Path == second);
         }
