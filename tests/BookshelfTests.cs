@@ -31,7 +31,7 @@ using Xunit;
 
 namespace Teacher.DorlaTo.Tests;
 
-/// <summary>Bookshelf (006) and book packages (005) in the program.</summary>
+/// <summary>Bookshelf (DorlaTo.Bookshelf) and book packages (DorlaTo.BookPack) in the program.</summary>
 public class BookshelfTests : IClassFixture<PlatformServerFixture>, IDisposable
 {
     const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;

@@ -27,7 +27,7 @@ using Xunit;
 namespace Teacher.DorlaTo.Tests
 {
     /// <summary>
-    /// Homework (010, 002): the three modules as TeacherApp registers them open the homework window from
+    /// Homework (DorlaTo.Homework, DorlaTo.ModelService): the three modules as TeacherApp registers them open the homework window from
     /// the main window; the tests play its page through the browser stand-in.
     /// </summary>
     public class HomeworkTests : IClassFixture<PlatformServerFixture>, IDisposable

@@ -25,7 +25,7 @@ using Xunit;
 namespace Teacher.DorlaTo.Tests
 {
     /// <summary>
-    /// Learning bags (011) opened from the main window as TeacherApp registers them. The test plays the bag
+    /// Learning bags (DorlaTo.LearningBags) opened from the main window as TeacherApp registers them. The test plays the bag
     /// page: it sends the form function messages over the browser stand-in and reads the script calls the
     /// form answers with.
     /// </summary>

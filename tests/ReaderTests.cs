@@ -37,7 +37,7 @@ using Xunit;
 
 namespace Teacher.DorlaTo.Tests
 {
-    /// <summary>Reader and resource centre (016), a book opened as the shelf does it.</summary>
+    /// <summary>Reader and resource centre (DorlaTo.Read), a book opened as the shelf does it.</summary>
     public class ReaderTests : IClassFixture<PlatformServerFixture>, IDisposable
     {
         private static TeacherApp _app;

@@ -26,7 +26,7 @@ using Xunit;
 
 namespace Teacher.DorlaTo.Tests
 {
-    /// <summary>The service layer (002) as TeacherApp joins it, against the server stand-in.</summary>
+    /// <summary>The service layer (DorlaTo.ModelService) as TeacherApp joins it, against the server stand-in.</summary>
     public class ServiceTests : IClassFixture<PlatformServerFixture>
     {
         private static TeacherApp _app;

@@ -26,7 +26,7 @@ using Xunit;
 
 namespace Teacher.DorlaTo.Tests
 {
-    /// <summary>The shop (017) as TeacherApp joins it, against the server stand-in.</summary>
+    /// <summary>The shop (DorlaTo.Shop) as TeacherApp joins it, against the server stand-in.</summary>
     public class ShopTests : IClassFixture<PlatformServerFixture>
     {
         private static TeacherApp _app;

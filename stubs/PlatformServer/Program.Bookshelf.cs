@@ -1,4 +1,4 @@
-// Stand-in for the platform's micro-classroom video lookup used by the bookshelf (006): the
+// Stand-in for the platform's micro-classroom video lookup used by the bookshelf (DorlaTo.Bookshelf): the
 // client posts a chapter's pid and the resource's entity id (comId) to weike/getVideoUrl.anys and
 // gets back the video's path relative to the server (plain text, empty when there is none).
 // Data list: "weikeVideos" [{pid, comId, path}] (path e.g. "download/v1.mp4").

@@ -1,4 +1,4 @@
-// Stand-in for the platform server's services behind the client's service layer (002): data
+// Stand-in for the platform server's services behind the client's service layer (DorlaTo.ModelService): data
 // dictionary sync, user info and account sync, commodity lookups and pushes, and the multimedia
 // book address. Data lists: "dics" [{dicID, parentId, dicName, dicLevel, dicOrderBy, dicStatus,
 // childCount, cascadeDicIds, sysAdmin}] with "dicVersion" (a number); "accounts" (as for sign-in,

@@ -1,4 +1,4 @@
-// Stand-in for the platform's book shop (017 ShopService): search by filters and keyword, a book's
+// Stand-in for the platform's book shop (DorlaTo.Shop's ShopService): search by filters and keyword, a book's
 // detail with its related books, covers, the user's rented packages and the book download (the
 // file's device and the file itself, on this stand-in's FTP server). The catalogue is the data
 // list "commodities" [{com_id, com_name, com_type (1 e-book, 2 multimedia, 3 video, 24 tass),
