@@ -34,7 +34,7 @@ namespace Teacher.DorlaTo.Tests
     {
         private static TeacherApp _app;
         private readonly PlatformServerFixture _server;
-        private readonly HomevorkSvrManager _mgr = new HomevorkSvrManager();
+        private readonly HomeworkSvrManager _mgr = new HomeworkSvrManager();
         private readonly FrmMain _main;
         private readonly List<JObject> _page = new List<JObject>();
         private CefWebBrowser _web;

@@ -39,7 +39,7 @@ namespace DorlaTo.Bookshelf
             HomeWorkDistribute work = JsonConvert.DeserializeObject<HomeWorkDistribute>(JsonConvert.SerializeObject(_data.result.homeWorkDistribute));
             work.memo = _tbxAnswer.Text;
             bool done;
-            using (HomevorkSvrManager svr = new HomevorkSvrManager())
+            using (HomeworkSvrManager svr = new HomeworkSvrManager())
             {
                 done = svr.DoHomework(work, new List<HomeWorkDisAtt>(), "");
             }

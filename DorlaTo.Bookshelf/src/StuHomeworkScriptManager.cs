@@ -26,7 +26,7 @@ namespace DorlaTo.Bookshelf
             try
             {
                 //获取作业布置信息
-                HomevorkSvrManager svr = new HomevorkSvrManager();
+                HomeworkSvrManager svr = new HomeworkSvrManager();
                 HomeWorkDistributeResultCollections resultColection = svr.hw_QueryHomeWorkDisById(distributeId);
                 FrmHomeworkDo frm1 = new FrmHomeworkDo();
                 frm1.InitialData(resultColection);
@@ -55,7 +55,7 @@ namespace DorlaTo.Bookshelf
         {
             try
             {
-                HomevorkSvrManager svr = new HomevorkSvrManager();
+                HomeworkSvrManager svr = new HomeworkSvrManager();
                 HomeWorkCompleteColection resultColection = svr.hw_QueryHomeWorkComById(completeId);
                 // The homework lookup needs the homeworkId from the completion record fetched
                 // first.

@@ -46,7 +46,7 @@ namespace DorlaTo.Homework.NewHomeWork
         {
             // The manager is disposed after each call, so every query opens its own connection
             // scope.
-            using (HomevorkSvrManager mgr = new HomevorkSvrManager())
+            using (HomeworkSvrManager mgr = new HomeworkSvrManager())
             {
                 return mgr.hw_QueryHomeWorkDisById(disid);
             }
@@ -57,7 +57,7 @@ namespace DorlaTo.Homework.NewHomeWork
         /// </summary>
         public GetComHomeWorkInfoByUserResult GetHomeWorkDataByIdAndClass(string disid, string classid)
         {
-            using (HomevorkSvrManager mgr = new HomevorkSvrManager())
+            using (HomeworkSvrManager mgr = new HomeworkSvrManager())
             { 
                 return mgr.hw_QueryHomeWorkById(disid,classid);
             }

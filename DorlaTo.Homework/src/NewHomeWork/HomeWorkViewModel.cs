@@ -75,7 +75,7 @@ namespace DorlaTo.Homework.NewHomeWork
         /// </summary>
         public CheckHomeWork GetUserHomeworkAnswerNModel(string userId, string homeworkId, string classId)
         {
-            using (HomevorkSvrManager mgr = new HomevorkSvrManager())
+            using (HomeworkSvrManager mgr = new HomeworkSvrManager())
             {
                 return mgr.hw_GetComHomeWorkInfoByUser(homeworkId, classId, userId);
             }
@@ -94,7 +94,7 @@ namespace DorlaTo.Homework.NewHomeWork
         /// </summary>
         public List<HomeWorkCourse> GetHomeworkList(int cpage, int cpagesize)
         {
-            using (HomevorkSvrManager mgr = new HomevorkSvrManager())
+            using (HomeworkSvrManager mgr = new HomeworkSvrManager())
             {
                 return mgr.GetCourseHomeworkList(GlobalVariant.Instance.User.id, cpage, cpagesize);
             }
@@ -115,7 +115,7 @@ namespace DorlaTo.Homework.NewHomeWork
         {
             if (atts.Count == files.Length)
             {
-                using (HomevorkSvrManager mgr = new HomevorkSvrManager())
+                using (HomeworkSvrManager mgr = new HomeworkSvrManager())
                 {
                     published(mgr.Publish(homework, atts, ""));
                 }
@@ -143,7 +143,7 @@ namespace DorlaTo.Homework.NewHomeWork
             }
             HomeWorkComplete complete = new HomeWorkComplete { completeId = answer.homeWorkComplete.completeId,
                 homeworkId = answer.homeWorkComplete.homeworkId, studentId = answer.homeWorkComplete.studentId };
-            using (HomevorkSvrManager mgr = new HomevorkSvrManager())
+            using (HomeworkSvrManager mgr = new HomeworkSvrManager())
             {
                 return mgr.hw_Mark(rank, comment, complete);
             }
@@ -163,7 +163,7 @@ namespace DorlaTo.Homework.NewHomeWork
                 string dir = GetProduceDir(userId, completeId);
                 Directory.CreateDirectory(dir);
                 HomeworkService service = Service;
-                using (HomevorkSvrManager mgr = new HomevorkSvrManager())
+                using (HomeworkSvrManager mgr = new HomeworkSvrManager())
                 {
                     foreach (HomeworkAttModel att in attList)
                     {

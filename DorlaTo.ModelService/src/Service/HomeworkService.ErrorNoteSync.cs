@@ -149,7 +149,7 @@ namespace DorlaTo.ModelService.Service
         private void InternalSyncErrorNote()
         {
             att_UploadCollections servers;
-            using (HomevorkSvrManager mgr = new HomevorkSvrManager())
+            using (HomeworkSvrManager mgr = new HomeworkSvrManager())
             {
                 servers = mgr.att_Upload(UserID, GlobalVariant.Instance.User.user_type.ToString(), GlobalVariant.Instance.User.org_id);
             }

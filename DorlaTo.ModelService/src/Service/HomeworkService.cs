@@ -97,7 +97,7 @@ namespace DorlaTo.ModelService.Service
         public void UpLoadHomeWork(string filename, string title,
             ResourceFileTaskComHandler handler, ResourceFileTaskComHandler canclehandler)
         {
-            using (HomevorkSvrManager homework_post = new HomevorkSvrManager())
+            using (HomeworkSvrManager homework_post = new HomeworkSvrManager())
             {
                 att_UploadCollections collecations = homework_post.att_Upload(
                     GlobalVariant.Instance.User.id, GlobalVariant.Instance.User.user_type.ToString(),

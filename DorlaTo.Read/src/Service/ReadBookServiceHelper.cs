@@ -54,7 +54,7 @@ namespace DorlaTo.Read.Service
             att_UploadCollections device = null;
             if (File.Exists(file))
             {
-                using (HomevorkSvrManager manager = new HomevorkSvrManager())
+                using (HomeworkSvrManager manager = new HomeworkSvrManager())
                 {
                     device = manager.att_Upload(GlobalVariant.Instance.User.id, GlobalVariant.Instance.User.user_type.ToString(), orgId);
                 }

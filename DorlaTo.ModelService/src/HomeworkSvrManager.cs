@@ -20,7 +20,7 @@ namespace DorlaTo.ModelService
 	/// <summary>
 	/// 服务端作业
 	/// </summary>
-	public class HomevorkSvrManager:IDisposable
+	public class HomeworkSvrManager:IDisposable
 	{
 		/// <summary>
 		/// Holds no resources of its own; each call resolves its own WebClient, so disposing does
@@ -36,10 +36,10 @@ namespace DorlaTo.ModelService
 		/// <param name="teacherId"></param>
 		public List<Range> hw_Range(string teacherId)
 		{
-			WebClient wenclient = MyApp.ServiceLocator.GetInstance<IUnityContainer>().Resolve<WebClient>();
-			WebRequest wenreq = WebRequest.Create("hw_Range", "appRequest", Method.POST);
-			wenreq.AddWebParam("teacherId", teacherId);
-			var ok = wenclient.Execute<List<Range>>(wenreq);
+			WebClient webclient = MyApp.ServiceLocator.GetInstance<IUnityContainer>().Resolve<WebClient>();
+			WebRequest webreq = WebRequest.Create("hw_Range", "appRequest", Method.POST);
+			webreq.AddWebParam("teacherId", teacherId);
+			var ok = webclient.Execute<List<Range>>(webreq);
 			if (ok.AccessSccuessed)
 			{
 				return ok.Entity;
@@ -63,15 +63,15 @@ namespace DorlaTo.ModelService
 			// reported as null.
 			try
 			{
-				WebClient wenclient = MyApp.ServiceLocator.GetInstance<IUnityContainer>().Resolve<WebClient>();
-				WebRequest wenreq = WebRequest.Create("hw_GetHomeWorkTeacherDisList", "appRequest", Method.POST);
-				wenreq.AddWebParam("userID", teacherId);
+				WebClient webclient = MyApp.ServiceLocator.GetInstance<IUnityContainer>().Resolve<WebClient>();
+				WebRequest webreq = WebRequest.Create("hw_GetHomeWorkTeacherDisList", "appRequest", Method.POST);
+				webreq.AddWebParam("userID", teacherId);
 				// cpage and pageSize are sent as given; the client does no range check, so zero or
 				// negative values reach the service unchanged.
-				wenreq.AddWebParam("cpage", cpage);
-				wenreq.AddWebParam("pageSize", cpagesize);
+				webreq.AddWebParam("cpage", cpage);
+				webreq.AddWebParam("pageSize", cpagesize);
 
-				var ok = wenclient.Execute<HomeWorkCourseList>(wenreq);
+				var ok = webclient.Execute<HomeWorkCourseList>(webreq);
 				if (ok.AccessSccuessed)
 				{
 					// Only the inner result list is returned; the paging wrapper
@@ -90,13 +90,13 @@ namespace DorlaTo.ModelService
 		/// <returns>上传资料，返回value</returns>
 		public att_UploadCollections att_Upload(string userID,string userType,string orgID)
 		{
-			WebClient wenclient = MyApp.ServiceLocator.GetInstance<IUnityContainer>().Resolve<WebClient>();
-			WebRequest wenreq = WebRequest.Create("att_Upload", "appRequest", Method.POST);
-			wenreq.AddWebParam("userID", userID);
-			wenreq.AddWebParam("userType", userType);
-			wenreq.AddWebParam("orgID", orgID);
+			WebClient webclient = MyApp.ServiceLocator.GetInstance<IUnityContainer>().Resolve<WebClient>();
+			WebRequest webreq = WebRequest.Create("att_Upload", "appRequest", Method.POST);
+			webreq.AddWebParam("userID", userID);
+			webreq.AddWebParam("userType", userType);
+			webreq.AddWebParam("orgID", orgID);
 
-			var ok = wenclient.Execute<att_UploadCollections>(wenreq);
+			var ok = webclient.Execute<att_UploadCollections>(webreq);
 			if (ok.AccessSccuessed)
 			{
 				return ok.Entity;
@@ -117,14 +117,14 @@ namespace DorlaTo.ModelService
 			// and an unsuccessful response look the same to callers.
 			try
 			{
-                WebClient wenclient = MyApp.ServiceLocator.GetInstance<IUnityContainer>().Resolve<WebClient>();
-                WebRequest wenreq = WebRequest.Create("att_Down", "appRequest", Method.POST);
-                wenreq.AddWebParam("attID", attID);
-                wenreq.AddWebParam("attType", attType);
-                wenreq.AddWebParam("userID", userID);
-                wenreq.AddWebParam("orgID", orgID);
+                WebClient webclient = MyApp.ServiceLocator.GetInstance<IUnityContainer>().Resolve<WebClient>();
+                WebRequest webreq = WebRequest.Create("att_Down", "appRequest", Method.POST);
+                webreq.AddWebParam("attID", attID);
+                webreq.AddWebParam("attType", attType);
+                webreq.AddWebParam("userID", userID);
+                webreq.AddWebParam("orgID", orgID);
 
-                var ok = wenclient.Execute<att_DownCollections>(wenreq);
+                var ok = webclient.Execute<att_DownCollections>(webreq);
                 if (ok.AccessSccuessed)
                 {
                     return ok.Entity;
@@ -157,34 +157,34 @@ namespace DorlaTo.ModelService
 				relativeUrl += string.Format("{0};", item.relativeUrl);
 				size += string.Format("{0};", item.size);
 			}
-			WebClient wenclient = MyApp.ServiceLocator.GetInstance<IUnityContainer>().Resolve<WebClient>();
-			WebRequest wenreq = WebRequest.Create("hw_SaveOrPublisth", "appRequest", Method.POST);
-			wenreq.AddWebParam("title", hwork.title);
-			wenreq.AddWebParam("deadLine", hwork.deadLine);
-			wenreq.AddWebParam("memo", hwork.memo);
-			wenreq.AddWebParam("owner", hwork.owner);
-			wenreq.AddWebParam("ownerId", hwork.ownerId);
-			wenreq.AddWebParam("sState", hwork.sState);
-			wenreq.AddWebParam("subject", hwork.subject);
-			wenreq.AddWebParam("subjectId", hwork.subjectId);
+			WebClient webclient = MyApp.ServiceLocator.GetInstance<IUnityContainer>().Resolve<WebClient>();
+			WebRequest webreq = WebRequest.Create("hw_SaveOrPublisth", "appRequest", Method.POST);
+			webreq.AddWebParam("title", hwork.title);
+			webreq.AddWebParam("deadLine", hwork.deadLine);
+			webreq.AddWebParam("memo", hwork.memo);
+			webreq.AddWebParam("owner", hwork.owner);
+			webreq.AddWebParam("ownerId", hwork.ownerId);
+			webreq.AddWebParam("sState", hwork.sState);
+			webreq.AddWebParam("subject", hwork.subject);
+			webreq.AddWebParam("subjectId", hwork.subjectId);
 			// targetClasses and targetClassIds may arrive with a trailing ';'; TrimEnd strips all
 			// trailing semicolons, and a null value throws here.
-			wenreq.AddWebParam("targetClasses", hwork.targetClasses.TrimEnd(';'));
-			wenreq.AddWebParam("targetClassIds", hwork.targetClassIds.TrimEnd(';'));
-			wenreq.AddWebParam("fileName", filename.TrimEnd(';'));
-			wenreq.AddWebParam("fileTitle", filetitle.TrimEnd(';'));
-			wenreq.AddWebParam("relativeUrl", relativeUrl.TrimEnd(';'));
-			wenreq.AddWebParam("size", size.TrimEnd(';'));
-			wenreq.AddWebParam("deviceId", deviceId);
-			wenreq.AddWebParam("topicCount", hwork.topicCount);
+			webreq.AddWebParam("targetClasses", hwork.targetClasses.TrimEnd(';'));
+			webreq.AddWebParam("targetClassIds", hwork.targetClassIds.TrimEnd(';'));
+			webreq.AddWebParam("fileName", filename.TrimEnd(';'));
+			webreq.AddWebParam("fileTitle", filetitle.TrimEnd(';'));
+			webreq.AddWebParam("relativeUrl", relativeUrl.TrimEnd(';'));
+			webreq.AddWebParam("size", size.TrimEnd(';'));
+			webreq.AddWebParam("deviceId", deviceId);
+			webreq.AddWebParam("topicCount", hwork.topicCount);
 			// homeworkId is sent only when needhomework is true. The same endpoint therefore
 			// receives the call with or without an id.
 			if (needhomework)
 			{
-				wenreq.AddWebParam("homeworkId", hwork.homeworkId);
+				webreq.AddWebParam("homeworkId", hwork.homeworkId);
 			}
 			// The response body is ignored; only AccessSccuessed decides the result.
-			var ok = wenclient.Execute<object>(wenreq);
+			var ok = webclient.Execute<object>(webreq);
 			if (ok.AccessSccuessed)
 			{
 				return true;
@@ -209,25 +209,25 @@ namespace DorlaTo.ModelService
 				relativeUrl += string.Format("{0};", item.relativeUrl);
 				size += string.Format("{0};", item.size);
 			}
-			WebClient wenclient = MyApp.ServiceLocator.GetInstance<IUnityContainer>().Resolve<WebClient>();
-			WebRequest wenreq = WebRequest.Create("hw_Edit", "appRequest", Method.POST);
-			wenreq.AddWebParam("homeworkId", hwork.homeworkId);
-			wenreq.AddWebParam("title", hwork.title);
-			wenreq.AddWebParam("deadLine", hwork.deadLine);
-			wenreq.AddWebParam("memo", hwork.memo);
-			wenreq.AddWebParam("owner", hwork.owner);
-			wenreq.AddWebParam("ownerId", hwork.ownerId);
-			wenreq.AddWebParam("sState", hwork.sState);
-			wenreq.AddWebParam("subject", hwork.subject);
-			wenreq.AddWebParam("subjectId", hwork.subjectId);
-			wenreq.AddWebParam("targetClasses", hwork.targetClasses.TrimEnd(';'));
-			wenreq.AddWebParam("targetClassIds", hwork.targetClassIds.TrimEnd(';'));
-			wenreq.AddWebParam("fileName", filename.TrimEnd(';'));
-			wenreq.AddWebParam("fileTitle", filetitle.TrimEnd(';'));
-			wenreq.AddWebParam("relativeUrl", relativeUrl.TrimEnd(';'));
-			wenreq.AddWebParam("size", size.TrimEnd(';'));
-			wenreq.AddWebParam("deviceId", deviceId);
-			var ok = wenclient.Execute<object>(wenreq);
+			WebClient webclient = MyApp.ServiceLocator.GetInstance<IUnityContainer>().Resolve<WebClient>();
+			WebRequest webreq = WebRequest.Create("hw_Edit", "appRequest", Method.POST);
+			webreq.AddWebParam("homeworkId", hwork.homeworkId);
+			webreq.AddWebParam("title", hwork.title);
+			webreq.AddWebParam("deadLine", hwork.deadLine);
+			webreq.AddWebParam("memo", hwork.memo);
+			webreq.AddWebParam("owner", hwork.owner);
+			webreq.AddWebParam("ownerId", hwork.ownerId);
+			webreq.AddWebParam("sState", hwork.sState);
+			webreq.AddWebParam("subject", hwork.subject);
+			webreq.AddWebParam("subjectId", hwork.subjectId);
+			webreq.AddWebParam("targetClasses", hwork.targetClasses.TrimEnd(';'));
+			webreq.AddWebParam("targetClassIds", hwork.targetClassIds.TrimEnd(';'));
+			webreq.AddWebParam("fileName", filename.TrimEnd(';'));
+			webreq.AddWebParam("fileTitle", filetitle.TrimEnd(';'));
+			webreq.AddWebParam("relativeUrl", relativeUrl.TrimEnd(';'));
+			webreq.AddWebParam("size", size.TrimEnd(';'));
+			webreq.AddWebParam("deviceId", deviceId);
+			var ok = webclient.Execute<object>(webreq);
 			if (ok.AccessSccuessed)
 			{
 				return true;
@@ -256,30 +256,30 @@ namespace DorlaTo.ModelService
 				relativeUrl += string.Format("{0};", item.relativeUrl);
 				size += string.Format("{0};", item.size);
 			}
-			WebClient wenclient = MyApp.ServiceLocator.GetInstance<IUnityContainer>().Resolve<WebClient>();
-			WebRequest wenreq = WebRequest.Create("hw_Do", "appRequest", Method.POST);
-			wenreq.AddWebParam("distributeId", hwork.distributeId);
-			wenreq.AddWebParam("homeworkId", hwork.homeworkId);
-			wenreq.AddWebParam("teacher", hwork.teacher);
-			wenreq.AddWebParam("teacherId", hwork.teacherId);
-			wenreq.AddWebParam("title", hwork.title);
-			wenreq.AddWebParam("subject", hwork.subject);
-			wenreq.AddWebParam("subjectId", hwork.subjectId);
-			wenreq.AddWebParam("deadLine", hwork.deadLine);
-			wenreq.AddWebParam("publishTime", hwork.publishTime);
-			wenreq.AddWebParam("studentId", hwork.studentId);
-			wenreq.AddWebParam("student", hwork.student);
-			wenreq.AddWebParam("classId", hwork.classId);
-			wenreq.AddWebParam("className", hwork.className);
+			WebClient webclient = MyApp.ServiceLocator.GetInstance<IUnityContainer>().Resolve<WebClient>();
+			WebRequest webreq = WebRequest.Create("hw_Do", "appRequest", Method.POST);
+			webreq.AddWebParam("distributeId", hwork.distributeId);
+			webreq.AddWebParam("homeworkId", hwork.homeworkId);
+			webreq.AddWebParam("teacher", hwork.teacher);
+			webreq.AddWebParam("teacherId", hwork.teacherId);
+			webreq.AddWebParam("title", hwork.title);
+			webreq.AddWebParam("subject", hwork.subject);
+			webreq.AddWebParam("subjectId", hwork.subjectId);
+			webreq.AddWebParam("deadLine", hwork.deadLine);
+			webreq.AddWebParam("publishTime", hwork.publishTime);
+			webreq.AddWebParam("studentId", hwork.studentId);
+			webreq.AddWebParam("student", hwork.student);
+			webreq.AddWebParam("classId", hwork.classId);
+			webreq.AddWebParam("className", hwork.className);
 			// completeStatus is always sent as "1" here, whatever the value in hwork.
-			wenreq.AddWebParam("completeStatus", "1");
-			wenreq.AddWebParam("memo", hwork.memo);
-			wenreq.AddWebParam("fileName", filename.TrimEnd(';'));
-			wenreq.AddWebParam("fileTitle", filetitle.TrimEnd(';'));
-			wenreq.AddWebParam("relativeUrl", relativeUrl.TrimEnd(';'));
-			wenreq.AddWebParam("size", size.TrimEnd(';'));
-			wenreq.AddWebParam("deviceId", deviceId);
-			var ok = wenclient.Execute<object>(wenreq);
+			webreq.AddWebParam("completeStatus", "1");
+			webreq.AddWebParam("memo", hwork.memo);
+			webreq.AddWebParam("fileName", filename.TrimEnd(';'));
+			webreq.AddWebParam("fileTitle", filetitle.TrimEnd(';'));
+			webreq.AddWebParam("relativeUrl", relativeUrl.TrimEnd(';'));
+			webreq.AddWebParam("size", size.TrimEnd(';'));
+			webreq.AddWebParam("deviceId", deviceId);
+			var ok = webclient.Execute<object>(webreq);
 			if (ok.AccessSccuessed)
 			{
 				return true;
@@ -293,10 +293,10 @@ namespace DorlaTo.ModelService
 		/// <returns>成功返回HomeWork ,失败返回null</returns>
 		public HomeWorkDistributeResultCollections hw_QueryHomeWorkDisById(string distributeId)
 		{
-			WebClient wenclient = MyApp.ServiceLocator.GetInstance<IUnityContainer>().Resolve<WebClient>();
-			WebRequest wenreq = WebRequest.Create("hw_QueryHomeWorkDisById", "appRequest", Method.POST);
-			wenreq.AddWebParam("distributeId", distributeId);
-			var ok = wenclient.Execute<HomeWorkDistributeResultCollections>(wenreq);
+			WebClient webclient = MyApp.ServiceLocator.GetInstance<IUnityContainer>().Resolve<WebClient>();
+			WebRequest webreq = WebRequest.Create("hw_QueryHomeWorkDisById", "appRequest", Method.POST);
+			webreq.AddWebParam("distributeId", distributeId);
+			var ok = webclient.Execute<HomeWorkDistributeResultCollections>(webreq);
 			if (ok.AccessSccuessed)
 			{
 				return ok.Entity;
@@ -310,12 +310,12 @@ namespace DorlaTo.ModelService
 		/// <returns>成功返回HomeWork ,失败返回null</returns>
 		public HomeWorkDistributeResultCollections hw_QueryHomeWorkDisByIdAndClass(string distributeId, string classid)
 		{
-			WebClient wenclient = MyApp.ServiceLocator.GetInstance<IUnityContainer>().Resolve<WebClient>();
+			WebClient webclient = MyApp.ServiceLocator.GetInstance<IUnityContainer>().Resolve<WebClient>();
 			// The classid parameter is never sent, and this calls hw_QueryHomeWorkById rather than
 			// hw_QueryHomeWorkDisById, passing distributeId as the key.
-			WebRequest wenreq = WebRequest.Create("hw_QueryHomeWorkById", "appRequest", Method.POST);
-			wenreq.AddWebParam("distributeId", distributeId);
-			var ok = wenclient.Execute<HomeWorkDistributeResultCollections>(wenreq);
+			WebRequest webreq = WebRequest.Create("hw_QueryHomeWorkById", "appRequest", Method.POST);
+			webreq.AddWebParam("distributeId", distributeId);
+			var ok = webclient.Execute<HomeWorkDistributeResultCollections>(webreq);
 			if (ok.AccessSccuessed)
 			{
 				return ok.Entity;
@@ -329,10 +329,10 @@ namespace DorlaTo.ModelService
 		/// <returns></returns>
 		public GetComHomeWorkInfoByUserResult hw_QueryHomeWorkById(string homeworkId)
 		{
-			WebClient wenclient = MyApp.ServiceLocator.GetInstance<IUnityContainer>().Resolve<WebClient>();
-			WebRequest wenreq = WebRequest.Create("hw_QueryHomeWorkById", "appRequest", Method.POST);
-			wenreq.AddWebParam("homeworkId", homeworkId);
-			var ok = wenclient.Execute<GetComHomeWorkInfoByUserResult>(wenreq);
+			WebClient webclient = MyApp.ServiceLocator.GetInstance<IUnityContainer>().Resolve<WebClient>();
+			WebRequest webreq = WebRequest.Create("hw_QueryHomeWorkById", "appRequest", Method.POST);
+			webreq.AddWebParam("homeworkId", homeworkId);
+			var ok = webclient.Execute<GetComHomeWorkInfoByUserResult>(webreq);
 			if (ok.AccessSccuessed)
 			{
 				return ok.Entity;
@@ -347,11 +347,11 @@ namespace DorlaTo.ModelService
 		/// <returns></returns>
 		public GetComHomeWorkInfoByUserResult hw_QueryHomeWorkById(string homeworkId, string classid)
 		{
-			WebClient wenclient = MyApp.ServiceLocator.GetInstance<IUnityContainer>().Resolve<WebClient>();
-			WebRequest wenreq = WebRequest.Create("hw_QueryHomeWorkById", "appRequest", Method.POST);
-			wenreq.AddWebParam("homeworkId", homeworkId);
-			wenreq.AddWebParam("classId", classid);
-			var ok = wenclient.Execute<GetComHomeWorkInfoByUserResult>(wenreq);
+			WebClient webclient = MyApp.ServiceLocator.GetInstance<IUnityContainer>().Resolve<WebClient>();
+			WebRequest webreq = WebRequest.Create("hw_QueryHomeWorkById", "appRequest", Method.POST);
+			webreq.AddWebParam("homeworkId", homeworkId);
+			webreq.AddWebParam("classId", classid);
+			var ok = webclient.Execute<GetComHomeWorkInfoByUserResult>(webreq);
 			if (ok.AccessSccuessed)
 			{
 				return ok.Entity;
@@ -360,13 +360,13 @@ namespace DorlaTo.ModelService
 		}
 		public List<RelClassUser> hw_GetMemInfoList(string homeworkId, string classId)
 		{
-			WebClient wenclient = MyApp.ServiceLocator.GetInstance<IUnityContainer>().Resolve<WebClient>();
-			WebRequest wenreq = WebRequest.Create("hw_GetMemInfoList", "appRequest", Method.POST);
-			wenreq.AddWebParam("homeworkId", homeworkId);
-			wenreq.AddWebParam("classId", classId);
+			WebClient webclient = MyApp.ServiceLocator.GetInstance<IUnityContainer>().Resolve<WebClient>();
+			WebRequest webreq = WebRequest.Create("hw_GetMemInfoList", "appRequest", Method.POST);
+			webreq.AddWebParam("homeworkId", homeworkId);
+			webreq.AddWebParam("classId", classId);
 			// markStatus is fixed at "0" for every call from this method.
-			wenreq.AddWebParam("markStatus", "0");
-			var ok = wenclient.Execute<List<RelClassUser>>(wenreq);
+			webreq.AddWebParam("markStatus", "0");
+			var ok = webclient.Execute<List<RelClassUser>>(webreq);
 			if (ok.AccessSccuessed)
 			{
 				return ok.Entity;
@@ -382,12 +382,12 @@ namespace DorlaTo.ModelService
 		/// <returns></returns>
 		public CheckHomeWork hw_GetComHomeWorkInfoByUser(string homeworkId, string classId, string studentId)
 		{
-			WebClient wenclient = MyApp.ServiceLocator.GetInstance<IUnityContainer>().Resolve<WebClient>();
-			WebRequest wenreq = WebRequest.Create("hw_GetComHomeWorkInfoByUser", "appRequest", Method.POST);
-			wenreq.AddWebParam("homeworkId", homeworkId);
-			wenreq.AddWebParam("classId", classId);
-			wenreq.AddWebParam("studentId", studentId);
-			var ok = wenclient.Execute<CheckHomeWork>(wenreq);
+			WebClient webclient = MyApp.ServiceLocator.GetInstance<IUnityContainer>().Resolve<WebClient>();
+			WebRequest webreq = WebRequest.Create("hw_GetComHomeWorkInfoByUser", "appRequest", Method.POST);
+			webreq.AddWebParam("homeworkId", homeworkId);
+			webreq.AddWebParam("classId", classId);
+			webreq.AddWebParam("studentId", studentId);
+			var ok = webclient.Execute<CheckHomeWork>(webreq);
 			if (ok.AccessSccuessed)
 			{
 				return ok.Entity;
@@ -403,17 +403,17 @@ namespace DorlaTo.ModelService
 		/// <returns></returns>
 		public bool hw_Mark(string rank, string comment, HomeWorkComplete hHomeWorkComplete)
 		{
-			WebClient wenclient = MyApp.ServiceLocator.GetInstance<IUnityContainer>().Resolve<WebClient>();
+			WebClient webclient = MyApp.ServiceLocator.GetInstance<IUnityContainer>().Resolve<WebClient>();
 
-			WebRequest wenreq = WebRequest.Create("hw_Mark", "appRequest", Method.POST);
+			WebRequest webreq = WebRequest.Create("hw_Mark", "appRequest", Method.POST);
 			// rank is passed as a string; the client does not validate it as a number.
-			wenreq.AddWebParam("rank", rank);
-			wenreq.AddWebParam("comment", comment);
-			wenreq.AddWebParam("completeId", hHomeWorkComplete.completeId);
-			wenreq.AddWebParam("homeworkId", hHomeWorkComplete.homeworkId);
-			wenreq.AddWebParam("studentId", hHomeWorkComplete.studentId);
+			webreq.AddWebParam("rank", rank);
+			webreq.AddWebParam("comment", comment);
+			webreq.AddWebParam("completeId", hHomeWorkComplete.completeId);
+			webreq.AddWebParam("homeworkId", hHomeWorkComplete.homeworkId);
+			webreq.AddWebParam("studentId", hHomeWorkComplete.studentId);
 
-			var ok = wenclient.Execute<object>(wenreq);
+			var ok = webclient.Execute<object>(webreq);
 			if (ok.AccessSccuessed)
 			{
 				return true;
@@ -427,10 +427,10 @@ namespace DorlaTo.ModelService
 		/// <returns></returns>
 		public HomeWorkCompleteColection hw_QueryHomeWorkComById(string completeId)
 		{
-			WebClient wenclient = MyApp.ServiceLocator.GetInstance<IUnityContainer>().Resolve<WebClient>();
-			WebRequest wenreq = WebRequest.Create("hw_QueryHomeWorkComById", "appRequest", Method.POST);
-			wenreq.AddWebParam("completeId", completeId);
-			var ok = wenclient.Execute<HomeWorkCompleteColection>(wenreq);
+			WebClient webclient = MyApp.ServiceLocator.GetInstance<IUnityContainer>().Resolve<WebClient>();
+			WebRequest webreq = WebRequest.Create("hw_QueryHomeWorkComById", "appRequest", Method.POST);
+			webreq.AddWebParam("completeId", completeId);
+			var ok = webclient.Execute<HomeWorkCompleteColection>(webreq);
 			if (ok.AccessSccuessed)
 			{
 				return ok.Entity;
@@ -446,12 +446,12 @@ namespace DorlaTo.ModelService
 		/// <returns></returns>
 		public HomeWorkStaClass hw_GetClassStaInfo(string homeworkId, string classId)
 		{
-			WebClient wenclient = MyApp.ServiceLocator.GetInstance<IUnityContainer>().Resolve<WebClient>();
-			WebRequest wenreq = WebRequest.Create("hw_GetClassStaInfo", "appRequest", Method.POST);
-			wenreq.AddWebParam("homeworkId", homeworkId);
-			wenreq.AddWebParam("classId", classId);
+			WebClient webclient = MyApp.ServiceLocator.GetInstance<IUnityContainer>().Resolve<WebClient>();
+			WebRequest webreq = WebRequest.Create("hw_GetClassStaInfo", "appRequest", Method.POST);
+			webreq.AddWebParam("homeworkId", homeworkId);
+			webreq.AddWebParam("classId", classId);
 			
-			var ok = wenclient.Execute<HomeWorkStaClass>(wenreq);
+			var ok = webclient.Execute<HomeWorkStaClass>(webreq);
 			if (ok.AccessSccuessed)
 			{
 				return ok.Entity;
