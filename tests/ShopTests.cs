@@ -109,6 +109,13 @@ namespace Teacher.DorlaTo.Tests
                 Assert.Subset(new HashSet<string>(Labels(info)), new HashSet<string> { "七年级", "八年级", "人教社", "北师大", "数学", "语文" });
                 Assert.Same(((HostBase)MyApp.ServiceLocator.GetInstance<IHost>("moduleShop")).View, MyApp.ServiceLocator.GetInstance<ShopFactory>("ShopFactory").GetShopView());
             }
+            using (var main = NewMain())
+            {
+                // the video tab filters by the video lesson grades
+                var info = OpenShop(main, "video");
+                Assert.Contains("七年级微课", Labels(info));
+                Assert.DoesNotContain("八年级", Labels(info));
+            }
         }
 
         [Fact]
