@@ -223,7 +223,7 @@ namespace DorlaTo.ModelService.Service
             ftpinfo.TransTp = homeworkEntity.device_type;
             _logger.DebugFormat("下载作业实体数据：{0}->{1}", hostAddress, downloadPath);
             PrintString(">>>>>>>>>>>>>>>0 StartftpDownload:{0}-{1}-{2}",homeworkEntity.homework_id,sourceFilePath,downloadPath);
-            var task = resTaskManager.StartftpDownload(ftpinfo, sourceFilePath, downloadPath, downloadName, handler, param, null, null);
+            var task = resTaskManager.StartftpDownload(ftpinfo, sourceFilePath, downloadPath, downloadName, handler, param, null, t => param.Item2.Set());
             // The task is recorded under a lock on the shared list so that CancelDownloading can
             // later cancel it.
             lock (_downloadingHomeworks)

@@ -270,9 +270,10 @@ namespace DorlaTo.ModelService.Service
 
                         if (DownloadHomeworkFile(homeworkEntity, CompleteHander, Tuple.Create(homeworkEntity, waitHandler, batch, _downloadingHomeworks), bPackageDown))
                         {
-                            // The wait gives up after 60 seconds. After a timeout the loop moves
-                            // on while the callback may still write into the same batch later.
-                            waitHandler.WaitOne(60000);
+                            // The batch is executed after the loop, so the wait lasts until the
+                            // callback has written into it, or the download has failed or been
+                            // cancelled.
+                            waitHandler.WaitOne();
                         }
                     }
                     else
