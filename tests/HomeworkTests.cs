@@ -45,7 +45,7 @@ namespace Teacher.DorlaTo.Tests
             if (_app == null)
             {
                 server.Start("{classMembers:[{classId:'c1',className:'一班',userId:'s1',userName:'张三'},{classId:'c1',className:'一班',userId:'s2',userName:'李四'}]," +
-                    "orgDevices:[{orgID:'900',ftpUser:'u',ftpPWD:'p',relativeURL:'homework'}]}");
+                    "orgDevices:[{orgID:'900',ftpUser:'u',ftpPWD:'p',relativeURL:'homework'},{orgID:'902',ftpUser:'u',ftpPWD:'p',ftpRelativeURL:'/org/',relativeURL:'homework'}]}");
                 Environment.SetEnvironmentVariable("TEMP", Path.GetTempPath());
                 _app = new TeacherApp();
             }
@@ -145,6 +145,11 @@ namespace Teacher.DorlaTo.Tests
             Assert.Equal("lesson notes", File.ReadAllText(Path.Combine(_server.Folder, "files", "homework", Path.GetFileName(file))));
             string id = _mgr.GetCourseHomeworkList("501", 1, 100).First(h => h.title == "附件作业").homeworkId;
             Assert.Equal(Path.GetFileName(file), _mgr.hw_QueryHomeWorkById(id).attList.Single().filename);
+            // an organisation whose FTP folder has a prefix stores the file in the prefix, then the folder
+            GlobalVariant.Instance.User.org_id = "902";
+            FromPage("publishHomework", new { title = "分级目录作业", hw.targetClasses, hw.targetClassIds }, new[] { file });
+            Assert.True((bool)Answer("publishHomework")[0]);
+            Assert.True(File.Exists(Path.Combine(_server.Folder, "files", "org", "homework", Path.GetFileName(file))));
 
             // the refusal is a modal message; a timer on this thread answers it
             var shown = new List<string>();

@@ -147,10 +147,10 @@ namespace DorlaTo.ModelService.Service
                         dir = collecations.result[0].relativeURL.Trim('/');
                     }
                     IResourceFileManager downloader = MyApp.ServiceLocator.GetInstance<IUnityContainer>().Resolve<IResourceFileManager>("ResourceTaskManager");
-                    // ftpDir keeps its leading slash and dir has none, and the two are joined
-                    // without a separator. For example, "/org" plus "sub" gives
-                    // "/orgsub/file.doc", and when both are empty the result is "//file.doc".
-                    var bfile = string.Format("/{0}/{1}", ftpDir + dir, Path.GetFileName(filename));
+                    // ftpDir and dir are joined with one separator and the outer slashes removed.
+                    // For example, "/org" plus "sub" gives "/org/sub/file.doc", and when both are
+                    // empty the result is "//file.doc".
+                    var bfile = string.Format("/{0}/{1}", (ftpDir + "/" + dir).Trim('/'), Path.GetFileName(filename));
                     // The key is the same path with its outer slashes removed, so "//file.doc"
                     // becomes "file.doc".
                     tranFile.Key = bfile.Trim('/');
