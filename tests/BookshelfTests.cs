@@ -144,11 +144,16 @@ public class BookshelfTests : IClassFixture<PlatformServerFixture>, IDisposable
     [Fact]
     public void DoubleClickReadsTheBookAndUpdateOpensItInTheShop()
     {
-        var book = Book(1, "T2");
+        BookModel book = Book(1, "T2"), busy = Book(1, "T3");
         OpenShelf();
         Call(Tile(book).pbxBookimag, "OnDoubleClick", EventArgs.Empty);
         Assert.Same(book, CommityService.Instance.CurrentCommidity.TeachMatlModel);
         Assert.Equal("moduleReader", _main.Clicks.Last());
+        // a book being downloaded again is not opened: the current book stays and the user is told
+        Tile(busy).Book.ReDownLoading = true;
+        Call(Tile(busy).pbxBookimag, "OnDoubleClick", EventArgs.Empty);
+        Assert.Same(book, CommityService.Instance.CurrentCommidity.TeachMatlModel);
+        Assert.Contains("无法打开", _asked.Last());
         OpenShelf();
         Click(Tile(book).pbxBookimag);
         Pump(() => Application.OpenForms.OfType<FrmNewBookInfoTeacher>().Any());

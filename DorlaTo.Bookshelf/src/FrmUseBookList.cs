@@ -108,7 +108,6 @@ namespace DorlaTo.Bookshelf
             // box appears and the dialog remains open.
             SelectedBookModel = detail.Book;
 
-            CommityService.Instance.OpenCommity(SelectedBookModel);
             if (!CommityService.Instance.CanOpenCommity(SelectedBookModel))
             {
                 using (MessageBoxDlg dlg = new MessageBoxDlg())
@@ -120,6 +119,7 @@ namespace DorlaTo.Bookshelf
                 }
                 return;
             }
+            CommityService.Instance.OpenCommity(SelectedBookModel);
             FacadeExtension.BusLayer(MyApp.Facade).UserAction.AddUserAction("shelf_refbeike", DateTime.Now, "ClickTime",
                 new ValueKeyPair("platform_id", SelectedBookModel.commidity.platform_id),
                  new ValueKeyPair("com_name", SelectedBookModel.commidity.com_name),

@@ -535,10 +535,8 @@ namespace DorlaTo.Bookshelf
                     return;
                 }                
 
-                CommityService.Instance.OpenCommity(book);
-
-                // This check runs after OpenCommity. If the book still cannot be opened, the user
-                // is told and nothing is shown.
+                // This check runs before OpenCommity. If the book cannot be opened, the user is told
+                // and nothing is shown.
                 if (!CommityService.Instance.CanOpenCommity(book))
                 {   
                     using (MessageBoxDlg msgDlg = new MessageBoxDlg())
@@ -549,6 +547,8 @@ namespace DorlaTo.Bookshelf
                     
                     return;
                 }              
+
+                CommityService.Instance.OpenCommity(book);
 
                 if (CommityService.Instance.ShouldShow(book))
                 {

@@ -85,9 +85,8 @@ namespace DorlaTo.Bookshelf.View
                     }
                     return;
                 }
-                // Opening is attempted first, and CanOpenCommity is asked only afterwards; a false
-                // result shows a "try again later" message.
-                DorlaTo.ModelService.Service.CommityService.Instance.OpenCommity(book);
+                // CanOpenCommity is asked before opening; a false result shows a "try again later"
+                // message.
                 if (!DorlaTo.ModelService.Service.CommityService.Instance.CanOpenCommity(book))
                 {
                     using (DorlaTo.Common.Controls.MessageBoxDlg msg = new DorlaTo.Common.Controls.MessageBoxDlg())
@@ -97,6 +96,7 @@ namespace DorlaTo.Bookshelf.View
                     }
                     return;
                 }
+                DorlaTo.ModelService.Service.CommityService.Instance.OpenCommity(book);
                 // The reader host is shown only when ShouldShow is true; otherwise nothing visible
                 // follows the open.
                 if (DorlaTo.ModelService.Service.CommityService.Instance.ShouldShow(book))
