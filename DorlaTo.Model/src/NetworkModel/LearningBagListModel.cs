@@ -19,7 +19,7 @@ namespace DorlaTo.Model.NetworkModel
     /// <summary>
     /// 租借内容信息
     /// </summary>
-    [JsonObject(MemberSerialization.OptIn)]
+    [JsonObject(MemberSerialization.OptOut)]
     public class Packagelist
     {
         [JsonProperty("COM_TYPE")]
