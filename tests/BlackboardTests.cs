@@ -215,6 +215,11 @@ namespace Teacher.DorlaTo.Tests
             Assert.Empty(read.Dicpagelist[1]);
             Assert.Equal(new[] { 0 }, read.DicthumImage.Keys);
             Assert.Equal(new byte[] { 1, 2, 3 }, read.DicthumImage[0]);
+            // the old single data file, at the top of the BlackBord folder, is listed too
+            var old = Path.Combine(AppDomain.CurrentDomain.BaseDirectory + "BlackBord", "DataBlackBord.xml");
+            File.Move(Path.Combine(UserDir, "2024", "3", "2024-03-05DataBlackBord.xml"), old);
+            try { Assert.Equal("往返", BlackDataService.Instance.GetBlackList().Single().name); }
+            finally { File.Delete(old); }
         }
 
         [Fact]

@@ -101,6 +101,12 @@ namespace DorlaTo.BlackBord.Services
                 // Fills FileLoaclList with every file under the user folder whose path contains
                 // ".xml"; the returned count is not used here.
                 GetFileNum(dicpath1);
+                // The single old data file (PathOld) was moved to the top of the db folder, outside
+                // the user folder, so it is listed from there.
+                if (File.Exists(PathOld.Replace("\\bin", "\\db")))
+                {
+                    FileLoaclList.Add(PathOld.Replace("\\bin", "\\db"));
+                }
 
                 // Each file can hold several boards, one per child of the root element, and each
                 // becomes one model.
