@@ -195,12 +195,9 @@ namespace Teacher.DorlaTo.Tests
                     button(name).PerformClick();
                     Assert.True(button(name).Selected);
                     Assert.Equal("700001", nav.SelectClassNum);
-                    if (name != "btnclassQU")
-                    {
-                        // A page was opened: a fresh script object, and only this menu item selected.
-                        Assert.NotSame(before, nav.WebBrowser1.ObjectForScripting);
-                        Assert.Single(new[] { "btnClassShares", "btnclassQU", "btnClassNote", "btnClassmanage" }, n => button(n).Selected);
-                    }
+                    // A page was opened: a fresh script object, and only this menu item selected.
+                    Assert.NotSame(before, nav.WebBrowser1.ObjectForScripting);
+                    Assert.Single(new[] { "btnClassShares", "btnclassQU", "btnClassNote", "btnClassmanage" }, n => button(n).Selected);
                 }
             }
         }

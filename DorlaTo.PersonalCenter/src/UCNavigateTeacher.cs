@@ -819,6 +819,7 @@ namespace DorlaTo.PersonalCenter
             ucbtn3.btnPublished.Text =  "全部问答";
             ucbtn3.btnPublished.Tag = "";
             ucbtn3.btnPublished.Click += new EventHandler(btnQa_Click);
+            btnQa_Click(ucbtn3.btnPublished, null);
         }
 
         /// <summary>
