@@ -676,11 +676,12 @@ namespace DorlaTo.Platform.Core.MVVM
                     int x, y;
                     unchecked
                     {
-                        // WM_NCHITTEST packs the cursor's screen position into LParam, x in the
-                        // low 16 bits and y above them. They are compared with Left, Top, Right
-                        // and Bottom, which for a top-level form are also screen coordinates.
-                        x = (int)Msg.LParam & 0xffff;
-                        y = (int)Msg.LParam >> 16;
+                        // WM_NCHITTEST packs the cursor's screen position into LParam as two signed
+                        // 16-bit values, x in the low word and y in the high word. They are compared
+                        // with Left, Top, Right and Bottom, which for a top-level form are also
+                        // screen coordinates.
+                        x = (short)(Msg.LParam.ToInt64() & 0xffff);
+                        y = (short)((Msg.LParam.ToInt64() >> 16) & 0xffff);
                     }
                     // Corners are tested with a 6 px band before the edges are tested with a 2 px
                     // band, so this order must stay. For example, a point at (Right-1, Bottom-1)
