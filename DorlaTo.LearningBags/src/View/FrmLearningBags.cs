@@ -144,7 +144,7 @@ namespace DorlaTo.LearningBags.View
             web_view.Dock = DockStyle.Fill;
 
             cefClient = new UcCefClient(web_view);
-            web_view.BrowserSettings = new CefBrowserSettings() { UniversalAccessFromFileUrls = CefState.Enabled, WebSecurity = CefState.Disabled };
+            web_view.BrowserSettings = new CefBrowserSettings() { UniversalAccessFromFileUrls = CefState.Enabled };
             cefClient.FunctionMessageReceived = CSharpCallback;
             web_view.Client = cefClient;
 
